@@ -1,0 +1,20 @@
+/*
+ * Code-behind for the team block setting view; building it only loads the layout declared in its
+ * XAML.
+ */
+using System.Windows;
+using System.Windows.Controls;
+
+namespace LMAppUcBlockSetting.Views
+{
+    /// <summary>
+    /// UcTeamBlockSetting.xaml の相互作用ロジック
+    /// </summary>
+    public partial class UcTeamBlockSetting : UserControl
+    {
+        public UcTeamBlockSetting()
+        {
+            InitializeComponent();
+        }
+    }
+}

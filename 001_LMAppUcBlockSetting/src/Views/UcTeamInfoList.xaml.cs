@@ -1,0 +1,19 @@
+/*
+ * Code-behind for the team info list view; building it only loads the layout declared in its XAML.
+ */
+using System.Windows;
+using System.Windows.Controls;
+
+namespace LMAppUcBlockSetting.Views
+{
+    /// <summary>
+    /// UcTeamInfoList.xaml の相互作用ロジック
+    /// </summary>
+    public partial class UcTeamInfoList : UserControl
+    {
+        public UcTeamInfoList()
+        {
+            InitializeComponent();
+        }
+    }
+}

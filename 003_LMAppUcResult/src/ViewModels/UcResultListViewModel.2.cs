@@ -1,0 +1,504 @@
+using LMAppDialog.Extentions;
+using LMAppModels.Extentions;
+using LMAppModels.Methods;
+using LMAppModels.Models;
+using LMAppModels.Models.Database;
+using LMAppModels.Syncs;
+using LMAppUcResult.Properties;
+using log4net;
+using MyLog4Net.Extentions;
+using Prism.Commands;
+using Prism.Common;
+using Prism.Dialogs;
+using Prism.Ioc;
+using Prism.Mvvm;
+using Prism.Navigation.Regions;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Data.SQLite;
+using System.Windows.Media;
+using Unity;
+
+namespace LMAppUcResult.ViewModels;
+
+/// <summary>
+/// 試合結果一覧ViewModel
+/// </summary>
+[RegionMemberLifetime(KeepAlive = false)]
+public class UcResultListViewModel : BindableBase, IDisposable
+{
+    private ObservableCollection<IVsList> vsLists = [];
+    private List<int>? selectPlayers;
+    private IVsList? selectedItem;
+    private string? blockName;
+    private Brush? resultWiner;
+    private Brush? resultLoser;
+    private string? searchMatchNumber;
+    private int endGameCount;
+    private int gameTotalCount;
+    private double compRate;
+    private DelegateCommand? refreeFocusCommand;
+    private DelegateCommand? refreeLostFocusCommand;
+    private DelegateCommand? windowClose;
+    private DelegateCommand? searchMatchCommand;
+    private bool isDialogOpen;
+    private DelegateCommand<IVsList>? cardClickCommand;
+
+    [Dependency]
+    public ILog Log { get; set; } = null!;
+
+    [Dependency]
+    public IContainerProvider Container { get; set; } = null!;
+
+    [Dependency]
+    public IDbConnection DbConnection { get; set; } = null!;
+
+    [Dependency]
+    public IDialogService DialogService { get; set; } = null!;
+
+    [Dependency]
+    public IBaseInfo BaseInfo { get; set; } = null!;
+
+    [Dependency]
+    public AppSettings AppSettings { get; set; } = null!;
+
+    [Dependency]
+    public IVsListMethod VsListMethod { get; set; } = null!;
+
+    [Dependency]
+    public IVsResultMethod VsResultMethod { get; set; } = null!;
+
+    [Dependency]
+    public IBlockNameInfoMethod BlockNameInfoMethod { get; set; } = null!;
+
+    [Dependency]
+    public IPlayerInfoMethod PlayerInfoMethod { get; set; } = null!;
+
+    [Dependency]
+    public IAppStatus AppStatus { get; set; } = null!;
+
+    [Dependency]
+    public IBlockSelectSync BlockSelectSync { get; set; } = null!;
+
+    /// <summary>
+    /// Unity calls this after property injection, so the [Dependency] properties are available here
+    /// but not in the constructor.
+    /// </summary>
+    [InjectionMethod]
+    public void Initialize()
+    {
+        Log.Debug("Method Call Injection : Initialize Called.");
+        GameType = BaseInfo?.GameType ?? GameType.ArrangeTeam;
+        Init();
+    }
+
+    public UcResultListViewModel()
+    {
+    }
+
+    private void Init()
+    {
+        TablePrefix = BaseInfo.TablePrefix;
+        OrderInTeamVisibility = BaseInfo.GameType == GameType.TeamSelect;
+        // GetVsList must run before CompRate is set. Its awaited task is already complete, so
+        // VsLists and EndGameCount are filled before this method continues.
+        GetVsList();
+        // The total counts every match, while EndGameCount counts only the result list.
+        GameTotalCount = VsListMethod.GetVsList().Count;
+        // Example: 12 finished of 40 gives 0.3. With no matches the rate is 0 rather than NaN from
+        // 0/0.
+        CompRate = (GameTotalCount > 0) ? ((double)EndGameCount / (double)GameTotalCount) : 0;
+        SetAction();
+        // The settings read here replace the injected AppSettings, so the brushes below use these
+        // values.
+        AppSettings = Consts.ReadSettings(Log);
+        ResultWiner = AppSettings.ColorSettings.ResultWinerBackGroundColor.GetSolidColorBrush();
+        ResultLoser = AppSettings.ColorSettings.ResultLoserBackGroundColor.GetSolidColorBrush();
+    }
+
+    private async void GetVsList()
+    {
+        var gameResultList = await GetVsListResult();
+
+        VsLists = new(gameResultList);
+        EndGameCount = VsLists.Count;
+    }
+
+    private Task<List<IVsList>> GetVsListResult()
+    {
+        return Task.FromResult(VsListMethod.GetVsListResult());
+    }
+
+    /// <summary>
+    /// 試合結果リストビュー
+    /// </summary>
+    public ICollectionView? VlistsView { get; set; }
+
+    /// <summary>
+    /// 試合結果リスト
+    /// </summary>
+    public ObservableCollection<IVsList> VsLists
+    {
+        get => vsLists;
+        private set => SetProperty(ref vsLists, value);
+    }
+
+    /// <summary>
+    /// 選択Item
+    /// </summary>
+    public IVsList? SelectedItem
+    {
+        get => selectedItem;
+        set => SetProperty(ref selectedItem, value);
+    }
+
+    public GameType GameType { get; set; }
+
+    /// <summary>
+    /// ブロック名
+    /// </summary>
+    public string? BlockName
+    {
+        get => blockName;
+        set => SetProperty(ref blockName, value);
+    }
+
+    public string? TablePrefix { get; set; }
+
+    public bool OrderInTeamVisibility { get; set; }
+
+    public Brush? ResultWiner
+    {
+        get => resultWiner;
+        set => SetProperty(ref resultWiner, value);
+    }
+
+    public Brush? ResultLoser
+    {
+        get => resultLoser;
+        set => SetProperty(ref resultLoser, value);
+    }
+
+    /// <summary>
+    /// 検索対象の試合番号
+    /// </summary>
+    public string? SearchMatchNumber
+    {
+        get => searchMatchNumber;
+        set => SetProperty(ref searchMatchNumber, value);
+    }
+
+    /// <summary>
+    /// 終了試合数
+    /// </summary>
+    public int EndGameCount
+    {
+        get => endGameCount;
+        set => SetProperty(ref endGameCount, value);
+    }
+
+    /// <summary>
+    /// 試合総数
+    /// </summary>
+    public int GameTotalCount
+    {
+        get => gameTotalCount;
+        set => SetProperty(ref gameTotalCount, value);
+    }
+
+    /// <summary>
+    /// 終了試合と試合数の割合
+    /// </summary>
+    public double CompRate
+    {
+        get => compRate;
+        set => SetProperty(ref compRate, value);
+    }
+
+    /// <summary>
+    /// 試合情報と試合結果の更新処理
+    /// </summary>
+    private bool ExecuteRowEditEndingCommand(IVsList? vsList)
+    {
+        // Returns false without touching the database for a null row or, below, when either side
+        // has validation errors.
+        if (vsList is null) return false;
+
+        List<IVsResult> vsResults =
+        [
+            vsList.LeftResult,
+            vsList.RightResult,
+        ];
+
+        if (vsResults.Any(x => x.HasErrors)) return false;
+
+        try
+        {
+            // One transaction covers the match row and both results, so a database error leaves
+            // none of them saved.
+            DbConnection.BeginTransaction();
+
+            // 試合データ更新
+            VsListMethod.SaveValue(vsList);
+            Log.Info(Resources.LogVsListSaveOK);
+
+            IVsResult left = vsList.LeftResult;
+            IVsResult right = vsList.RightResult;
+
+            // チーム情報の場合は対戦結果更新
+            if (BaseInfo.UseClass == UseClassType.Team)
+            {
+                // In team mode each side is judged only against its own WinPoint, so both sides
+                // can end up Win or both Lose.
+                left.Result =  (left.Point == left.WinPoint) ? ResultType.Win : ResultType.Lose;
+                right.Result = (right.Point == right.WinPoint) ? ResultType.Win : ResultType.Lose;
+            }
+            else
+            {
+                // Equal points fall to the else branch and record the right side as the winner.
+                if (left.Point > right.Point)
+                {
+                    left.Result = ResultType.Win;
+                    right.Result = ResultType.Lose;
+                }
+                else
+                {
+                    left.Result = ResultType.Lose;
+                    right.Result = ResultType.Win;
+                }
+            }
+
+            // 試合結果更新
+            vsResults.ForEach(x =>
+            {
+                VsResultMethod.SaveValue(x);
+            });
+            Log.Info(Resources.LogVsResultSaveOk);
+
+            DbConnection.Commit();
+            return true;
+        }
+        catch (SQLiteException ex) 
+        {
+            // On a database error the whole transaction is undone, the user sees the save error
+            // and the caller gets false.
+            Log.Error(ex);
+
+            DbConnection.RollBack();
+
+            DialogService.ShowMessageErr(Resources.SaveError);
+            return false;
+        }
+    }
+
+    public DelegateCommand RefreeFocusCommand =>
+        refreeFocusCommand ??= new DelegateCommand(ExecuteRefreeFocusCommand);
+
+    private void ExecuteRefreeFocusCommand()
+    {
+        // While the referee field has focus, the player-select action opens the picker for the
+        // selected row. Lost focus clears it again.
+        AppStatus.PlayerSelectAction.ActionProc = RefreeSelect;
+    }
+
+    private void RefreeSelect()
+    {
+        DialogParameters parameters = new()
+        {
+            { "Title", AppStatus.AppName },
+            { "SelectMode", PlayerSelectType.ListBoxAndAuto },
+
+        };
+
+        IDialogResult? ret = null;
+        DialogService.ShowDialog("UcPlayerSelect", parameters, r => { ret = r; });
+
+        // ret stays null if the callback never ran. In that case, or for any button but OK, the
+        // row is left unchanged.
+        if (ret is null || ret.Result != ButtonResult.OK) return;
+
+        selectPlayers = ret.Parameters.GetValue<List<int>>("selectPlayers");
+        try
+        {
+            // Only the first selected player is used. The name is trimmed so a missing part leaves
+            // no stray space, e.g. "A" and "" give "A".
+            var playerInfo = PlayerInfoMethod.GetPlayerInfo(selectPlayers[0]);
+            SelectedItem!.RefreePlayerName = $"{playerInfo.FirstNameJ} {playerInfo.LastNameJ}".Trim();
+            SelectedItem.RefreeTeamName = playerInfo.HomeName;
+        }
+        catch (SQLiteException)
+        {
+            DialogService.ShowMessageErr(Resources.GetPlayerInfoError);
+            return;
+        }
+    }
+
+    public DelegateCommand RefreeLostFocusCommand =>
+        refreeLostFocusCommand ??= new DelegateCommand(ExecuteRefreeLostFocusCommand);
+
+    private void ExecuteRefreeLostFocusCommand()
+    {
+        AppStatus.PlayerSelectAction.ActionProc = null;
+    }
+
+
+    private void ExecuteGameTorikeshiBtnCommand()
+    {
+        // Cancelling acts on SelectedItem, not on the row passed to the dialog, and does nothing
+        // when nothing is selected.
+        if (SelectedItem is null) return;
+
+        // 結果をキャンセルしますか？
+        var btnRet = DialogService.ShowMessageQuestion(Resources.CancellationOfResults);
+        // Only an explicit No stops here. Any other button result goes on with the cancellation.
+        if(btnRet.Result == ButtonResult.No) return;    // [Noの場合]
+
+        // 棄権情報を付加
+        SelectedItem.Status = StatusType.Giveup;
+
+        // 台番号、主審などをクリア
+        SelectedItem.TableNo = null;
+        SelectedItem.RefreePlayerName = null;
+        SelectedItem.RefreeTeamName = null;
+
+        // 棄権情報を更新
+        VsListMethod.SaveValue(SelectedItem);
+
+        List<IVsResult> vsResults =
+        [
+            SelectedItem.LeftResult, 
+            SelectedItem.RightResult, 
+        ];
+
+        foreach (var vsResult in vsResults)
+        {
+            // 対戦結果から得点を初期化（DBはNullにならないため）
+            vsResult.Point = null;
+
+            // 勝者情報を初期化
+            vsResult.Result = ResultType.None;
+
+            // 試合結果データを保存
+            VsResultMethod.SaveValue(vsResult);
+        }
+    }
+
+    public DelegateCommand WindowClose =>
+        windowClose ??= new DelegateCommand(Dispose);
+
+    public void Dispose()
+    {
+        Dispose(disposing: true);
+        GC.SuppressFinalize(this);
+    }
+
+    protected virtual void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            Log.Info("UcResultListViewModel Dispose Called!");
+        }
+    }
+
+    /// <summary>
+    /// 試合番号検索コマンド
+    /// </summary>
+    public DelegateCommand SearchMatchCommand =>
+        searchMatchCommand ??= new DelegateCommand(ExecuteSearchMatchCommand);
+
+    /// <summary>
+    /// 試合番号検索処理
+    /// </summary>
+    void ExecuteSearchMatchCommand()
+    {
+        Log.MethodStartLog(nameof(ExecuteSearchMatchCommand));
+
+        // Blank input does nothing. Other input must equal GameNo.ToString() exactly, so "07" or
+        // "7 " finds no match and shows the not-found message.
+        if (string.IsNullOrWhiteSpace(SearchMatchNumber)) return;
+
+        // 検索対象の試合を検索
+        var item = VsLists.FirstOrDefault(x => x.GameNo.ToString() == SearchMatchNumber);
+        if(item is not null)
+        {
+            // The match is selected first because a cancel chosen in the dialog acts on
+            // SelectedItem.
+            SelectedItem = item;
+
+            // 詳細ダイアログ表示
+            ExecuteCardClickCommand(SelectedItem);
+            return;
+        }
+
+        // 検索対象が無い場合、Dialog表示
+        DialogService.ShowMessageExclamation(Resources.NoSearchMatch);
+    }
+
+    /// <summary>
+    /// 試合行情報Click処理Command
+    /// </summary>
+    public DelegateCommand<IVsList> CardClickCommand =>
+        cardClickCommand ??= new DelegateCommand<IVsList>(ExecuteCardClickCommand);
+
+    /// <summary>
+    /// 試合情報ダイアログ表示Command
+    /// </summary>
+    void ExecuteCardClickCommand(IVsList? gameResult)
+    {
+        Log.MethodStartLog(nameof(ExecuteCardClickCommand));
+
+        // Repeated clicks are ignored while a dialog is open. The flag is cleared only inside the
+        // dialog callback.
+        if (isDialogOpen) return;
+        if (gameResult is null) return;
+
+        isDialogOpen = true;
+
+        Log.Info("ExecuteGameResultDetail via MouseUp Start.");
+        try
+        {
+            DialogParameters parameters = new()
+            {
+                { "Title", "試合情報詳細画面" },
+                { "TablePrefix", BaseInfo.TablePrefix },
+                { "GameResult", gameResult },
+            };
+
+            // 表示
+            DialogService.ShowDialog("UcResultCardFormatItemDetail", parameters, async dgRet =>
+            {
+                Log.Info($"Result : {dgRet.Result}");
+                // Update saves the row passed in. Every other method type runs the cancel path.
+                if (dgRet.Result == ButtonResult.OK)
+                {
+                    var methodType = dgRet.Parameters.GetValue<GameResultMethodType>("MethodType");
+                    Log.Info($"methodType : {methodType}");
+
+                    // 試合情報更新実行
+                    if (methodType == GameResultMethodType.Update) ExecuteRowEditEndingCommand(gameResult);
+                    // 試合結果取消情報更新実行
+                    else ExecuteGameTorikeshiBtnCommand();
+                }
+
+                // 試合結果リスト更新
+                GetVsList();
+
+                // The flag stays set for 300 ms after the dialog closes, so a click arriving right
+                // then does not reopen it.
+                await Task.Delay(300);
+
+                // ダイアログ起動可能
+                isDialogOpen = false;
+            });
+        }
+        catch (Exception ex)
+        {
+            Log.Error("試合結果詳細ダイアログの起動に失敗しました。", ex);
+        }
+    }
+
+    private void SetAction()
+    {
+        Log.Debug(string.Empty);
+    }
+}

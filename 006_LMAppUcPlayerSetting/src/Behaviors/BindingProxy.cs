@@ -1,0 +1,26 @@
+/*
+ * Freezable holding one bindable Data value, so a binding placed in resources can pass a value to
+ * elements that cannot reach the DataContext directly.
+ */
+using System.Windows;
+
+namespace LMAppUcPlayerSetting.Behaviors
+{
+	class BindingProxy : Freezable
+	{
+		protected override Freezable CreateInstanceCore()
+		{
+			return new BindingProxy();
+		}
+
+		public object Data
+		{
+			get { return (object)GetValue(DataProperty); }
+			set { SetValue(DataProperty, value); }
+		}
+
+		// Using a DependencyProperty as the backing store for Data.  This enables animation, styling, binding, etc...
+		public static readonly DependencyProperty DataProperty =
+			DependencyProperty.Register("Data", typeof(object), typeof(BindingProxy), new UIPropertyMetadata(null));
+	}
+}

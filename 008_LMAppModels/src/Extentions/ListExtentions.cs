@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+
+namespace LMAppModels.Extentions
+{
+    public static class ListExtentions
+    {
+        /// <summary>
+        /// list シャッフルメソッド
+        /// </summary>
+        /// <returns>シャフル済コレクション</returns>
+        public static List<T> Shuffle<T>(this List<T> list)
+        {
+            if (list is null) return null;
+
+            // The seed comes from the clock, so two calls in the same tick can give the same
+            // order.
+            var ran = new Random((int)DateTime.Now.Ticks);
+            for (int i = 0; i < list.Count; i++)
+            {
+                T tmp = list[i];
+                // Swaps each item with any position, which shuffles the list in place and returns
+                // the same list.
+                int ranNum = ran.Next(0, list.Count);
+                list[i] = list[ranNum];
+                list[ranNum] = tmp;
+            }
+            return list;
+        }
+    }
+}
