@@ -13,7 +13,7 @@ using LMAppModels.Models.Database;
 using LMAppModels.Properties;
 using log4net;
 using Unity;
-using Unity.Attributes;
+using Unity;
 
 namespace LMAppModels.Methods
 {

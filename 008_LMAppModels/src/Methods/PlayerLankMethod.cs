@@ -7,7 +7,7 @@ using System.Data.SQLite;
 using Prism;
 
 using Unity;
-using Unity.Attributes;
+using Unity;
 
 using log4net;
 using LMAppModels.Extentions;

@@ -4,7 +4,7 @@ using LMAppModels.Extentions;
 using LMAppModels.Models;
 using LMAppModels.Models.Database;
 using Unity;
-using Unity.Attributes;
+using Unity;
 using log4net;
 
 namespace LMAppModels.Methods

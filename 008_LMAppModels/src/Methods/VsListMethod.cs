@@ -152,7 +152,7 @@ namespace LMAppModels.Methods
         public List<T> GetVsListSchedule<T>(Action PrintCommand = null, Action GameStartCommand = null, Action GameEndCommand = null,
             Action GameStopCommand = null, Action GameTorikeshiCommand = null, Action AutoSpeakCommand = null, Action RefreeSelectCommand = null)
         {
-            // Every status whose number is at or below NotStarted is included. The list is sorted
+            // Every status whose number is at or below Standby (not yet started) is included. The list is sorted
             // by GameNo, so it follows the order SetGameNo assigned.
             string query = $@"
                 select * from {tableName}
@@ -161,7 +161,7 @@ namespace LMAppModels.Methods
                 order by
                   GameNo
             ";
-            int status = (int)Statuss.NotStarted;
+            int status = (int)StatusType.Standby;
             SQLiteParameter[] parameters =
             [
                 new SQLiteParameter("@Status", status),
@@ -201,7 +201,7 @@ namespace LMAppModels.Methods
                 order by
                   GameNo
             ";
-            int status = (int)Statuss.NowPlaying;
+            int status = (int)StatusType.GameStart;
             SQLiteParameter[] parameters =
             [
                 new SQLiteParameter("@BlockID", blockID),
@@ -239,7 +239,7 @@ namespace LMAppModels.Methods
                 order by
                   GameNo
             ";
-            int status = (int)Statuss.NowPlaying;
+            int status = (int)StatusType.GameStart;
             SQLiteParameter[] parameters =
             [
                 new SQLiteParameter("@Status", status),
@@ -279,7 +279,7 @@ namespace LMAppModels.Methods
                 order by
                   GameNo desc
             ";
-            int status = (int)Statuss.Completed;
+            int status = (int)StatusType.GameEnd;
             SQLiteParameter[] parameters =
             [
                 new SQLiteParameter("@BlockID", blockID),
@@ -318,7 +318,7 @@ namespace LMAppModels.Methods
                 order by
                   GameNo desc
             ";
-            int status = (int)Statuss.Completed;
+            int status = (int)StatusType.GameEnd;
             SQLiteParameter[] parameters =
             [
                 new SQLiteParameter("@Status", status),
@@ -522,7 +522,7 @@ namespace LMAppModels.Methods
                 foreach (ISetsuInfoDisp setsuInfo in setsuInfos.Where(x => x.Ptn == ptnIdx + 1))
                 {
                     // 使用するブロックのみ処理
-                    if (setsuInfo.UseFlag == SetsuInfoDisp.UseFlagOff)
+                    if (setsuInfo.UseFlag == SetsuUseFlagType.NotUse)
                     {
                         continue;
                     }
@@ -547,9 +547,9 @@ namespace LMAppModels.Methods
                         // 試合のNo分繰り返し
                         foreach ((No noList, int idx) in setsu.SetsuList[setsuInfo.Setsu - 1].NoList.Select((x, idx) => (x, idx)))
                         {
-                            // 団体戦の場合、人数固定で1組
-                            // 個人戦の場合、人数分の組数
-                            int memberTeamCNT = (baseInfo.GameType == GameTypes.Team) ? 1 : baseInfo.MemberNum;
+                            // 団体戦の場合、人数分の組数
+                            // 個人戦の場合、1組
+                            int memberTeamCNT = (baseInfo.GameType == GameType.Team) ? baseInfo.MemberNum : 1;
 
                             // 人数分繰り返し
                             for (int memberTeamIdx = 1; memberTeamIdx <= memberTeamCNT; memberTeamIdx++)
@@ -603,7 +603,7 @@ namespace LMAppModels.Methods
                 blockID = gameCount.IndexOf(maxGameCount);
 
                 // Each turn numbers one match: the next unnumbered rows of the chosen block in
-                // SetsuNo, OrderInSetsu, OrderInTeam order. A team match is one row. An individual
+                // SetsuNo, OrderInSetsu, OrderInTeam order. An individual match is one row. A team
                 // match is MemberNum rows with consecutive numbers, so with MemberNum 3 one match
                 // gets 1, 2, 3.
                 foreach (IVsList vsItem in vsLists
@@ -611,7 +611,7 @@ namespace LMAppModels.Methods
                     .OrderBy(x => x.SetsuNo)
                     .ThenBy(x => x.OrderInSetsu)
                     .ThenBy(x => x.OrderInTeam)
-                    .Take((baseInfo.GameType == GameTypes.Team) ? 1 : baseInfo.MemberNum)
+                    .Take((baseInfo.GameType == GameType.Team) ? baseInfo.MemberNum : 1)
                     .ToList())
                 {
                     gameNo++;

@@ -4,7 +4,6 @@ using LMAppModels.Properties;
 using Microsoft.Win32;
 using Prism.Mvvm;
 using System.ComponentModel.DataAnnotations;
-using System.Printing;
 using System.Windows;
 
 namespace LMAppModels.Models

@@ -1,5 +1,4 @@
 using LMApp.Models;
-using LMApp.Utils;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Windows;

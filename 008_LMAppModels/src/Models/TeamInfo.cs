@@ -1,5 +1,4 @@
 using LMApp.Models;
-using LMApp.Utils;
 using LMAppModels.Extentions;
 using LMAppModels.Properties;
 using System.Collections.Generic;
