@@ -39,6 +39,25 @@ namespace LMApp
         protected override Window CreateShell()
                         => Container.Resolve<Views.MainWindow>();
 
+        /// <summary>
+        /// Registers the program's types (AppContainer, which needs no WPF), printing and 004's views.
+        /// </summary>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            AppContainer.RegisterTypes(containerRegistry, appArgs, GetLogger());
+
+            // 印刷（ViewToPrint keeps its pages, so each print gets a new one）
+            containerRegistry.Register<LMAppModels.Methods.Print.ICardPrint, LMAppModels.Methods.Print.CardPrint>();
+            containerRegistry.Register<LMAppModels.Methods.Print.IViewToPrint, LMAppModels.Methods.Print.ViewToPrint>();
+
+            containerRegistry.RegisterForNavigation<Views.UcBlank>();
+            containerRegistry.RegisterForNavigation<Views.UcColorSettings>();
+            containerRegistry.RegisterDialog<Views.UcLicense, ViewModels.UcLicenseViewModel>();
+        }
+    }
+
+    public static partial class AppContainer
+    {
         private static VsMatchInfo ReadVsMatchInfo()
         {
             try
@@ -62,15 +81,20 @@ namespace LMApp
                 throw;
             }
         }
+    }
 
+    public partial class App
+    {
         private void PrismApplication_Startup(object sender, StartupEventArgs e)
         {
+            log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(AppContext.BaseDirectory, "log4net.config")));
+
             // This handler catches exceptions from non-UI threads, which the dispatcher handler
             // never sees, and always exits the process after logging.
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler((o, eh) =>
             {
                 GetLogger().Error(eh.ExceptionObject);
-                MessageBox.Show(Resources.AbortMessage_001, Resources.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(LMApp.Properties.Resources.AbortMessage_001, LMApp.Properties.Resources.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
                 Environment.Exit(-1);
             });
 
@@ -94,7 +118,7 @@ namespace LMApp
         private void PrismApplication_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
             GetLogger().Error(e.Exception);
-            MessageBox.Show(Resources.AbortMessage_002, Resources.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
+            MessageBox.Show(LMApp.Properties.Resources.AbortMessage_002, LMApp.Properties.Resources.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
             // Marking the exception handled stops WPF's default crash handling, so the process
             // ends through Exit(-1) after the message.
             e.Handled = true;
@@ -118,16 +142,29 @@ namespace LMApp
             base.ConfigureModuleCatalog(moduleCatalog);
 
             // WhenAvailable modules load at startup; the OnDemand screen modules load only when
-            // the module manager is asked for them.
+            // the module manager is asked for them. A screen module is added once LMApp.csproj
+            // references its project and defines its constant (e.g. LMAPP_UCBASESETTING).
             moduleCatalog.AddModule<LMAppModels.LMAppModelsModule>(InitializationMode.WhenAvailable);
             moduleCatalog.AddModule<LMAppDialog.LMAppDialogModule>(InitializationMode.WhenAvailable);
             moduleCatalog.AddModule<LMAppStyles.LMAppStylesModule>(InitializationMode.WhenAvailable);
+#if LMAPP_UCBASESETTING
             moduleCatalog.AddModule<LMAppUcBaseSetting.LMAppUcBaseSettingModule>(InitializationMode.OnDemand);
+#endif
+#if LMAPP_UCBLOCKSETTING
             moduleCatalog.AddModule<LMAppUcBlockSetting.LMAppUcBlockSettingModule>(InitializationMode.OnDemand);
+#endif
+#if LMAPP_UCLEAGUETABLE
             moduleCatalog.AddModule<LMAppUcLeagueTable.LMAppUcLeagueTableModule>(InitializationMode.OnDemand);
+#endif
+#if LMAPP_UCPLAYERSETTING
             moduleCatalog.AddModule<LMAppUcPlayerSetting.LMAppUcPlayerSettingModule>(InitializationMode.OnDemand);
+#endif
+#if LMAPP_UCRESULT
             moduleCatalog.AddModule<LMAppUcResult.LMAppUcResultModule>(InitializationMode.OnDemand);
+#endif
+#if LMAPP_UCVSCARD
             moduleCatalog.AddModule<LMAppUcVsCard.LMAppUcVsCardModule>(InitializationMode.OnDemand);
+#endif
 
             moduleCatalog.AddModule<SpeakCtrl.SpeakCtrlModule>(InitializationMode.WhenAvailable);
         }

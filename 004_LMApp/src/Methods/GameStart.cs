@@ -122,7 +122,7 @@ namespace LMApp.Methods
             Log.Debug("VsResult Init.");
 
             // 状態を開始済みに更新する
-            AppStatus.GameStart = GameStartType.Start;
+            AppStatus.GameStart = GameStartType.Yes;
             // The status is changed in memory and then persisted, and only after both lists are
             // built, so an exception earlier leaves the game not started.
             AppStatusMethod.SetValue(AppStatus);
@@ -137,12 +137,12 @@ namespace LMApp.Methods
         private bool Check()
         {
             //試合は開始済みかチェックする
-            if (AppStatus.GameStart == GameStartType.Start) { return false; }
+            if (AppStatus.GameStart == GameStartType.Yes) { return false; }
 
             // 設定済みかチェックする
-            if (AppStatus.Settings != SettingType.Set)
+            if (AppStatus.Settings != SettingType.Done)
             {
-                // Starting requires the settings state to be exactly SettingType.Set.
+                // Starting requires the settings state to be exactly SettingType.Done.
                 DialogService.ShowMessageErr(Properties.Resources.DontSettingError);
                 return false;
             }

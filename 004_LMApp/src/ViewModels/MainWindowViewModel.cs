@@ -21,6 +21,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows;
 using System.Windows.Media;
+using System.Windows.Threading;
 using LMApp.Models;
 using LMApp.Views;
 using Prism.Commands;
@@ -511,7 +512,10 @@ namespace LMApp.ViewModels
 
             // Handlers are registered before the start-up file is opened so that the step bar and
             // command states react to the DataSource and Settings changes the open makes.
+            // The open waits until start-up has finished (modules loaded, so the dialogs exist,
+            // and the "UcArea" region shown), so its messages and navigation work.
             if (AppArgs?.DataFileName.IsNullOrEmpty() == false)
+            Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, () =>
             {
                 // StartType "1" opens an existing file; any other value creates a new data file at
                 // the given path, overwriting through DbCreate.
@@ -521,7 +525,7 @@ namespace LMApp.ViewModels
                     DataFileOpenRtn(AppArgs?.DataFileName);
                 else
                     DataFileNewRtn(AppArgs?.DataFileName);
-            }
+            });
 
             // Registers the blank view as the initial content of "UcArea"; later changes go
             // through RequestNavigate in SetMainFrame.
@@ -593,7 +597,7 @@ namespace LMApp.ViewModels
             if (AppStatus.DataSource.IsNullOrEmpty()) return;
             Steps[0].State = StepStateType.Worked;
 
-            if (AppStatus.Settings == SettingType.OutSetting)
+            if (AppStatus.Settings == SettingType.Setting)
             {
                 Steps[1].State = StepStateType.Active;
                 return;
@@ -601,7 +605,7 @@ namespace LMApp.ViewModels
             Steps[1].State = StepStateType.Worked;
 
             // Once the game has started, steps 2 and 3 are both marked Worked.
-            if (AppStatus.GameStart == GameStartType.NoGameSet)
+            if (AppStatus.GameStart == GameStartType.No)
             {
                 Steps[2].State = StepStateType.Active;
                 return;
@@ -628,7 +632,7 @@ namespace LMApp.ViewModels
             }
 
             //　基本設定が未決定
-            if (AppStatus.Settings == SettingType.OutSetting)
+            if (AppStatus.Settings == SettingType.Setting)
             {
                 SetMainFrame("base");
                 RibbonTabIdx = RibbonTabType.Home;
@@ -636,7 +640,7 @@ namespace LMApp.ViewModels
             }
 
             //　試合開始済み
-            if (AppStatus.GameStart == GameStartType.GameSet)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 SetMainFrame("gameSchedule");
                 RibbonTabIdx = RibbonTabType.MatchProgress;
@@ -867,7 +871,7 @@ namespace LMApp.ViewModels
                 //　通算順位表
                 case "TotalRank":
                     // The total ranking view always starts in its "All" display mode.
-                    TotalRankListSync.TotalRankDispType = TotalRankDispType.All;
+                    TotalRankListSync.TotalRankDispType = TotalRankDispType.Individual;
                     ModuleManager.LoadModule("LMAppUcLeagueTableModule");
                     RegionManager.RequestNavigate("UcArea", "UcTotalRank");
                     WindowMinWidth = 800;
@@ -902,9 +906,9 @@ namespace LMApp.ViewModels
 
             // The confirm and start buttons show only while their step is still open: base
             // settings not yet confirmed, or the game not yet started.
-            IsBtnSettingOkVisibility = idx == "base" && AppStatus.Settings == SettingType.OutSetting;
-            IsBtnPlayerSettingOkVisibility = idx == "player" && AppStatus.GameStart == GameStartType.NoGameSet;
-            IsBtnGameStartVisibility = idx == "block" && AppStatus.GameStart == GameStartType.NoGameSet;
+            IsBtnSettingOkVisibility = idx == "base" && AppStatus.Settings == SettingType.Setting;
+            IsBtnPlayerSettingOkVisibility = idx == "player" && AppStatus.GameStart == GameStartType.No;
+            IsBtnGameStartVisibility = idx == "block" && AppStatus.GameStart == GameStartType.No;
         }
 
         /// <summary>
@@ -929,12 +933,12 @@ namespace LMApp.ViewModels
                 case "result":
                 case "leagueTable":
                 case "TotalRank":
-                    return AppStatus.Settings == SettingType.InSetting &&
-                           AppStatus.GameStart == GameStartType.GameSet;
+                    return AppStatus.Settings == SettingType.Done &&
+                           AppStatus.GameStart == GameStartType.Yes;
                 case "colorSetting":
                     return true;
                 default:
-                    return AppStatus.Settings == SettingType.InSetting;
+                    return AppStatus.Settings == SettingType.Done;
             }
         }
 
@@ -972,7 +976,7 @@ namespace LMApp.ViewModels
             }
 
             //　使用セット情報の使用フラグが１つも”１”が無い場合(パターン１)
-            if (SetsuInfoMethod.GetSetsuInfo().Any(x => x.Ptn == 1 && x.UseFlag == SetsuUseFlagType.UseOn) == false)
+            if (SetsuInfoMethod.GetSetsuInfo().Any(x => x.Ptn == 1 && x.UseFlag == SetsuUseFlagType.Use) == false)
             {
                 var msg = Properties.Resources.NotSetsuSelect.StrFormat("パターン１");
                 DialogService.ShowMessageExclamation(msg, AppStatus.AppName);
@@ -981,7 +985,7 @@ namespace LMApp.ViewModels
 
             //　使用セット情報の使用フラグが１つも”１”が無い場合（パターン２）
             if (BaseInfo.Ptn2UseFlag == Ptn2UseType.Use)
-                if (SetsuInfoMethod.GetSetsuInfo().Any(x => x.Ptn == 2 && x.UseFlag == SetsuUseFlagType.UseOn) == false)
+                if (SetsuInfoMethod.GetSetsuInfo().Any(x => x.Ptn == 2 && x.UseFlag == SetsuUseFlagType.Use) == false)
                 {
                     var msg = Properties.Resources.NotSetsuSelect.StrFormat("パターン２");
                     DialogService.ShowMessageExclamation(msg, AppStatus.AppName);
@@ -1005,6 +1009,7 @@ namespace LMApp.ViewModels
                 return;
 
             //　基本情報を保存する
+            SetBaseSettingsReturn = false;
             DialogService.ShowDialogRunning(SetBaseInfo);
             // SetBaseInfo has finished here, so the field holds the result of this run.
             if (SetBaseSettingsReturn)
@@ -1012,7 +1017,7 @@ namespace LMApp.ViewModels
                 try
                 {
                     //　処理状態を”設定済み”に
-                    AppStatus.Settings = SettingType.InSetting;
+                    AppStatus.Settings = SettingType.Done;
                     // Writes the new state to the file's AppStatus table; a SQLiteException from
                     // this or the next steps shows E012 instead of the completion message.
                     AppStatusMethod.SetValue(AppStatus);
@@ -1042,7 +1047,7 @@ namespace LMApp.ViewModels
 
         private bool CanExecuteBtnSettingOkCommand()
         {
-            return BaseInfo.HasErrors == false && AppStatus.Settings == SettingType.OutSetting &&
+            return BaseInfo.HasErrors == false && AppStatus.Settings == SettingType.Setting &&
                    MainFrameIndex == "base";
         }
 
@@ -1085,9 +1090,9 @@ namespace LMApp.ViewModels
         /// </summary>
         private bool CanExecuteBtnPlaceOkCommand()
         {
-            if (AppStatus.Settings != SettingType.InSetting)
+            if (AppStatus.Settings != SettingType.Done)
                 return false;
-            if (AppStatus.GameStart != GameStartType.NoGameSet)
+            if (AppStatus.GameStart != GameStartType.No)
                 return false;
 
             return BlockInfoMethod.GetBlockInfo().Any(x => x.TeamID == Consts.TeamNotSet) == false;
@@ -1104,15 +1109,15 @@ namespace LMApp.ViewModels
         /// </summary>
         private void ExecuteBtnReSettingCommand()
         {
-            AppStatus.Settings = SettingType.OutSetting;
+            AppStatus.Settings = SettingType.Setting;
             AppStatusMethod.SetValue(AppStatus);
             SetMainFrame("base");
         }
 
         private bool CanExecuteBtnReSettingCommand()
         {
-            return AppStatus.Settings == SettingType.InSetting &&
-                   AppStatus.GameStart == GameStartType.NoGameSet;
+            return AppStatus.Settings == SettingType.Done &&
+                   AppStatus.GameStart == GameStartType.No;
         }
 
         private DelegateCommand playerDataCsvOutput;
@@ -1124,10 +1129,10 @@ namespace LMApp.ViewModels
         /// </summary>
         private void ExecutePlayerDataCsvOutput()
         {
-            using (CommonOpenFileDialog cofd = new CommonOpenFileDialog())
+            using (CommonSaveFileDialog cofd = new CommonSaveFileDialog())
             {
                 cofd.RestoreDirectory = true;
-                cofd.Filters.Add(new CommonFileDialogFilter(Properties.Resources.CsvFillterName, Properties.Resources.CsvFillter));
+                cofd.Filters.Add(new CommonFileDialogFilter(Properties.Resources.CsvFillterName, Properties.Resources.CsvFillter.Split('|').Last()));
 
                 cofd.Title = Properties.Resources.CsvFileSelectText;
 
@@ -1165,7 +1170,7 @@ namespace LMApp.ViewModels
             using (CommonOpenFileDialog cofd = new CommonOpenFileDialog())
             {
                 cofd.RestoreDirectory = true;
-                cofd.Filters.Add(new CommonFileDialogFilter(Properties.Resources.CsvFillterName, Properties.Resources.CsvFillter));
+                cofd.Filters.Add(new CommonFileDialogFilter(Properties.Resources.CsvFillterName, Properties.Resources.CsvFillter.Split('|').Last()));
 
                 cofd.Title = Properties.Resources.CsvFileSelectText;
 
@@ -1257,7 +1262,7 @@ namespace LMApp.ViewModels
             using (CommonOpenFileDialog cofd = new CommonOpenFileDialog())
             {
                 cofd.RestoreDirectory = true;
-                cofd.Filters.Add(new CommonFileDialogFilter(Properties.Resources.OpenFileDialog_Title, Properties.Resources.OpenFileDialog_Filter));
+                cofd.Filters.Add(new CommonFileDialogFilter(Properties.Resources.OpenFileDialog_Title, Properties.Resources.OpenFileDialog_Filter.Split('|').Last() + ";" + Properties.Resources.DefaultExtention));
                 cofd.Title = Properties.Resources.OpenFileDialog_Title;
 
                 if (cofd.ShowDialog() != CommonFileDialogResult.Ok)
@@ -1319,7 +1324,7 @@ namespace LMApp.ViewModels
                     //　「データファイル」をクリア
                     DbCommon.DataSource = "";
                     AppStatus.DataSource = "";
-                    AppStatus.Settings = SettingType.OutSetting;
+                    AppStatus.Settings = SettingType.Setting;
 
                     BaseInfo.GameName = "";
                     Title = AppStatus.AppName + " ";
@@ -1430,7 +1435,10 @@ namespace LMApp.ViewModels
                 return;
 
             DbConnection.Close();
+            DbCommon.DataSource = "";
             AppStatus.DataSource = "";
+            AppStatus.Settings = SettingType.Setting;
+            AppStatus.GameStart = GameStartType.No;
             SetMainFrame("blank");
             Title = AppStatus.AppName ?? "";
         }
@@ -1443,7 +1451,7 @@ namespace LMApp.ViewModels
         /// </summary>
         private void DataFileNew()
         {
-            using (CommonOpenFileDialog cofd = new CommonOpenFileDialog())
+            using (CommonSaveFileDialog cofd = new CommonSaveFileDialog())
             {
                 cofd.RestoreDirectory = true;
                 cofd.Title = Properties.Resources.SaveFileDialog_Title;
@@ -1495,12 +1503,14 @@ namespace LMApp.ViewModels
                     if (!retVal.Result)
                     {
                         Log.Error(retVal.ErrMsg);
+                        DbCommon.DataSource = AppStatus.DataSource;
                         DialogService.ShowMessageErr(retVal.ErrMsg);
                         return;
                     }
                 }
                 catch (UnauthorizedAccessException)
                 {
+                    DbCommon.DataSource = AppStatus.DataSource;
                     DialogService.ShowMessageErr("アクセス権限の無いフォルダです。別のフォルダを指定してください。");
                     return;
                 }
@@ -1551,7 +1561,7 @@ namespace LMApp.ViewModels
         }
         /// <summary>
         /// Moves filePath to the front of the recent-file list. An existing copy is removed first
-        /// so the path appears only once; when the list is longer than Consts.UsedFilesMax, the
+        /// so the path appears only once; when the list already holds Consts.UsedFilesMax paths, the
         /// oldest entry at the end is dropped before inserting. Example: [a, b, c] opened with b
         /// gives [b, a, c].
         /// </summary>
@@ -1565,9 +1575,13 @@ namespace LMApp.ViewModels
                 AppSettings.UsedFiles.FilePath.Remove(orgFile);
             orgFile = filePath;
 
-            if (AppSettings.UsedFiles.FilePath.Count > Consts.UsedFilesMax)
+            if (AppSettings.UsedFiles.FilePath.Count >= Consts.UsedFilesMax)
                 AppSettings.UsedFiles.FilePath.RemoveAt(AppSettings.UsedFiles.FilePath.Count - 1);
             AppSettings.UsedFiles.FilePath.Insert(0, orgFile);
+
+            // The menu list follows the saved list.
+            FilePathList.Clear();
+            AppSettings.UsedFiles.FilePath.ForEach(FilePathList.Add);
         }
 
         private DelegateCommand shutDown;
@@ -1633,8 +1647,8 @@ namespace LMApp.ViewModels
         /// </summary>
         private bool CanExecutePlayerSelectCommand()
         {
-            return (AppStatus.Settings == SettingType.InSetting &&
-                    AppStatus.GameStart == GameStartType.GameSet &&
+            return (AppStatus.Settings == SettingType.Done &&
+                    AppStatus.GameStart == GameStartType.Yes &&
                     AppStatus.PlayerSelectAction.ActionProc != null);
         }
 
@@ -1655,7 +1669,7 @@ namespace LMApp.ViewModels
 
         private bool CanExecutePlayerAllDeleteCommand()
         {
-            return (AppStatus.Settings == SettingType.InSetting &&
+            return (AppStatus.Settings == SettingType.Done &&
                     AppStatus.PlayerAllDeleteAction.ActionProc != null);
         }
 
@@ -1672,7 +1686,7 @@ namespace LMApp.ViewModels
 
         private bool CanExecutePlayerAutoPositionCommand()
         {
-            return (AppStatus.Settings == SettingType.InSetting &&
+            return (AppStatus.Settings == SettingType.Done &&
                     AppStatus.PlayerAutoPositionAction.ActionProc != null);
         }
 
@@ -1690,7 +1704,7 @@ namespace LMApp.ViewModels
 
         private bool CanExecutePlayerPositionAllClearCommand()
         {
-            return (AppStatus.Settings == SettingType.InSetting &&
+            return (AppStatus.Settings == SettingType.Done &&
                     AppStatus.PlayerPositionAllClearAction.ActionProc != null);
         }
 

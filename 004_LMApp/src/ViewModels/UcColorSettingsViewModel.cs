@@ -90,10 +90,9 @@ namespace LMApp.ViewModels
         /// </summary>
         private void Init()
         {
-            //AppSettingを取得
-            AppSettings = Consts.ReadSettings(Log);
-
             //各項目にAppSettingから読みだした値を設定
+            // AppSettings is the program's one instance (the one every other screen saves), so
+            // the colours edited here are not overwritten by an older copy.
             ResultWiner = AppSettings.ColorSettings.ResultWinerBackGroundColor.GetSolidColorBrush();
             // Each stored colour text becomes a brush through GetSolidColorBrush, the same
             // conversion the commands use when a colour is chosen or reset.
@@ -167,7 +166,7 @@ namespace LMApp.ViewModels
         public bool IsNavigationTarget(NavigationContext navigationContext)
         {
             // Returning false stops Prism from reusing an existing instance, so each navigation
-            // builds a fresh view model and Init rereads the saved settings.
+            // builds a fresh view model and Init reads the settings again.
             return false;
         }
 
@@ -189,7 +188,7 @@ namespace LMApp.ViewModels
             c.LeaguTableWinString = WinString;
             c.LeaguTableLoseString = LoseString;
             // Saving happens only here, so edits persist only when the view is navigated away
-            // from; the object saved is the AppSettings instance that Init reread.
+            // from; the object saved is the program's one AppSettings instance.
             Consts.SaveAppSettings(Log, AppSettings);
         }
 

@@ -21,7 +21,7 @@ namespace LMApp.ViewModels
             set { SetProperty(ref licenseNo, value); }
         }
 
-        public static string Title { get { return "ライセンス番号認証"; } }
+        public string Title { get { return "ライセンス番号認証"; } }
 
         public DialogCloseListener RequestClose { get; }
         public bool CanCloseDialog() => true;

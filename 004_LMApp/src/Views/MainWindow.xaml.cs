@@ -27,6 +27,9 @@ namespace LMApp.Views
             // The trace level is set first, so animations created while the XAML loads already use
             // it.
             InitializeComponent();
+
+            // The window's Closing is handed to the view model's WindowClose (it closes the data file).
+            Closing += (s, e) => (DataContext as ViewModels.MainWindowViewModel)?.WindowClose.Execute();
         }
     }
 }

@@ -17,7 +17,7 @@ namespace LMAppDialog.Extentions;
 /// <summary>
 /// Values sent to the UcMessage dialog under the IconType and ButtonType keys.
 /// </summary>
-public enum MsgIconType { Error, Information, Question, Exclamation }
+public enum MsgIconType { Error, Information, Question, Exclamation, None }
 public enum MsgButtonType { OK, OKCancel, YesNoCancel, YesNo }
 
 public static class DialogServiceExtensions

@@ -82,14 +82,14 @@ namespace LMAppDialog.ViewModels
                 SelectMode = parameters.GetValue<PlayerSelectType>(nameof(SelectMode));
             }
             Init();
-            // The select-all buttons are hidden only in GameStartManual, where Init limits the
+            // The select-all buttons are hidden only in One, where Init limits the
             // choice to one player.
-            IsAllSelectVisible = SelectMode != PlayerSelectType.GameStartManual;
+            IsAllSelectVisible = SelectMode != PlayerSelectType.One;
         }
         /// <summary>
-        /// In Normal mode Init only loads the roster and removes nobody.
+        /// In NoType mode Init only loads the roster and removes nobody.
         /// </summary>
-        PlayerSelectType SelectMode { get; set; } = PlayerSelectType.Normal;
+        PlayerSelectType SelectMode { get; set; } = PlayerSelectType.NoType;
         #region Internal Methods
         private void Init()
         {
@@ -98,7 +98,7 @@ namespace LMAppDialog.ViewModels
                 // A new collection replaces the old one on every call, so a repeated Init from the
                 // filter command discards earlier removals.
                 PlayerDatas = new ObservableCollection<IPlayerInfo>(PlayerInfoMethod.GetPlayerInfos());
-                if (SelectMode == PlayerSelectType.GameStartManual)
+                if (SelectMode == PlayerSelectType.One)
                 {
                     FillterVisibility = true;
                     SelectMax = 1;
@@ -106,7 +106,7 @@ namespace LMAppDialog.ViewModels
                     // query resumes with ConfigureAwait(false), so it does not need this thread to
                     // finish.
                     Task<ObservableCollection<IVsList>> task = GetVsListGameStart();
-                    task.Wait();
+                    task.GetAwaiter().GetResult();
                     // Both sides of each started match lose all their team members, so nobody
                     // already playing can be picked.
                     foreach (IVsList vsList in task.Result)
@@ -115,27 +115,27 @@ namespace LMAppDialog.ViewModels
                         PlayerDataRemove(vsList.RightTeamID);
                     }
                 }
-                else if (SelectMode == PlayerSelectType.Transposition)
+                else if (SelectMode == PlayerSelectType.AutoSet)
                 {
                     ObservableCollection<ITeamInfo> teamInfos = new(TeamInfoMethod.GetTeamInfos());
 
                     List<IBlockInfo> blockInfos = BlockInfoMethod.GetBlockInfo().ToList();
                     // Block entries whose TeamID is not TeamNotSet are already placed; the
-                    // matching player is found by comparing PlayerID with that TeamID, and First
-                    // throws if the roster has no such player.
+                    // matching player is found by comparing PlayerID with that TeamID; an ID that
+                    // the roster lacks removes nothing.
                     foreach (IBlockInfo blockInfo in blockInfos.Where(x => x.TeamID != Consts.TeamNotSet))
                     {
-                        PlayerDatas.Remove(PlayerDatas.First(x => x.PlayerID == blockInfo.TeamID));
+                        PlayerDatas.Remove(PlayerDatas.FirstOrDefault(x => x.PlayerID == blockInfo.TeamID));
                     }
                     // With playoffs, players whose team is not a playoff target are removed as
                     // well; ToArray walks a snapshot of the team list.
-                    if (BaseInfo.Playoff == PlayoffType.Exists)
+                    if (BaseInfo.Playoff == PlayoffType.Yes)
                     {
                         foreach (ITeamInfo teamInfo in teamInfos.ToArray())
                         {
-                            if (teamInfo.Playoff != PlayoffTarget.On)
+                            if (teamInfo.Playoff != PlayoffTarget.Target)
                             {
-                                PlayerDatas.Remove(PlayerDatas.First(x => x.PlayerID == teamInfo.TeamID));
+                                PlayerDatas.Remove(PlayerDatas.FirstOrDefault(x => x.PlayerID == teamInfo.TeamID));
                             }
                         }
                     }
@@ -152,14 +152,14 @@ namespace LMAppDialog.ViewModels
             }
         }
         /// <summary>
-        /// Removes every member of the given team from PlayerDatas; First throws if a member is not
-        /// in the list.
+        /// Removes every member of the given team from PlayerDatas; a member not in the list is
+        /// skipped.
         /// </summary>
         private void PlayerDataRemove(int teamID)
         {
             foreach (ITeamMemberInfo memberInfo in TeamMemberInfoMethod.GetTeamMemberInfos(teamID))
             {
-                PlayerDatas.Remove(PlayerDatas.First(x => x.PlayerID == memberInfo.PlayerID));
+                PlayerDatas.Remove(PlayerDatas.FirstOrDefault(x => x.PlayerID == memberInfo.PlayerID));
             }
         }
         private async Task<ObservableCollection<IVsList>> GetVsListGameStart()
@@ -168,7 +168,7 @@ namespace LMAppDialog.ViewModels
             {
                 // Runs the query on the thread pool and keeps only Started matches;
                 // ConfigureAwait(false) lets it finish while Init blocks in Wait.
-                return new ObservableCollection<IVsList>(await Task.Run(() => VsListMethod.GetVsList().Where(x => x.Status == StatusType.Started).ToList())
+                return new ObservableCollection<IVsList>(await Task.Run(() => VsListMethod.GetVsList().Where(x => x.Status == StatusType.GameStart).ToList())
                                                               .ConfigureAwait(false));
             }
             catch (Exception ex)
@@ -205,7 +205,7 @@ namespace LMAppDialog.ViewModels
         /// </summary>
         public List<string> FillterItemList { get; } =
         [
-            "（全て）", "性（かな）", "名（かな）", "性（漢字）", "名（漢字）", "都道府県"
+            "（全て）", "姓（漢字）", "名（漢字）", "姓（かな）", "名（かな）", "都道府県"
         ];
         public int FillterItemSelectedIndex
         {
@@ -375,19 +375,19 @@ namespace LMAppDialog.ViewModels
             switch (FillterItemSelectedIndex)
             {
                 case 1:
-                    // 性（かな）
+                    // 姓（漢字）
                     fillterData = PlayerDatas.Where(x => StringJudg(FillterType, x.LastNameJ) == false);
                     break;
                 case 2:
-                    // 名（かな）
+                    // 名（漢字）
                     fillterData = PlayerDatas.Where(x => StringJudg(FillterType, x.FirstNameJ) == false);
                     break;
                 case 3:
-                    // 性（漢字）
+                    // 姓（かな）
                     fillterData = PlayerDatas.Where(x => StringJudg(FillterType, x.LastNameK) == false);
                     break;
                 case 4:
-                    // 名（漢字）
+                    // 名（かな）
                     fillterData = PlayerDatas.Where(x => StringJudg(FillterType, x.FirstNameK) == false);
                     break;
                 case 5:

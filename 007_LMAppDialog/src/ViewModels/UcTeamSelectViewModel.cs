@@ -122,8 +122,8 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
     /// </summary>
     public List<string> FillterItemList { get; } = new List<string>
     {
-        "選択中",
-        "未選択",
+        "（全て）",
+        "チーム名",
     };
 
     private int fillterItemSelectedIndex;
@@ -224,7 +224,7 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
         Init();
 
         // Select-all is hidden in match mode, where only one team may be returned.
-        IsAllSelectVisible = SelectMode != PlayerSelectType.PlayVsListSelect; 
+        IsAllSelectVisible = SelectMode != PlayerSelectType.One; 
     }
 
     private void Init()
@@ -233,7 +233,7 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
         {
             switch (SelectMode)
             {
-                case PlayerSelectType.PlayVsListSelect:
+                case PlayerSelectType.One:
                     {
                         TeamDatas = new(TeamInfoMethod.GetTeamInfos());
                         FillterVisibility = true;
@@ -242,15 +242,15 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
                         // Wait blocks until the started-game list is read. Every team on either
                         // side of a started match is then removed, so a team already playing
                         // cannot be picked.
-                        ret.Wait();
+                        ret.GetAwaiter().GetResult();
                         foreach (var vslist in ret.Result)
                         {
-                            TeamDatas.Remove(TeamInfoMethod.GetTeamInfo(vslist.LeftTeamID));
-                            TeamDatas.Remove(TeamInfoMethod.GetTeamInfo(vslist.RightTeamID));
+                            TeamDatas.Remove(TeamDatas.FirstOrDefault(x => x.TeamID == vslist.LeftTeamID));
+                            TeamDatas.Remove(TeamDatas.FirstOrDefault(x => x.TeamID == vslist.RightTeamID));
                         }
                         break;
                     }
-                case PlayerSelectType.BlockSelect:
+                case PlayerSelectType.AutoSet:
                     {
                         TeamDatas = new(TeamInfoMethod.GetTeamInfos());
                         // Teams already assigned to a block are removed. The block list is kept
@@ -260,13 +260,13 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
                         {
                             TeamDatas.Remove(TeamDatas.FirstOrDefault(x => x.TeamID == blockInfo.TeamID));
                         }
-                        // When the league runs without a playoff, only teams flagged as playoff
-                        // targets stay in the list.
-                        if (BaseInfo.Playoff == PlayoffType.NonPlayoff)
+                        // When the league has a playoff, only teams flagged as playoff targets
+                        // stay in the list.
+                        if (BaseInfo.Playoff == PlayoffType.Yes)
                         {
                             foreach (var teamData in TeamDatas.ToArray())
                             {
-                                if (teamData.Playoff != PlayoffTarget.TargetPlayoff)
+                                if (teamData.Playoff != PlayoffTarget.Target)
                                 {
                                     TeamDatas.Remove(teamData);
                                 }
@@ -438,8 +438,8 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
         return ret;
     }
     /// <summary>
-    /// Reads the match list on a thread-pool thread, keeps matches with status GameStart and
-    /// resumes on the captured context. Failures are logged and rethrown to the caller.
+    /// Reads the match list on a thread-pool thread and keeps matches with status GameStart; it
+    /// does not resume on the UI thread, which Init's Wait blocks. Failures are logged and rethrown.
     /// </summary>
     private async Task<ObservableCollection<IVsList>> GetVsListGameStart()
     {
@@ -449,7 +449,7 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
                 await Task.Run(() => VsListMethod.GetVsList()
                     .Where(x => x.Status == StatusType.GameStart)
                     .ToList())
-                .ConfigureAwait(true));
+                .ConfigureAwait(false));
         }
         catch (Exception e)
         {

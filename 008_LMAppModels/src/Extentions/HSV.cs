@@ -79,4 +79,9 @@ namespace LMAppModels.Extentions
             return new HSV(hue, saturation, value);
         }
     }
+
+    public static class HSVExtentions
+    {
+        public static HSV Color2HSV(this Color color) => HSV.Color2HSV(color);
+    }
 }

@@ -19,9 +19,9 @@ namespace LMAppModels.Extentions
             for (int i = 0; i < list.Count; i++)
             {
                 T tmp = list[i];
-                // Swaps each item with any position, which shuffles the list in place and returns
-                // the same list.
-                int ranNum = ran.Next(0, list.Count);
+                // Swaps each item with one at or after it (Fisher-Yates), which shuffles the list
+                // in place without bias and returns the same list.
+                int ranNum = ran.Next(i, list.Count);
                 list[i] = list[ranNum];
                 list[ranNum] = tmp;
             }

@@ -31,7 +31,7 @@ namespace LMAppModels.Models
         /// クラス名
         /// </summary>
         [Required(ErrorMessage = "クラス名を入力してください。")]
-        [CustomValidation(typeof(IClassInfo), "LankValidation")]
+        [CustomValidation(typeof(ClassInfo), "LankValidation")]
         public string ClassName
         {
             get { return className; }
@@ -48,7 +48,7 @@ namespace LMAppModels.Models
         /// ポイント
         /// </summary>
         [Required(ErrorMessage = "ポイントを入力してください。")]
-        [CustomValidation(typeof(IClassInfo), "PointValidation")]
+        [CustomValidation(typeof(ClassInfo), "PointValidation")]
         public int Point
         {
             get { return point; }

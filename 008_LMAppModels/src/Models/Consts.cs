@@ -128,9 +128,8 @@ namespace LMAppModels.Models
             }
             else if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
             {
-                // When XDG_DATA_HOME is set it is returned as it is, with no app folder added;
-                // only the HOME fallback appends one.
-                dirpath = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+                // XDG_DATA_HOME, or ~/.local/share when it is unset, gets the app folder added.
+                dirpath = Environment.GetEnvironmentVariable("XDG_DATA_HOME") is string xdg ? Path.Combine(xdg, "M.Dallanex.Soft") : null;
                 if (dirpath == null)
                 {
                     dirpath = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".local", "share", "M.Dallanex.Soft");

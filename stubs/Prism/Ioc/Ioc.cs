@@ -4,6 +4,7 @@ namespace Prism.Ioc
     public interface IContainerProvider
     {
         object Resolve(Type type);
+        object Resolve(Type type, string name);
     }
 
     public interface IContainerRegistry

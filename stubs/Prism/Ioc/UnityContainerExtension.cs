@@ -22,6 +22,8 @@ namespace Prism.Unity
 
         public object Resolve(Type type) => Instance.Resolve(type);
 
+        public object Resolve(Type type, string name) => Instance.Resolve(type, name);
+
         public IContainerRegistry RegisterInstance(Type type, object instance)
         {
             Instance.RegisterInstance(type, instance);

@@ -323,7 +323,7 @@ namespace LMAppModels.Models.Database
                 SQLiteConnection.CreateFile(path);  // 新規DBの作成
                 SetPassword(DbCommon);  // 新規DBにパスワードを設定する
                 ExecQuery(createTable);
-                return (true , Resources.DataFileCreateInfo);
+                return (true , string.Format(Resources.DataFileCreateInfo, path));
             }
             catch (SQLiteException e)
             {
@@ -347,7 +347,7 @@ namespace LMAppModels.Models.Database
             try
             {
                 ExecQuery(alterTable);
-                return (true, Resources.DataFileAlterInfo);
+                return (true, string.Format(Resources.DataFileAlterInfo, DbCommon.DataSource));
             }
             catch (SQLiteException e)
             {

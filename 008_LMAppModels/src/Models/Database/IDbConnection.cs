@@ -20,9 +20,9 @@ namespace LMAppModels.Models.Database
         /// <summary>SQLを実行し、影響を受けた行数を取得する</summary>
         int ExecQuery(string sql, SQLiteParameter[] parameters);
         /// <summary>DBファイルを作成する</summary>
-        (bool success, string? error) DbCreate(string path, string createTable);
+        (bool Result, string ErrMsg) DbCreate(string path, string createTable);
         /// <summary>DB構成を更新する</summary>
-        (bool success, string? error) DbAlter(string alterTable);
+        (bool Result, string ErrMsg) DbAlter(string alterTable);
 
         /// <summary>トランザクションを開始する</summary>
         void BeginTransaction();

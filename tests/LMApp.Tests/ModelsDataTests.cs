@@ -1,0 +1,278 @@
+// Data jobs of LMAppModels (008) on a data file made from the schema script.
+using System.Collections.ObjectModel;
+using LMApp.Models;
+using LMAppModels;
+using LMAppModels.Methods;
+using LMAppModels.Models;
+using LMAppModels.Models.Database;
+using Xunit;
+
+namespace LMApp.Tests;
+
+public class ModelsDataTests
+{
+    [Fact]
+    public void AppStatusAndBaseInfo_AreSavedAndReadBack()
+    {
+        using var data = new TestData();
+        Assert.Equal($"データベースを新規作成しました。{data.DataFile}", data.CreateMessage);
+
+        // A new file holds the defaults the code relies on.
+        var appStatus = data.Resolve<IAppStatus>();
+        var baseInfo = data.Resolve<IBaseInfo>();
+        Assert.Equal((GameStartType.No, SettingType.Setting), (appStatus.GameStart, appStatus.Settings));
+        Assert.Equal((1, 0, "TNo"), (baseInfo.MemberNum, baseInfo.WinPoint, baseInfo.TablePrefix));
+
+        appStatus.GameStart = GameStartType.Yes;
+        appStatus.Settings = SettingType.Done;
+        data.Resolve<IAppStatusMethod>().SetValue(appStatus);
+        baseInfo.GameName = "春季大会";
+        baseInfo.HoleName = "市民体育館";
+        baseInfo.FromDay = new DateTime(2024, 4, 1);
+        baseInfo.ToDay = new DateTime(2024, 4, 2);
+        baseInfo.GameType = GameType.Team;
+        baseInfo.MemberNum = 3;
+        baseInfo.BlockNameType = BlockNameType.Numeric;
+        baseInfo.Ptn2UseFlag = Ptn2UseType.Use;
+        baseInfo.UseClass = UseClassType.Use;
+        baseInfo.RankingPtn = RankingType.WinRate;
+        baseInfo.Playoff = PlayoffType.Yes;
+        baseInfo.GameMemo = "メモ";
+        baseInfo.WinPoint = 11;
+        baseInfo.TablePrefix = "卓";
+        data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
+
+        appStatus.GameStart = GameStartType.No;
+        baseInfo.GameName = "";
+        baseInfo.WinPoint = 0;
+        data.Resolve<IAppStatusMethod>().GetValue(appStatus);
+        data.Resolve<IBaseInfoMethod>().GetBaseInfo(baseInfo);
+
+        Assert.Equal((GameStartType.Yes, SettingType.Done), (appStatus.GameStart, appStatus.Settings));
+        Assert.Equal(("春季大会", "市民体育館", new DateTime(2024, 4, 1), new DateTime(2024, 4, 2)),
+            (baseInfo.GameName, baseInfo.HoleName, baseInfo.FromDay, baseInfo.ToDay));
+        Assert.Equal((GameType.Team, 3, BlockNameType.Numeric, Ptn2UseType.Use, UseClassType.Use, RankingType.WinRate, PlayoffType.Yes),
+            (baseInfo.GameType, baseInfo.MemberNum, baseInfo.BlockNameType, baseInfo.Ptn2UseFlag, baseInfo.UseClass, baseInfo.RankingPtn, baseInfo.Playoff));
+        Assert.Equal(("メモ", 11, "卓"), (baseInfo.GameMemo, baseInfo.WinPoint, baseInfo.TablePrefix));
+    }
+
+    [Fact]
+    public void OlderDataFile_IsBroughtToTheCurrentVersionOnce()
+    {
+        using var data = new TestData();
+        var db = data.Resolve<IDbConnection>();
+        db.ExecQuery("drop table PlayerLank; update Version set DbVersion = '2.0';");
+        var version = data.Resolve<IVersionMethod>();
+        Assert.True(version.DbVersionCheckBefore(Consts.DbVersion));
+
+        var (ok, msg) = db.DbAlter(File.ReadAllText(TestData.ScriptPath("LM-App-TableAlter.sql")));
+
+        Assert.True(ok, msg);
+        Assert.EndsWith($"（{data.DataFile}）", msg);
+        Assert.Equal(Consts.DbVersion, version.GetVersion().DbVersion);
+        Assert.False(version.DbVersionCheckBefore(Consts.DbVersion));
+        Assert.Empty(data.Resolve<IPlayerLankMethod>().GetPlayerLank());
+    }
+
+    [Fact]
+    public void PlayerClassesAndHomes_AreSavedReadAndDeleted()
+    {
+        using var data = new TestData();
+        var lankMethod = data.Resolve<IPlayerLankMethod>();
+        var lanks = new ObservableCollection<IPlayerLank>();
+        foreach (var (name, point) in new[] { ("一般", 1), ("シニア", 2) })
+        {
+            var lank = data.Resolve<IPlayerLank>();
+            lank.ClassName = name;
+            lank.Point = point;
+            lanks.Add(lank);
+        }
+        lankMethod.SaveValue(lanks);
+
+        var read = lankMethod.GetPlayerLank();
+        Assert.Equal(new[] { (1, "一般", (int?)1), (2, "シニア", 2) }, read.Select(x => (x.ID, x.ClassName, x.Point)));
+        Assert.True(lankMethod.DeleteValue(read[0]));
+        Assert.Equal(new[] { 2 }, lankMethod.GetPlayerLank().Select(x => x.ID));
+        lankMethod.SaveValue(lankMethod.GetPlayerLank());
+        Assert.Equal(new[] { (1, "シニア") }, lankMethod.GetPlayerLank().Select(x => (x.ID, x.ClassName)));
+
+        var homeMethod = data.Resolve<IHomeInfoMethod>();
+        Assert.Equal(new[] { (0, "[不在の団体]") }, homeMethod.GetHomeInfo().Select(x => (x.HomeID, x.HomeName)));
+        var home = data.Resolve<IHomeInfo>();
+        home.HomeID = 1;
+        home.HomeName = "東京クラブ";
+        home.HomeNameKana = "とうきょうくらぶ";
+        home.DispOrder = 2;
+        homeMethod.SaveValue(home);
+        home.HomeName = "東京";
+        homeMethod.SaveValue(home);
+
+        var saved = homeMethod.GetHomeInfo(1);
+        Assert.Equal(("東京", "とうきょうくらぶ", (int?)2), (saved.HomeName, saved.HomeNameKana, saved.DispOrder));
+        Assert.Equal(2, homeMethod.GetHomeInfo().Count);
+        homeMethod.DeleteValue(saved);
+        Assert.Equal(new[] { 0 }, homeMethod.GetHomeInfo().Select(x => x.HomeID));
+    }
+
+    [Theory]
+    [InlineData(GameType.Individual, 1)]
+    [InlineData(GameType.Team, 3)]
+    public void GameInit_BuildsBlocksTeamsAndMembersFromTheSavedSettings(GameType gameType, int slotsPerTeam)
+    {
+        using var data = new TestData();
+        var baseInfo = data.Resolve<IBaseInfo>();
+        baseInfo.GameType = gameType;
+        baseInfo.MemberNum = 3;
+        baseInfo.Ptn2UseFlag = Ptn2UseType.Use;
+        data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
+        var blockSettingMethod = data.Resolve<IBlockSettingMethod>();
+        var settings = blockSettingMethod.GetBlockSettings();
+        (settings[0].BlockNum, settings[0].TeamNum) = (2, 3);
+        (settings[1].BlockNum, settings[1].TeamNum) = (1, 4);
+        settings.ForEach(blockSettingMethod.SaveValue);
+        var player = data.Resolve<IPlayerInfo>();
+        player.PlayerID = 1;
+        data.Resolve<IPlayerInfoMethod>().SaveValue(player);
+
+        Assert.True(data.Resolve<IGameInit>().GameInitRtn());
+
+        var blocks = data.Resolve<IBlockInfoMethod>().GetBlockInfo();
+        Assert.Equal(new[] { (1, 1, 1), (1, 2, 1), (1, 3, 1), (2, 1, 1), (2, 2, 1), (2, 3, 1), (3, 1, 2), (3, 2, 2), (3, 3, 2), (3, 4, 2) },
+            blocks.Select(x => (x.BlockID, x.OrderNum, x.Ptn)));
+        Assert.All(blocks, x => Assert.Equal(0, x.TeamID));
+        Assert.Equal(new[] { (1, 1, "A"), (2, 2, "B"), (3, 3, "C") },
+            data.Resolve<IBlockNameInfoMethod>().GetBlockNames().Select(x => (x.BlockID, x.BlockNameNumeric, x.BlockNameText)));
+        Assert.Equal(Enumerable.Range(1, 10), data.Resolve<ITeamInfoMethod>().GetTeamInfos().Select(x => x.TeamID));
+        var members = data.Resolve<ITeamMemberInfoMethod>().GetTeamMemberInfos();
+        Assert.Equal(10 * slotsPerTeam, members.Count);
+        Assert.Equal(Enumerable.Range(1, slotsPerTeam), members.Where(x => x.TeamID == 10).Select(x => x.OrderNum));
+        Assert.Equal(0, data.Resolve<IPlayerInfoMethod>().PlayerCount());
+    }
+
+    /// <summary>Round robin of 3: each setsu has one pairing of block slots, the third slot rests.</summary>
+    private static VsMatchInfo ThreeTeamRoundRobin() => new()
+    {
+        VsMatch = new VsMatch
+        {
+            NumPeople = [new NumberOfPeople
+            {
+                Num = 3,
+                SetsuList = [
+                    new Setsu { ID = 1, NoList = [new No { Player1 = 1, Player2 = 2 }] },
+                    new Setsu { ID = 2, NoList = [new No { Player1 = 2, Player2 = 3 }] },
+                    new Setsu { ID = 3, NoList = [new No { Player1 = 3, Player2 = 1 }] }],
+            }],
+        },
+    };
+
+    [Fact]
+    public void MatchListResultsAndLeagueTable_ForATeamGame()
+    {
+        using var data = new TestData(ThreeTeamRoundRobin());
+        var baseInfo = data.Resolve<IBaseInfo>();
+        baseInfo.GameType = GameType.Team;
+        baseInfo.MemberNum = 2;
+        data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
+        var setsuMethod = data.Resolve<ISetsuInfoMethod>();
+        foreach (var setsu in setsuMethod.GetSetsuInfo().Where(x => x.Ptn == 1 && x.Setsu <= 3))
+        {
+            setsu.UseFlag = SetsuUseFlagType.Use;
+            setsuMethod.SaveValue(setsu);
+        }
+        Assert.True(data.Resolve<IGameInit>().GameInitRtn());
+
+        // Teams T1..T3 with players (team-1)*2+order; block slot k holds team k%3+1.
+        for (int team = 1; team <= 3; team++)
+        {
+            var teamInfo = data.Resolve<ITeamInfo>();
+            teamInfo.TeamID = team;
+            teamInfo.TeamName = $"T{team}";
+            data.Resolve<ITeamInfoMethod>().SaveValue(teamInfo);
+            for (int order = 1; order <= 2; order++)
+            {
+                var player = data.Resolve<IPlayerInfo>();
+                player.PlayerID = (team - 1) * 2 + order;
+                player.LastNameJ = $"T{team}";
+                player.FirstNameJ = $"m{order}";
+                data.Resolve<IPlayerInfoMethod>().SaveValue(player);
+                var member = data.Resolve<ITeamMemberInfo>();
+                (member.TeamID, member.OrderNum, member.PlayerID) = (team, order, player.PlayerID);
+                data.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
+            }
+        }
+        foreach (var slot in data.Resolve<IBlockInfoMethod>().GetBlockInfo())
+        {
+            slot.TeamID = slot.OrderNum % 3 + 1;
+            data.Resolve<IBlockInfoMethod>().SaveValue(slot);
+        }
+
+        // As GameStart does: the match list, then two result rows per game.
+        var vsListMethod = data.Resolve<IVsListMethod>();
+        vsListMethod.Init(baseInfo, data.Resolve<IBlockSettingMethod>().GetBlockSettings(), data.Resolve<VsMatchInfo>().VsMatch, setsuMethod.GetSetsuInfo());
+        data.Resolve<IVsResultMethod>().Init(vsListMethod.GetVsList());
+
+        var games = vsListMethod.GetVsList(1);
+        Assert.Equal(new[] { (1, 1, 2, 3, 1), (1, 2, 2, 3, 2), (2, 3, 3, 1, 1), (2, 4, 3, 1, 2), (3, 5, 1, 2, 1), (3, 6, 1, 2, 2) },
+            games.Select(x => (x.SetsuNo, x.GameNo, x.LeftTeamID, x.RightTeamID, x.OrderInTeam)));
+        Assert.Equal((4, 6), (games[1].LeftResult.PlayerID, games[1].RightResult.PlayerID));
+
+        // T2 beats T3 2-0, T3 and T1 split 1-1, T1 beats T2 2-0.
+        int[][] points = [[11, 5], [11, 7], [11, 9], [8, 11], [11, 3], [11, 6]];
+        foreach (var (game, score) in games.Zip(points))
+        {
+            game.Status = StatusType.GameEnd;
+            vsListMethod.SaveValue(game);
+            (game.LeftResult.Point, game.RightResult.Point) = (score[0], score[1]);
+            (game.LeftResult.Result, game.RightResult.Result) = score[0] > score[1] ? (ResultType.Win, ResultType.Lose) : (ResultType.Lose, ResultType.Win);
+            data.Resolve<IVsResultMethod>().SaveValue(game.LeftResult);
+            data.Resolve<IVsResultMethod>().SaveValue(game.RightResult);
+        }
+
+        var league = data.Resolve<IGetLeagueTable>();
+        var teams = league.GetDetail(1).OrderBy(x => x.Rank);
+        Assert.Equal(new[] { ("T1", 1, 1, 0, 42, 28), ("T2", 2, 1, 1, 31, 34), ("T3", 3, 0, 1, 31, 42) },
+            teams.Select(x => (x.PlayerName, x.Rank, x.WinCount, x.LoseCount, x.WinPoint, x.LosePoint)));
+
+        // First members: one win each, so points decide.
+        var firsts = league.GetDetail(1, 1).OrderBy(x => x.Rank);
+        Assert.Equal(new[] { ("T1 m1", 1, 20), ("T3 m1", 2, 16), ("T2 m1", 3, 14) },
+            firsts.Select(x => (x.PlayerName, x.Rank, x.WinPoint)));
+    }
+
+    [Fact]
+    public void Validation_OfBaseInfoBlockSettingAndClasses()
+    {
+        using var data = new TestData();
+        var baseInfo = data.Resolve<IBaseInfo>();
+        foreach (var (winPoint, valid) in new[] { ((int?)0, true), (-1, false), (null, false), (15, true) })
+        {
+            baseInfo.WinPoint = winPoint;
+            Assert.Equal(!valid, baseInfo.HasErrors);
+        }
+
+        // Without a licence: up to 2 blocks and 5 teams.
+        var setting = data.Resolve<IBlockSetting>();
+        string Error(string property) => setting.GetErrors(property).Cast<string>().SingleOrDefault() ?? "";
+        foreach (var (blocks, error) in new[] { (2, ""), (3, "E010"), (0, "ブロック名を入力してください。"), (27, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。") })
+        {
+            setting.BlockNum = blocks;
+            Assert.Equal(error, Error(nameof(IBlockSetting.BlockNum)));
+        }
+        foreach (var (teams, error) in new[] { (5, ""), (6, "E011"), (2, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。"), (16, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。") })
+        {
+            setting.TeamNum = teams;
+            Assert.Equal(error, Error(nameof(IBlockSetting.TeamNum)));
+        }
+        data.Resolve<IAppStatus>().AuthenticationStatus = true;
+        (setting.BlockNum, setting.TeamNum) = (26, 15);
+        Assert.False(setting.HasErrors);
+
+        var classInfo = (ClassInfo)data.Resolve<IClassInfo>();
+        classInfo.LankCheckFunc = (name, id) => name != "一般";
+        classInfo.ClassName = "一般";
+        classInfo.Point = 0;
+        classInfo.ValidateProperties();
+        Assert.Equal(new[] { "クラスが重複しています。" }, classInfo.GetErrors(nameof(ClassInfo.ClassName)).Cast<string>());
+        Assert.Equal(new[] { "1以上の値を入力してください。" }, classInfo.GetErrors(nameof(ClassInfo.Point)).Cast<string>());
+    }
+}
