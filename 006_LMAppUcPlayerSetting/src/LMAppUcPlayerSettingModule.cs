@@ -2,19 +2,26 @@ using Prism.Ioc;
 using Prism.Modularity;
 using LMAppUcPlayerSetting.ViewModels;
 using LMAppUcPlayerSetting.Views;
-using Prism.Regions;
+using Prism.Navigation.Regions;
 using LMAppModels.Models;
 
 namespace LMAppUcPlayerSetting
 {
     /// <summary>
-    /// Only OnInitialized is shown, so loading this module adds no views, regions or services.
+    /// Registers the two player entry screens MainWindowViewModel navigates to; the team grid
+    /// (UcTeamRegist) is part of UcTeamPlayerRegist.
     /// </summary>
     public class LMAppUcPlayerSettingModule : IModule
     {
 
         public void OnInitialized(IContainerProvider containerProvider)
         {
+        }
+
+        public void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<UcIndividualPlayerRegist>();
+            containerRegistry.RegisterForNavigation<UcTeamPlayerRegist>();
         }
     }
 }

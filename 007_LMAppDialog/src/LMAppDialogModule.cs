@@ -1,5 +1,5 @@
 /*
- * Registers this module's dialogs with Prism: one custom window that hosts the dialogs, six view
+ * Registers this module's dialogs with Prism: one custom window that hosts the dialogs, eight view
  * and view-model pairs, and one view registered on its own. OnInitialized does nothing, so all
  * setup happens in RegisterTypes.
  */
@@ -30,6 +30,8 @@ namespace LMAppDialog
             containerRegistry.RegisterDialog<UcPlayerSelect, UcPlayerSelectViewModel>();
             containerRegistry.RegisterDialog<UcTeamSelect, UcTeamSelectViewModel>();
             containerRegistry.RegisterDialog<UcColorSelect, UcColorSelectViewModel>();
+            containerRegistry.RegisterDialog<UcPlayerInfo, UcPlayerInfoViewModel>();
+            containerRegistry.RegisterDialog<UcTeamInfo, UcTeamInfoViewModel>();
             // No view model type is given here, so this view's data context must come from
             // convention or from the view itself.
             containerRegistry.RegisterDialog<UcMatchProgressCardFormatItemDetail>();

@@ -10,7 +10,6 @@ using LMAppModels.Syncs;
 using log4net;
 using Prism.Ioc;
 using Prism.Unity;
-using System.Runtime.CompilerServices;
 
 namespace LMApp.Tests;
 

@@ -6,13 +6,14 @@
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using Unity;
 
 namespace LMAppUcBlockSetting.Methods
 {
-    public class GetBlockInfo : IGetBlockInfo
+    public partial class GetBlockInfo : IGetBlockInfo
     {
         #region プロパティ
         [Dependency]
@@ -33,9 +34,13 @@ namespace LMAppUcBlockSetting.Methods
         #endregion プロパティ
 
         #region メソッド
+        /// <summary>
+        /// Loads the block's entries and fills each with its team, that team's members and each
+        /// member's player. BlockID 0 stands for all blocks (as in BlockNameInfo).
+        /// </summary>
         public ObservableCollection<IBlockInfo> GetValue(int blockID)
         {
-            ObservableCollection<IBlockInfo> retList = new ObservableCollection<IBlockInfo>(BlockInfoMethod!.GetBlockInfo(blockID));
+            ObservableCollection<IBlockInfo> retList = new ObservableCollection<IBlockInfo>(blockID == 0 ? BlockInfoMethod!.GetBlockInfo() : BlockInfoMethod!.GetBlockInfo(blockID));
             foreach (IBlockInfo blockInfo in retList)
             {
                 blockInfo.TeamInfo = TeamInfoMethod!.GetTeamInfo(blockInfo.TeamID);
@@ -58,6 +63,10 @@ namespace LMAppUcBlockSetting.Methods
             }
             return retList;
         }
+        /// <summary>
+        /// Any property change on a loaded entry calls PropertyChangeAction, which must be set
+        /// before an entry changes.
+        /// </summary>
         private void PropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
             PropertyChangeAction!.Invoke();

@@ -8,7 +8,7 @@ using Unity;
 
 namespace LMAppUcBlockSetting.Methods
 {
-    public class GetBlockName : IGetBlockName
+    public partial class GetBlockName : IGetBlockName
     {
         #region プロパティ
         [Dependency]
@@ -18,13 +18,17 @@ namespace LMAppUcBlockSetting.Methods
         #endregion プロパティ
 
         #region メソッド
+        /// <summary>
+        /// Returns the text form of the block name when BlockNameType is Alphabet, otherwise the
+        /// numeric form.
+        /// </summary>
         public string GetValue(int blockID)
         {
             IBlockNameInfo blockNameInfo = BlockNameInfoMethod!.GetBlockName(blockID);
             string info;
             // Uses the Disp variants of the name, while the list view models build positions from
             // BlockNameText and BlockNameNumeric.
-            if (BaseInfo!.BlockNameType == BlockNameType.TEXT)
+            if (BaseInfo!.BlockNameType == BlockNameType.Alphabet)
                 info = blockNameInfo.BlockNameTextDisp;
             else
             info = blockNameInfo.BlockNameNumericDisp; 

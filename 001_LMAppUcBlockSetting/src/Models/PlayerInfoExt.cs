@@ -7,7 +7,10 @@ using LMAppModels.Models;
 
 namespace LMAppUcBlockSetting.Models
 {
-    public class PlayerInfoExt : PlayerInfo, IPlayerInfoExt
+    /// <summary>
+    /// Player with the block ID, order number and position text attached for block views.
+    /// </summary>
+    public partial class PlayerInfoExt : PlayerInfo, IPlayerInfoExt
     {
         #region Prop Defs
         private int? blockId = null;

@@ -7,7 +7,10 @@ using LMAppModels.Models;
 
 namespace LMAppUcBlockSetting.Models
 {
-    internal class TeamInfoExt : TeamInfo, ITeamInfoExt
+    /// <summary>
+    /// Team with the block ID, order number and position text attached; null means not placed.
+    /// </summary>
+    internal partial class TeamInfoExt : TeamInfo, ITeamInfoExt
     {
         #region Prop Defs
         private int? blockId = null;

@@ -9,7 +9,7 @@ namespace LMAppUcBlockSetting.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    internal partial class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -48,8 +48,7 @@ namespace LMAppUcBlockSetting.Properties {
         }
         
         /// <summary>
-        ///   個人Dで自動でブロックを一列に設定できません。
-        ///（予選・決勝順位枠設定画面で設定を行ってください。） に類似したローカライズされた文字列を検索します。
+        ///   自動振分処理後、対象に配置されていない選手がいるので、手動で配置してください。 に類似しているローカライズされた文字列を検索します。
         /// </summary>
         internal static string AutoSetError {
             get {

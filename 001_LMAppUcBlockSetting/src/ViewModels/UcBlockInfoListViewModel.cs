@@ -3,19 +3,18 @@
  * app-wide clear and auto-fill actions in step with them. Dependencies arrive by property
  * injection. Initialize then resolves the name and slot readers, loads the list and decides which
  * of the two actions are enabled. Picking a row copies its block, order and team into
- * BlockInfoSelectSync and flags it as Other, which other views watch. A later Update status on
- * that object, or an Other status on BlockSelectSync, makes this model reload. Dispose, run by
+ * BlockInfoSelectSync and flags it as SelectChange, which other views watch. A later Update status on
+ * that object, or a SelectChange status on BlockSelectSync, makes this model reload. Dispose, run by
  * WindowClose, detaches the two event handlers.
  */
-using LMAppModels.Canvases;
 using LMAppModels.Extentions;
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using LMAppModels.Syncs;
 using LMAppUcBlockSetting.Methods;
+using LMAppUcBlockSetting.Methods.IF;
 using log4net;
 using Prism.Commands;
-using Prism.Events;
 using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Navigation.Regions;
@@ -98,8 +97,8 @@ namespace LMAppUcBlockSetting.ViewModels
             // Selects the first row of the loaded list.
             SelectIdx = 0;
             HeaderText = BaseInfo.GameType.HeaderText();
-            // The home column is shown only for Personal games; every other game type hides it.
-            HomeVisibility = BaseInfo.GameType == GameType.Personal;
+            // The home column is shown only for Individual games; every other game type hides it.
+            HomeVisibility = BaseInfo.GameType == GameType.Individual;
 
             // Detaching before attaching keeps a single subscription if Init runs more than once.
             BlockSelectSync.PropertyChanged -= BlockSelectSyncPropertyChanged;
@@ -122,11 +121,11 @@ namespace LMAppUcBlockSetting.ViewModels
             BlockInfoSelectSync.TeamID = Consts.TeamNotSet;
         }
         /// <summary>
-        /// Another view changed the selected block (status Other), so this list follows it.
+        /// Another view changed the selected block (status SelectChange), so this list follows it.
         /// </summary>
         private void BlockSelectSyncPropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (BlockSelectSync.Status == SyncStatus.Other)
+            if (BlockSelectSync.Status == SyncStatus.SelectChange)
             {
                 GetBlockInfo();
             }
@@ -163,15 +162,15 @@ namespace LMAppUcBlockSetting.ViewModels
                 // untouched.
                 if (value is not null)
                 {
-                    BlockInfoSelectSync.BlockID = BlockSelectSync.BlockID;
+                    BlockInfoSelectSync.BlockID = value.BlockID;
                     BlockInfoSelectSync.OrderNum = value.OrderNum;
                     BlockInfoSelectSync.TeamID = value.TeamID;
 
-                    // Stepping through Nothing makes the assignment of Other a change from a
+                    // Stepping through Invalid makes the assignment of SelectChange a change from a
                     // different value every time, even when the previous pick also left it at
-                    // Other. Other is the status the unset command waits for.
-                    BlockInfoSelectSync.Status = SyncStatus.Nothing;
-                    BlockInfoSelectSync.Status = SyncStatus.Other;
+                    // SelectChange. The set and unset commands re-check on this change.
+                    BlockInfoSelectSync.Status = SyncStatus.Invalid;
+                    BlockInfoSelectSync.Status = SyncStatus.SelectChange;
                 }
             }
         }
@@ -239,7 +238,7 @@ namespace LMAppUcBlockSetting.ViewModels
         /// </summary>
         private void SetAction()
         {
-            if (AppStatus.GameStart == GameStartType.NowRunning)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 // ゲーム開始
                 AppStatus.PlayerPositionAllClearAction.ActionProc = null;
@@ -306,14 +305,14 @@ namespace LMAppUcBlockSetting.ViewModels
             BlockInfoSelectSync.Status = SyncStatus.Update;
         }
         /// <summary>
-        /// Resolves a fresh auto-position helper on each run. Personal games place single players,
+        /// Resolves a fresh auto-position helper on each run. Individual games place single players,
         /// and every other type places teams. Afterwards it follows the same reload, button and
         /// selection reset sequence as AllClearProc.
         /// </summary>
         private void AutoPositionProc()
         {
             ISetAutoPosition autoPosition = Container.Resolve<ISetAutoPosition>();
-            if (BaseInfo.GameType == GameType.Personal)
+            if (BaseInfo.GameType == GameType.Individual)
             {
                 autoPosition.AutoPositionPlayer();
             }

@@ -6,8 +6,6 @@
  * sets Status to Update so the list views reload. Placing a player also writes the slot's former
  * occupant into the slot the player came from, exchanging the two.
  */
-using LMAppModels.Canvases;
-using LMAppModels.Controls;
 using LMAppModels.Extentions;
 using LMAppModels.Methods;
 using LMAppModels.Models;
@@ -15,7 +13,6 @@ using LMAppModels.Syncs;
 using LMAppUcBlockSetting.Methods;
 using log4net;
 using Prism.Commands;
-using Prism.Events;
 using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Navigation.Regions;
@@ -69,10 +66,10 @@ namespace LMAppUcBlockSetting.ViewModels
         private void Init()
         {
             BlockInfoSelectSync.OrderNum = 0;
-            BlockInfoSelectSync.Status = SyncStatus.Nothing;
+            BlockInfoSelectSync.Status = SyncStatus.Invalid;
 
             PlayerSelectSync.PlayerID = Consts.PlayerNotSet;
-            PlayerSelectSync.Status = SyncStatus.Nothing;
+            PlayerSelectSync.Status = SyncStatus.Invalid;
         }
         /// <summary>
         /// Builds one IBlockInfo and saves it twice. First it saves the target slot with playerId.
@@ -123,7 +120,7 @@ namespace LMAppUcBlockSetting.ViewModels
         /// </summary>
         private bool CanExecutePlayerSetCommand()
         {
-            if (AppStatus.GameStart == GameStartType.NowRunning)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 return false;
             }
@@ -140,19 +137,12 @@ namespace LMAppUcBlockSetting.ViewModels
             BlockInfoSelectSync.Status = SyncStatus.Update;
         }
         /// <summary>
-        /// Besides the running check, Status must be Other, which the block list sets when a slot
-        /// is picked. After any save sets Update, unsetting stays disabled until a slot is picked
-        /// again. An empty slot (TeamNotSet) has nothing to remove.
+        /// Besides the running check, a slot must be picked (OrderNum above 0; any save reloads the
+        /// block list, which sets it back to 0). An empty slot (TeamNotSet) has nothing to remove.
         /// </summary>
         private bool CanExecutePlayerUnsetCommand()
         {
-            if (AppStatus.GameStart == GameStartType.NowRunning)
-            {
-                return false;
-            }
-
-            // 情報が戻ってきてから
-            if (BlockInfoSelectSync.Status != SyncStatus.Other)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 return false;
             }

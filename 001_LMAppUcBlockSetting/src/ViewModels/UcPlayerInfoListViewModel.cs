@@ -3,7 +3,7 @@
  * other parts of the screen through the shared PlayerSelectSync. GetPlayerInfos joins every player
  * with the stored block entries to fill in block ID, slot number and display text. The view model
  * listens to the shared BlockInfoSelectSync. When a slot change is saved and its Status becomes
- * FIX, it reloads the list and clears the selection. Initialize runs after the container has set
+ * Update, it reloads the list and clears the selection. Initialize runs after the container has set
  * the dependency properties, so none of them may be used from the constructor.
  */
 using log4net;
@@ -94,10 +94,10 @@ namespace LMAppUcBlockSetting.ViewModels
                     // A player with no block entry is published as block 0, slot 0.
                     PlayerSelectSync!.BlockId = value.BlockId == null ? 0 : value.BlockId.Value;
                     PlayerSelectSync!.BlockOrderNum = value.BlockOrderNum == null ? 0 : value.BlockOrderNum.Value;
-                    // Status is set to NONE first so that picking again always moves it from NONE
-                    // to SELECT, instead of assigning the value it already holds.
-                    PlayerSelectSync!.Status = SyncStatus.NONE;
-                    PlayerSelectSync!.Status = SyncStatus.SELECT;
+                    // Status is set to Invalid first so that picking again always moves it from Invalid
+                    // to SelectChange, instead of assigning the value it already holds.
+                    PlayerSelectSync!.Status = SyncStatus.Invalid;
+                    PlayerSelectSync!.Status = SyncStatus.SelectChange;
                 }
             }
         }
@@ -149,7 +149,7 @@ namespace LMAppUcBlockSetting.ViewModels
                 // The position is the block name followed by the slot; for example, name text A
                 // and OrderNum 3 give "A - 3". BaseInfo.BlockNameType picks the text or the
                 // numeric name.
-                if (BaseInfo!.BlockNameType == BlockNameType.TEXT)
+                if (BaseInfo!.BlockNameType == BlockNameType.Alphabet)
                 {
                     playerInfo.BlockPosition = $"{blockNameInfo.BlockNameText} - {playerInfo.BlockOrderNum}";
                 }
@@ -165,17 +165,15 @@ namespace LMAppUcBlockSetting.ViewModels
 
         private void BlockInfoSelectSyncPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            // The handler fires on any property of the sync but acts only when Status is FIX, the
-            // value UcTeamBlockSettingViewModel sets after saving a slot.
-            if (BlockInfoSelectSync!.Status == SyncStatus.FIX)
+            // The handler fires on any property of the sync but acts only when Status is Update, the
+            // value the setting view models and the block list set after saving slots.
+            if (BlockInfoSelectSync!.Status == SyncStatus.SelectChange)
             {
                 PlayerInfoList = GetPlayerInfos();
                 // Clearing PlayerID and setting SelectIdx to -1 drop the old selection, whose
                 // block position may no longer match the reloaded list.
                 PlayerSelectSync!.PlayerID = Consts.PlayerNotSet;
                 SelectIdx = -1;
-                // Status goes back to NONE so the FIX signal is not left pending.
-                BlockInfoSelectSync!.Status = SyncStatus.NONE;
             }
         }
         #endregion 初期化

@@ -293,7 +293,7 @@ namespace LMAppUcBlockSetting.ViewModels
         /// </summary>
         public bool CanStartDrag(IDragInfo dragInfo)
         {
-            return AppStatus.GameStart == GameStartType.NotStarted;
+            return AppStatus.GameStart == GameStartType.No;
         }
 
         public void DragCancelled()
@@ -314,10 +314,9 @@ namespace LMAppUcBlockSetting.ViewModels
         }
         public void Drop(IDropInfo dropInfo)
         {
-            // A drop that lands off a row or drags non-IBlockInfo data fails these casts or leaves
-            // a null; TryCatchOccurredException logs it.
-            IBlockInfo? target = (IBlockInfo)dropInfo.TargetItem;
-            IBlockInfo? source = (IBlockInfo)dropInfo.Data;
+            // A drop that lands off a row (a group header, empty space) or drags non-IBlockInfo
+            // data moves nothing.
+            if (dropInfo.TargetItem is not IBlockInfo target || dropInfo.Data is not IBlockInfo source) return;
 
             // The target's position is kept first because it is overwritten before the source
             // takes it; e.g. block 1 slot 2 and block 3 slot 1 swap to block 3 slot 1 and block 1

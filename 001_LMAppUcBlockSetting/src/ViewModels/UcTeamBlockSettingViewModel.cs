@@ -2,8 +2,8 @@
  * Assigns the team selected in the team list to the slot selected in the block view, or empties
  * that slot, and writes the result through BlockInfoMethod. The team comes from the shared
  * TeamInfoSync and the slot from BlockInfoSelectSync. After saving, setting
- * BlockInfoSelectSync.Status to FIX makes the team and player lists reload. Both commands are
- * disabled while AppStatus.GameStart is START.
+ * BlockInfoSelectSync.Status to Update makes the block, team and player lists reload. Both commands are
+ * disabled while AppStatus.GameStart is Yes.
  */
 using log4net;
 using LMAppModels.Methods;
@@ -104,14 +104,14 @@ namespace LMAppUcBlockSetting.ViewModels
         /// </summary>
         private bool CanExecuteTeamSetCommand()
         {
-            return AppStatus!.GameStart != GameStartType.START &&
+            return AppStatus!.GameStart != GameStartType.Yes &&
                 BlockInfoSelectSync!.OrderNum > 0 && 
                 TeamInfoSync!.TeamID != Consts.TeamNotSet;
         }
         private bool CanExecuteTeamUnSetCommand()
         {
             // Unsetting needs the selected slot to hold a team.
-            return AppStatus!.GameStart != GameStartType.START &&
+            return AppStatus!.GameStart != GameStartType.Yes &&
                 BlockInfoSelectSync!.TeamID != Consts.TeamNotSet;
         }
         #endregion コマンド実行可否メソッド
@@ -122,9 +122,9 @@ namespace LMAppUcBlockSetting.ViewModels
             // Resets the shared selection so that a slot or team picked on an earlier screen does
             // not carry over.
             BlockInfoSelectSync!.OrderNum = 0;
-            BlockInfoSelectSync!.Status = SyncStatus.NONE;
+            BlockInfoSelectSync!.Status = SyncStatus.Invalid;
             TeamInfoSync!.TeamID = Consts.TeamNotSet;
-            TeamInfoSync!.Status = SyncStatus.NONE;
+            TeamInfoSync!.Status = SyncStatus.Invalid;
         }
         /// <summary>
         /// The selected slot is written first with the given team ID, which is TeamNotSet when
@@ -151,9 +151,9 @@ namespace LMAppUcBlockSetting.ViewModels
                 blockInfo.TeamID = BlockInfoSelectSync!.TeamID;
                 BlockInfoMethod!.SaveValue(blockInfo);
             }
-            // FIX is the signal the team and player list view models wait for; each of them
-            // reloads and sets Status back to NONE.
-            BlockInfoSelectSync!.Status = SyncStatus.FIX;
+            // Update is the signal the block, team and player list view models wait for; each of
+            // them reloads.
+            BlockInfoSelectSync!.Status = SyncStatus.Update;
         }
         #endregion 初期化
 

@@ -2,7 +2,7 @@
  * Builds the team list for the block setting screen and publishes the selected team, with its
  * current block and slot, through the shared TeamInfoSync. UcTeamBlockSettingViewModel reads that
  * selection when assigning a slot. GetTeamInfos joins the teams with the stored block entries and
- * sorts them by TeamID. When a slot change is saved and BlockInfoSelectSync.Status becomes FIX,
+ * sorts them by TeamID. When a slot change is saved and BlockInfoSelectSync.Status becomes Update,
  * the list is reloaded and the team selection cleared. Initialize runs after the container has
  * filled the dependency properties.
  */
@@ -99,7 +99,7 @@ namespace LMAppUcBlockSetting.ViewModels
                     TeamInfoSync!.BlockOrderNum = value.BlockOrderNum == null ? 0 : value.BlockOrderNum.Value;
                     // A change of Status is what TeamSetCommand observes in order to re-check
                     // whether it can run.
-                    TeamInfoSync!.Status = SyncStatus.SELECT;
+                    TeamInfoSync!.Status = SyncStatus.SelectChange;
                 }
             }
         }
@@ -143,7 +143,7 @@ namespace LMAppUcBlockSetting.ViewModels
                 IBlockNameInfo blockNameInfo = BlockNameInfoMethod!.GetBlockName(teamInfo.BlockId.Value);
                 // The position reads as block name, dash, slot; for example, numeric name 2 and
                 // slot 5 give "2 - 5". BaseInfo.BlockNameType picks the text or the numeric name.
-                if (BaseInfo!.BlockNameType == BlockNameType.TEXT)
+                if (BaseInfo!.BlockNameType == BlockNameType.Alphabet)
                 {
                     teamInfo.BlockPosition = $"{blockNameInfo.BlockNameText} - {teamInfo.BlockOrderNum}";
                 }
@@ -158,17 +158,15 @@ namespace LMAppUcBlockSetting.ViewModels
 
         private void BlockInfoSelectSyncPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            // Acts only on FIX, which UcTeamBlockSettingViewModel sets after saving; other changes
+            // Acts only on Update, which UcTeamBlockSettingViewModel sets after saving; other changes
             // on the sync are ignored.
-            if (BlockInfoSelectSync!.Status == SyncStatus.FIX)
+            if (BlockInfoSelectSync!.Status == SyncStatus.Update)
             {
                 TeamInfoList = GetTeamInfos();
                 // Setting TeamID back to TeamNotSet makes TeamSetCommand's check fail until
                 // another team is picked, and the Status change prompts the command to re-check.
                 TeamInfoSync!.TeamID = Consts.TeamNotSet;
-                TeamInfoSync!.Status = SyncStatus.NONE;
-                // Status returns to NONE so the FIX signal is not left pending.
-                BlockInfoSelectSync!.Status = SyncStatus.NONE;
+                TeamInfoSync!.Status = SyncStatus.Invalid;
             }
         }
         #endregion 初期化

@@ -15,6 +15,8 @@ namespace LMAppUcBlockSetting.Views
         public UcTeamBlockSetting()
         {
             InitializeComponent();
+            // Leaving the screen runs the view model's WindowClose (Dispose detaches its sync handlers).
+            Unloaded += (s, e) => (DataContext as ViewModels.UcTeamBlockSettingViewModel)?.WindowClose.Execute();
         }
     }
 }

@@ -14,6 +14,8 @@ namespace LMAppUcBlockSetting.Views
         public UcTeamInfoList()
         {
             InitializeComponent();
+            // Leaving the screen runs the view model's WindowClose (Dispose detaches its sync handlers).
+            Unloaded += (s, e) => (DataContext as ViewModels.UcTeamInfoListViewModel)?.WindowClose.Execute();
         }
     }
 }

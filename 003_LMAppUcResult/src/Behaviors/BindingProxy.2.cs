@@ -6,19 +6,6 @@ namespace LMAppUcResult.Behaviors;
 /// A Freezable picks up the DataContext from resources, so elements outside the visual tree can
 /// bind through Data.
 /// </summary>
-public class BindingProxy : Freezable
+public partial class BindingProxy : Freezable
 {
-    protected override Freezable CreateInstanceCore()
-    {
-        return new BindingProxy();
-    }
-
-    public object Data
-    {
-        get => GetValue(DataProperty);
-        set => SetValue(DataProperty, value);
-    }
-
-    public static readonly DependencyProperty DataProperty =
-        DependencyProperty.Register(nameof(Data), typeof(object), typeof(BindingProxy), new UIPropertyMetadata(null));
 }

@@ -23,7 +23,8 @@ CREATE TABLE BaseInfo (
     Playoff         INTEGER DEFAULT 0,
     GameMemo        TEXT,
     WinPoint        INTEGER DEFAULT 0,
-    TablePrefix     TEXT    DEFAULT 'TNo'
+    TablePrefix     TEXT    DEFAULT 'TNo',
+    PlaceName       TEXT
 );
 
 -- ブロック設定 (Ptn 1, 2)

@@ -959,7 +959,7 @@ namespace LMApp.ViewModels
         /// Confirms the base settings. It checks the options, that at least one set is used in
         /// pattern 1 (and in pattern 2 when pattern 2 is on), and that no block setting has errors,
         /// then asks for confirmation. It then runs the game setup and marks the settings as set in
-        /// the data file. Each failed check shows a message and leaves Settings at OutSetting.
+        /// the data file. Each failed check shows a message and leaves Settings at Setting.
         /// </summary>
         private void ExecuteBtnSettingOkCommand()
         {
@@ -1030,7 +1030,7 @@ namespace LMApp.ViewModels
                     //　決定完了
                     DialogService.ShowMessageInfo(Properties.Resources.MainWindow_I001, AppStatus.AppName);
 
-                    // With Settings now InSetting and the game not started, this moves to the
+                    // With Settings now Done and the game not started, this moves to the
                     // player entry view.
                     InitMainFrame();
                 }
@@ -1105,7 +1105,7 @@ namespace LMApp.ViewModels
 
         /// <summary>
         /// Reopens base settings for editing; allowed only before the game starts, and it writes
-        /// the OutSetting state to the file first so that state survives a restart.
+        /// the Setting state to the file first so that state survives a restart.
         /// </summary>
         private void ExecuteBtnReSettingCommand()
         {

@@ -14,6 +14,7 @@ using log4net;
 using Unity;
 using Prism.Mvvm;
 using Prism.Commands;
+using Prism.Ioc;
 using Prism.Dialogs;
 using Prism.Navigation.Regions;
 using LMAppDialog.Extentions;
@@ -39,7 +40,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         [Dependency]
         public ILog Log { get; set; }
         [Dependency]
-        public IUnityContainer Container { get; set; }
+        public IContainerProvider Container { get; set; }
         [Dependency]
         public IDialogService DialogService { get; set; }
         [Dependency]
@@ -153,7 +154,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         /// <summary>
         /// 入力制御
         /// </summary>
-        public bool IsReadOnly => AppStatus.GameStart == GameStartType.Start;
+        public bool IsReadOnly => AppStatus.GameStart == GameStartType.Yes;
         /// <summary>
         /// 選手データ
         /// </summary>
@@ -285,7 +286,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         {
             // Adding is refused after the game starts, while the input has validation errors, or
             // while the first name is empty.
-            if (AppStatus.GameStart == GameStartType.Start)
+            if (AppStatus.GameStart == GameStartType.Yes)
                 return false;
             if (NewPlayerInfo.HasErrors)
                 return false;
@@ -323,6 +324,7 @@ namespace LMAppUcPlayerSetting.ViewModels
             var blockSettings = BlockSettingMethod.GetBlockSettings();
             // Block info is rebuilt from the block settings that were just read, not removed.
             BlockInfoMethod.Init(blockSettings);
+            RegisteredNumber = PlayerInfos.Count;
         }
         /// <summary>
         /// 全データ削除コマンド実行可否
@@ -407,14 +409,14 @@ namespace LMAppUcPlayerSetting.ViewModels
                 if (SelectedItem == null) return;
 
                 // 選手が登録済みかチェック
-                if (AppStatus.GameStart == GameStartType.Start)
+                if (AppStatus.GameStart == GameStartType.Yes)
                 {
                     // After the game starts, a player whose ID appears as a TeamID in block info
                     // cannot be deleted. Before the start, this check is skipped.
                     var exist = BlockInfoMethod.GetBlockInfo().Any(x => x.TeamID == SelectedItem.PlayerID);
                     if (exist)
                     {
-                        DialogService.ShowMessageExclamation(Properties.Resources.E002);
+                        DialogService.ShowMessageExclamation(Properties.Resources.E005);
                         return;
                     }
                 }
@@ -486,6 +488,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                 // The action is withdrawn so it no longer points to a method of this disposed
                 // instance.
                 AppStatus.PlayerAllDeleteAction.ActionProc = null;
+                PlayerDataSync.PropertyChanged -= PlayerDataSyncPropertyChanged;
 
                 Log.Info("UcIndividualPlayerRegistViewModel Dispose Called!");
             }

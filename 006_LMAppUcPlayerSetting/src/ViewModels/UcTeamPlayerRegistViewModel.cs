@@ -2,10 +2,10 @@
  * Manages the member grid of the team currently selected in TeamInfoSync. It loads that team's
  * member rows and attaches each member's player record. A grid edit saves the player; if the
  * player has no ID yet, it receives the next free ID and a new member row in the team.
- * TeamInfoSync status changes drive the screen: Change reloads the members for the current team
- * ID, and Delete deletes the listed members' players and empties the grid. While the game has not
- * started, the screen also publishes an all-delete action on the shared AppStatus that resets
- * player data only.
+ * TeamInfoSync status changes drive the screen: SelectChange reloads the members for the current
+ * team ID, and Delete deletes the listed members' players and empties the grid. While the game has
+ * not started, the screen also publishes an all-delete action on the shared AppStatus that resets
+ * the player data and the member slots.
  */
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -161,9 +161,11 @@ namespace LMAppUcPlayerSetting.ViewModels
             {
                 var selectPlayerInfo = SelectedItem.PlayerInfo;
 
-                // Only the selected member's player record is deleted here; the member row and its
-                // grid entry are left in place.
+                // The player record is deleted; the member row stays in the grid as an empty slot.
                 PlayerInfoMethod.DeleteValue(selectPlayerInfo);
+                SelectedItem.PlayerID = Consts.PlayerNotSet;
+                TeamMemberInfoMethod.SaveValue(SelectedItem);
+                SelectedItem.PlayerInfo = Container.Resolve<IPlayerInfo>();
 
                 Log.Info(Properties.Resources.I006.StrFormat(selectPlayerInfo.PlayerID));
             }
@@ -186,6 +188,9 @@ namespace LMAppUcPlayerSetting.ViewModels
                     PlayerInfoMethod.DeleteValue(selectPlayerInfo);
 
                     Log.Info(Properties.Resources.I006.StrFormat(item.PlayerID));
+
+                    item.PlayerID = Consts.PlayerNotSet;
+                    TeamMemberInfoMethod.SaveValue(item);
                 }
             }
             catch (System.Data.SQLite.SQLiteException err)
@@ -203,7 +208,7 @@ namespace LMAppUcPlayerSetting.ViewModels
             // status's action.
             switch (TeamInfoSync.Status)
             {
-                case SyncStatus.Change:
+                case SyncStatus.SelectChange:
                     MemberInfos.Clear();
                     // The existing collection is cleared and refilled instead of being replaced,
                     // so the grid's binding to the same instance is kept.
@@ -308,6 +313,8 @@ namespace LMAppUcPlayerSetting.ViewModels
         {
             if (disposing)
             {
+                TeamInfoSync.PropertyChanged -= TeamInfoSyncPropertyChanged;
+
                 Log.Info("UcTeamPlayerRegistViewModel Dispose Called!");
             }
         }
@@ -320,7 +327,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 
             // After the game starts the action is withdrawn; before that it points to
             // PlayerAllDelete on this instance.
-            if (AppStatus.GameStart == GameStartType.Start)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 AppStatus.PlayerAllDeleteAction.ActionProc = null;
             }
@@ -331,9 +338,19 @@ namespace LMAppUcPlayerSetting.ViewModels
         }
         private void PlayerAllDelete()
         {
-            // Resets only the player data, with no confirmation dialog and without touching the
-            // team or member tables.
+            // Resets the player data and empties every member slot, after confirmation; the teams
+            // stay.
+            if (DialogService.ShowMessageQuestion(Properties.Resources.PlayerDataAllClearConfrim).Result != ButtonResult.OK)
+                return;
+
             PlayerInfoMethod.Init();
+            foreach (var member in TeamMemberInfoMethod.GetTeamMemberInfos())
+            {
+                member.PlayerID = Consts.PlayerNotSet;
+                TeamMemberInfoMethod.SaveValue(member);
+            }
+            MemberInfos.Clear();
+            MemberInfos.AddRange(GetMemberInfos(TeamInfoSync.TeamID));
         }
         #endregion
 

@@ -18,7 +18,7 @@ using log4net;
 
 using Prism.Commands;
 using Prism.Dialogs;
-using Prism.Events;
+using Prism.Ioc;
 using Prism.Mvvm;
 using Prism.Navigation.Regions;
 
@@ -29,7 +29,6 @@ using static LMAppUcPlayerSetting.Properties.Resources;
 using LMAppDialog.Extentions;
 
 using LMAppModels;
-using LMAppModels.Events;
 using LMAppModels.Extentions;
 using LMAppModels.Methods;
 using LMAppModels.Models;
@@ -48,7 +47,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 		public ILog Log { get; set; }
 
 		[Dependency]
-		public IUnityContainer Container { get; set; }
+		public IContainerProvider Container { get; set; }
 
 		[Dependency]
 		public IDialogService DialogService { get; set; }
@@ -64,6 +63,9 @@ namespace LMAppUcPlayerSetting.ViewModels
 
 		[Dependency]
 		public ITeamInfoSync TeamInfoSync { get; set; }
+
+		[Dependency]
+		public IBaseInfo BaseInfo { get; set; }
 
 		/// <summary>
 		/// Unity calls this after property injection, so Log and TeamInfoMethod are set by the time
@@ -116,6 +118,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 			// TeamInfos must hold every team, since ExecuteTeamAddCommand derives the next number
 			// from it.
 			TeamInfos.AddRange(new ObservableCollection<ITeamInfo>(l.OrderBy(x => x.TeamID)));
+			NewTeamInfo = Container.Resolve<ITeamInfo>();
 
 			SetAction();
 
@@ -130,7 +133,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 			// With no selected row nothing is published.
 			if (SelectedItem == null) { return; }
 			TeamInfoSync.TeamID = SelectedItem.TeamID;
-			TeamInfoSync.Status = SyncStatus.DataEdit;
+			TeamInfoSync.Status = SyncStatus.SelectChange;
 		}
 
 		DelegateCommand teamAddCommand;
@@ -155,13 +158,23 @@ namespace LMAppUcPlayerSetting.ViewModels
 				// written.
 				TeamInfoMethod.SaveValue(NewTeamInfo);
 
+				// The new team's member slots 1..MemberNum, without players, for the member grid.
+				ITeamMemberInfo teamMemberInfo = Container.Resolve<ITeamMemberInfo>();
+				teamMemberInfo.TeamID = teamId;
+				teamMemberInfo.PlayerID = Consts.PlayerNotSet;
+				for (int i = 1; i <= BaseInfo.MemberNum; i++)
+				{
+					teamMemberInfo.OrderNum = i;
+					TeamMemberInfoMethod.SaveValue(teamMemberInfo);
+				}
+
 				// TeamInfos receives the object CopyData returns, built through Container, rather
 				// than NewTeamInfo itself.
 				ITeamInfo newitem = CopyDataExtension.CopyData<ITeamInfo>(NewTeamInfo, Container);
 				TeamInfos.Add(newitem);
 
 				TeamInfoSync.TeamID = teamId;
-				TeamInfoSync.Status = SyncStatus.DataInsert;
+				TeamInfoSync.Status = SyncStatus.Insert;
 
 				Log.Info(I007.StrFormat(teamId));
 			}
@@ -194,7 +207,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 				TeamInfoMethod.SaveValue(this.SelectedItem);
 
 				TeamInfoSync.TeamID = SelectedItem.TeamID;
-				TeamInfoSync.Status = SyncStatus.DataUpdate;
+				TeamInfoSync.Status = SyncStatus.Update;
 
 				Log.Info(I008.StrFormat(SelectedItem.TeamID));
 			}
@@ -246,7 +259,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 				}
 
 				TeamInfoSync.TeamID = SelectedItem.TeamID;
-				TeamInfoSync.Status = SyncStatus.DataDelete;
+				TeamInfoSync.Status = SyncStatus.Delete;
 
 				Log.Info(I009.StrFormat(SelectedItem.TeamID));
 			}

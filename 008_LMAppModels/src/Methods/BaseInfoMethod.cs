@@ -55,7 +55,8 @@ public class BaseInfoMethod : MethodBase, IBaseInfoMethod
                              $"    Playoff       = @Playoff ,\r\n" +
                              $"    GameMemo      = @GameMemo ,\r\n" +
                              $"    WinPoint      = @WinPoint ,\r\n" +
-                             $"    TablePrefix   = @TablePrefix\r\n" +
+                             $"    TablePrefix   = @TablePrefix ,\r\n" +
+                             $"    PlaceName     = @PlaceName\r\n" +
                              $"    ";
 
         // A null argument writes the values of a freshly resolved instance, rather than skipping
@@ -80,6 +81,7 @@ public class BaseInfoMethod : MethodBase, IBaseInfoMethod
             new SQLiteParameter("@GameMemo",baseInfo.GameMemo),
             new SQLiteParameter("@WinPoint",baseInfo.WinPoint),
             new SQLiteParameter("@TablePrefix",baseInfo.TablePrefix),
+            new SQLiteParameter("@PlaceName",baseInfo.PlaceName),
 
         ];
 

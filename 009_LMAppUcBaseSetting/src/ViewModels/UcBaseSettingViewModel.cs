@@ -52,10 +52,10 @@ namespace LMAppUcBaseSetting.ViewModels
         public void Initialize()
         {
             Log!.Debug("Method Call Injection : Initialize Called.");
-            // A missing status counts as Auto, so editing stays off.
-            IsEnabled = (AppStatus?.Settings ?? SettingType.Auto) == SettingType.Handy;
+            // A missing status counts as Done (settings confirmed), so editing stays off.
+            IsEnabled = (AppStatus?.Settings ?? SettingType.Done) == SettingType.Setting;
             SetIsHandyEnabled();
-            MemberNumIsEnabled = AppStatus!.Settings == SettingType.Handy && BaseInfo!.GameType == GameType.ModeSelect;
+            MemberNumIsEnabled = AppStatus!.Settings == SettingType.Setting && BaseInfo!.GameType == GameType.Team;
             if (AppStatus is not null)
             {
                 // Removing the handler before adding it leaves only one subscription if this runs
@@ -83,9 +83,9 @@ namespace LMAppUcBaseSetting.ViewModels
         {
             // Recomputed in the same order as in Initialize, because IsHandyEnabled depends on
             // IsEnabled.
-            IsEnabled = AppStatus!.Settings == SettingType.Handy;
+            IsEnabled = AppStatus!.Settings == SettingType.Setting;
             SetIsHandyEnabled();
-            MemberNumIsEnabled = AppStatus!.Settings == SettingType.Handy && BaseInfo!.GameType == GameType.ModeSelect;
+            MemberNumIsEnabled = AppStatus!.Settings == SettingType.Setting && BaseInfo!.GameType == GameType.Team;
         }
 
         private bool isEnabled = false;
@@ -221,6 +221,8 @@ namespace LMAppUcBaseSetting.ViewModels
 
             // The whole list is saved after each add, not only the new entry.
             PlayerLankMethod!.SaveValue(PlayerLanks);
+            // The save renumbers every row, so the list is reloaded to carry the IDs a delete uses.
+            PlayerLanks = PlayerLankMethod!.GetPlayerLank(LankDoubleCheck, PointDoubleCheck);
         }
 
         private bool CanExecutePlayerLankNewAdd()
@@ -297,6 +299,7 @@ namespace LMAppUcBaseSetting.ViewModels
                 PlayerLanks.Add(newItem);
             }
             PlayerLankMethod!.SaveValue(PlayerLanks);
+            PlayerLanks = PlayerLankMethod!.GetPlayerLank(LankDoubleCheck, PointDoubleCheck);
         }
         private bool CanExecuteSetDefaultClass()
         {
@@ -379,7 +382,7 @@ namespace LMAppUcBaseSetting.ViewModels
             try
             {
                 // Recomputed on every save because GameType may have changed.
-                MemberNumIsEnabled = AppStatus!.Settings == SettingType.Handy && BaseInfo!.GameType == GameType.ModeSelect;
+                MemberNumIsEnabled = AppStatus!.Settings == SettingType.Setting && BaseInfo!.GameType == GameType.Team;
 
 
                 // Invalid base info is not saved, and no message is shown.
@@ -413,8 +416,9 @@ namespace LMAppUcBaseSetting.ViewModels
         {
             if (disposing)
             {
-                // Detaching the handler stops AppStatus from keeping this instance alive.
+                // Detaching the handlers stops AppStatus and BaseInfo from keeping this instance alive.
                 AppStatus!.PropertyChanged -= AppStatsuPropertyChanged;
+                BaseInfo!.PropertyChanged -= BaseInfoChange;
                 Log!.Info("UcBaseSetting Dispose Called!");
             }
         }

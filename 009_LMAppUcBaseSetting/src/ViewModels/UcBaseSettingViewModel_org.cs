@@ -112,11 +112,11 @@ namespace LMAppUcBaseSetting.ViewModels
 
             // Class editing is only possible in Edit mode, and IsHandyEnabled is derived from
             // IsEnabled, so IsEnabled must be set before SetIsHandyEnabled runs.
-            IsEnabled = AppStatus?.Settings == SettingType.Edit;
+            IsEnabled = AppStatus?.Settings == SettingType.Setting;
             // ハンデの可否
             SetIsHandyEnabled();
 
-            MemberNumIsEnabled = AppStatus.Settings == SettingType.Edit && BaseInfo.GameType == GameType.Bowling;
+            MemberNumIsEnabled = AppStatus.Settings == SettingType.Setting && BaseInfo.GameType == GameType.Team;
 
             if (AppStatus != null)
             {
@@ -168,12 +168,12 @@ namespace LMAppUcBaseSetting.ViewModels
             System.ComponentModel.PropertyChangedEventArgs e)
         {
             // 編集状態の変更。
-            IsEnabled = AppStatus.Settings == SettingType.Edit;
+            IsEnabled = AppStatus.Settings == SettingType.Setting;
             // ハンデの可否
             SetIsHandyEnabled();
 
             // メンバー数の可否
-            MemberNumIsEnabled = AppStatus.Settings == SettingType.Edit && BaseInfo.GameType == GameType.Bowling;
+            MemberNumIsEnabled = AppStatus.Settings == SettingType.Setting && BaseInfo.GameType == GameType.Team;
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace LMAppUcBaseSetting.ViewModels
         /// ハンデ使用くくりを切り替える。
         /// </summary>
         private void SetIsHandyEnabled()
-            => IsHandyEnabled = IsEnabled && BaseInfo.UseClass == UseClassType.No;
+            => IsHandyEnabled = IsEnabled && BaseInfo.UseClass == UseClassType.NotUse;
 
         #endregion
 
@@ -568,7 +568,7 @@ namespace LMAppUcBaseSetting.ViewModels
             try
             {
                 // メンバー数の可否
-                MemberNumIsEnabled = AppStatus.Settings == SettingType.Edit && BaseInfo.GameType == GameType.Bowling;
+                MemberNumIsEnabled = AppStatus.Settings == SettingType.Setting && BaseInfo.GameType == GameType.Team;
 
                 // Settings with validation errors are not saved, and no message is shown.
                 if (BaseInfo.HasErrors) return;

@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using LMAppUcBaseSetting.ViewModels;
 
 
 namespace LMAppUcBaseSetting.Views
@@ -14,5 +16,23 @@ namespace LMAppUcBaseSetting.Views
             // used.
             InitializeComponent();
         }
+
+        // The events hand on to the view model's commands (no event-to-command library here).
+        private UcBaseSettingViewModel? Vm => DataContext as UcBaseSettingViewModel;
+
+        private void DataSave(object sender, RoutedEventArgs e) => Vm?.DataSaveCommand.Execute();
+
+        private void ClassNameEditing(object sender, TextChangedEventArgs e) => Vm?.PlayerLankClassNameEditing.Execute();
+
+        private void PointEditing(object sender, TextChangedEventArgs e) => Vm?.PlayerLankPointEditing.Execute();
+
+        /// <summary>Saved once the grid has committed the edit, since the list is reloaded.</summary>
+        private void ClassEditEnding(object sender, DataGridCellEditEndingEventArgs e)
+        {
+            if (e.EditAction == DataGridEditAction.Commit)
+                Dispatcher.BeginInvoke(() => Vm?.SavePlayerLanks.Execute());
+        }
+
+        private void ViewUnloaded(object sender, RoutedEventArgs e) => Vm?.WindowClose.Execute();
     }
 }

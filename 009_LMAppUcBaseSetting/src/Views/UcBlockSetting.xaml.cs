@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using LMAppUcBaseSetting.ViewModels;
 
 namespace LMAppUcBaseSetting.Views
 {
@@ -13,5 +15,10 @@ namespace LMAppUcBaseSetting.Views
             // used.
             InitializeComponent();
         }
+
+        // The events hand on to the view model's commands (no event-to-command library here).
+        private void BlockSettingSave(object sender, RoutedEventArgs e) => (DataContext as UcBlockSettingViewModel)?.BlockSettingSave.Execute();
+
+        private void ViewUnloaded(object sender, RoutedEventArgs e) => (DataContext as UcBlockSettingViewModel)?.WindowClose.Execute();
     }
 }

@@ -72,7 +72,7 @@ namespace LMAppUcLeagueTable.Models {
                 int? teamNum = blockSettings[pattern - 1].TeamNum;
 
                 var blockNameInfo = BlockNameInfoMethod.GetBlockName(block);
-                var sheetName = BaseInfo.BlockNameType == BlockNameType.Text ? blockNameInfo.BlockNameTextDisp : blockNameInfo.BlockNameNumericDisp;
+                var sheetName = BaseInfo.BlockNameType == BlockNameType.Alphabet ? blockNameInfo.BlockNameTextDisp : blockNameInfo.BlockNameNumericDisp;
                 // OrderInTeam 0 selects the team table and any other value the individual table.
                 // With TeamNum 3 the source sheet is team_3 or individual_3.
                 string targetSheetName = BlockSelectSync.OrderInTeam == 0 ? $"team_{teamNum}" : $"individual_{teamNum}";
@@ -200,17 +200,17 @@ namespace LMAppUcLeagueTable.Models {
             }
         }
         /// <summary>
-        /// For name A: a team table gives "A（団体）", a team game gives "A", and otherwise OrderInTeam
-        /// 2 gives "A（個人：第2組）".
+        /// For name A: a team table gives "A（団体）", an individual game gives "A", and otherwise
+        /// OrderInTeam 2 gives "A（個人：第2組）" (as the screen names it).
         /// </summary>
         private string GetBlockName(int blockId) {
             var blockNameInfo = BlockNameInfoMethod.GetBlockName(blockId);
-            var blockName = BaseInfo.BlockNameType == BlockNameType.Text ? blockNameInfo.BlockNameTextDisp : blockNameInfo.BlockNameNumericDisp;
+            var blockName = BaseInfo.BlockNameType == BlockNameType.Alphabet ? blockNameInfo.BlockNameTextDisp : blockNameInfo.BlockNameNumericDisp;
 
             if (BlockSelectSync.OrderInTeam == 0) {
                 return $"{blockName}（団体）";
             }
-            if (BaseInfo.GameType == GameType.Team) {
+            if (BaseInfo.GameType == GameType.Individual) {
                 return blockName;
             }
             return $"{blockName}（個人：第{BlockSelectSync.OrderInTeam}組）";

@@ -424,7 +424,7 @@ namespace LMAppUcLeagueTable.ViewModels
 		{
 			IBlockNameInfo blockNameInfo = BlockNameInfoMethod.GetBlockName(BlockSelectSync.BlockID);
 			// BlockNameType decides whether the text or the numeric block label is shown.
-			string tmpBlockName = BaseInfo.BlockNameType == BlockNameType.Text ? blockNameInfo.BlockNameTextDisp : blockNameInfo.BlockNameNumericDisp;
+			string tmpBlockName = BaseInfo.BlockNameType == BlockNameType.Alphabet ? blockNameInfo.BlockNameTextDisp : blockNameInfo.BlockNameNumericDisp;
 
 			//未選択は団体情報での表示
 			if (BlockSelectSync.OrderInTeam == 0)
@@ -495,9 +495,9 @@ namespace LMAppUcLeagueTable.ViewModels
 		/// <param name="e"></param>
 		private void BlockSelectSyncPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			// Only reacts while presentation is running; changes in other states are ignored until
-			// the next load.
-			if (BlockSelectSync.Status == SyncStatus.PresentationRun)
+			// Only reacts to a reload request (block or display group switched); other changes are
+			// ignored.
+			if (BlockSelectSync.Status == SyncStatus.ReLoad)
 			{
 				GetBlockName();
 

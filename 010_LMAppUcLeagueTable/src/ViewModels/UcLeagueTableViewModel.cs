@@ -106,7 +106,8 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
 
         // Keeps only the block IDs; they become the full set for "print all blocks" and Excel
         // export.
-        BlockList = BlockNameInfoMethod.GetBlockNames().Select(x => x.BlockID).ToList();
+        BlockNameInfos = BlockNameInfoMethod.GetBlockNames();
+        BlockList = BlockNameInfos.Select(x => x.BlockID).ToList();
 
         if (BaseInfo.GameType == GameType.Team)
         {
@@ -123,10 +124,10 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
             BlockSelectSync.OrderInTeam = 0;
         }
 
-        // Start on block 1; setting Status to All afterwards tells listeners to reload everything
+        // Start on block 1; setting Status to ReLoad afterwards tells listeners to reload everything
         // with these values.
         BlockSelectSync.BlockID = 1;
-        BlockSelectSync.Status = SyncStatus.All;
+        BlockSelectSync.Status = SyncStatus.ReLoad;
 
         SetAction();
     }
@@ -138,6 +139,24 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
     public bool ExcelPrintFlg { get => excelPrintFlg; set => SetProperty(ref excelPrintFlg, value); }
 
     /// <summary>
+    /// ブロック切替用のブロック名List（表示はBlockNameTypeの列）
+    /// </summary>
+    public List<IBlockNameInfo> BlockNameInfos { get; private set; } = [];
+    public string BlockNameMember => BaseInfo.BlockNameType == BlockNameType.Alphabet ? nameof(IBlockNameInfo.BlockNameTextDisp) : nameof(IBlockNameInfo.BlockNameNumericDisp);
+    /// <summary>
+    /// 表示ブロック：変更すると表示中のリーグ表がそのブロックに切り替わる
+    /// </summary>
+    public int BlockID
+    {
+        get => BlockSelectSync.BlockID;
+        set
+        {
+            BlockSelectSync.BlockID = value;
+            BlockSelectSync.Status = SyncStatus.ReLoad;
+        }
+    }
+
+    /// <summary>
     /// 表示区分・変更コマンド
     /// </summary>
     public DelegateCommand DispKbnChangeCommand => dispKbnChangeCommand ??= new DelegateCommand(ExecuteDispKbnChangeCommand);
@@ -146,7 +165,7 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
         // Relies on DispKbnList order: 0 is the team view, 1..MemberNum are the member orders.
         BlockSelectSync.OrderInTeam = DispKbnIdx;
         // Status is set after OrderInTeam so the refresh sees the new order.
-        BlockSelectSync.Status = SyncStatus.All;
+        BlockSelectSync.Status = SyncStatus.ReLoad;
     }
 
     /// <summary>
@@ -196,6 +215,8 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
             method.PageOrientation = PageOrientation.Landscape;
             method.PrintViewClassName = "LMAppUcLeagueTable.Views.UcLeagueTableControl, LMAppUcLeagueTable";
             // Set before printing so the view being rendered can tell it is in print preview.
+            // The user's setting is put back afterwards.
+            var printPreview = AppStatus.PrintPreview;
             AppStatus.PrintPreview = true;
             if (string.IsNullOrEmpty(param))
             {
@@ -209,6 +230,7 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
                 method.PrintLeagueTable(BlockList);
                 BlockSelectSync.BlockID = blockid;
             }
+            AppStatus.PrintPreview = printPreview;
         }
     }
 

@@ -93,8 +93,11 @@ public class UcTotalRankListPrintViewModel : BindableBase
         {
             DayText += "～" + BaseInfo.ToDay.ToString("yyyy/MM/dd", CultureInfo.CurrentCulture);
         }
-        // Any type other than Player is treated as the team ranking.
-        SubTitle = TotalRankListSync.TotalRankDispType == TotalRankDispType.Player ? "総合順位（個人）" : "総合順位（団体）";
+        // Any type other than Individual is treated as the team ranking.
+        SubTitle = TotalRankListSync.TotalRankDispType == TotalRankDispType.Individual ? "総合順位（個人）" : "総合順位（団体）";
+        // The page being printed (ViewToPrint sets it before creating this page's view).
+        PageCnt = TotalRankListSync.PageCnt;
+        TotalPageCnt = TotalRankListSync.TotalPageCnt;
         // The true argument's meaning is not shown; the same call decides win-rate visibility on
         // the screen view.
         WinRateVisibility = GetLeagueTable.IsWinRate(true);
@@ -124,8 +127,8 @@ public class UcTotalRankListPrintViewModel : BindableBase
                                  .Skip(skipCnt)
                                  .Take(TotalRankListSync.MaxLine)
                                  .ToList();
-        // Member games label the second column as affiliation, others as team name.
-        TeamNameHeader = BaseInfo.GameType == GameType.Member ? "所属" : "チーム名";
+        // Individual games label the second column as affiliation, others as team name.
+        TeamNameHeader = BaseInfo.GameType == GameType.Individual ? "所属" : "チーム名";
         Log.Debug($"TotalRnakList GetData End.");
     }
 
@@ -177,12 +180,12 @@ public class UcTotalRankListPrintViewModel : BindableBase
         // so Log stays unset.
         BaseInfo = new BaseInfo()
         {
-            GameType = GameType.Member,
+            GameType = GameType.Individual,
             GameName = "テスト大会１２３４５"
         };
         TotalRankListSync = new TotalRankListSync()
         {
-            TotalRankDispType = TotalRankDispType.Player
+            TotalRankDispType = TotalRankDispType.Individual
         };
         // Full-width numerals for sample names; listCnt must stay no larger than this array.
         string[] name = { "１", "２", "３", "４", "５", "６", "７", "８", "９", "１０", "１１", "１２", "１３", "１４", "１５" };
@@ -192,8 +195,8 @@ public class UcTotalRankListPrintViewModel : BindableBase
         {
             DetailList.Add(new LeagueTable()
             {
-                PlayerName = BaseInfo.GameType == GameType.Member ? "選手ＸＸ" + name[i - 1] + " 名" + name[i - 1] : "団体名ＸＸ" + name[i - 1],
-                TeamName = BaseInfo.GameType == GameType.Member ? "１２３４５６７" : "",
+                PlayerName = BaseInfo.GameType == GameType.Individual ? "選手ＸＸ" + name[i - 1] + " 名" + name[i - 1] : "団体名ＸＸ" + name[i - 1],
+                TeamName = BaseInfo.GameType == GameType.Individual ? "１２３４５６７" : "",
                 WinCount = 1,
                 LoseCount = 2,
                 WinPoint = 9999,

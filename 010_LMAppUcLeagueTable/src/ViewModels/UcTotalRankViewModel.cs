@@ -100,10 +100,10 @@ public class UcTotalRankViewModel: BindableBase
     private void GetData()
     {
         // Player rankings show the team column; team rankings show team points instead.
-        TeamNameVisibility = TotalRankListSync.TotalRankDispType == TotalRankDispType.Player ? true : false;
+        TeamNameVisibility = TotalRankListSync.TotalRankDispType == TotalRankDispType.Individual ? true : false;
         TeamPointVisibility = !TeamNameVisibility;
         PlayerNameHeader = TeamPointVisibility ? "チーム名" : "選手名";
-        TeamNameHeader = BaseInfo.GameType == GameType.Member ? "所属" : "チーム名";
+        TeamNameHeader = BaseInfo.GameType == GameType.Individual ? "所属" : "チーム名";
         // 表示区分
         var IsTeam = TotalRankListSync.TotalRankDispType == TotalRankDispType.Team;
         // Sorted by Rank so the screen and Excel both list rows in ranking order.
@@ -137,7 +137,7 @@ public class UcTotalRankViewModel: BindableBase
     {
         // Index 0 is personal, any other index is team; this change triggers GetData through the
         // sync handler.
-        TotalRankListSync.TotalRankDispType = DispKbnIdx == 0 ? TotalRankDispType.Player : TotalRankDispType.Team;
+        TotalRankListSync.TotalRankDispType = DispKbnIdx == 0 ? TotalRankDispType.Individual : TotalRankDispType.Team;
     }
 
     /// <summary>
@@ -171,10 +171,10 @@ public class UcTotalRankViewModel: BindableBase
             // 印刷・プレビュー
             // 印刷用のページ数計算
             var cntPerBlock = 0;
-            if (TotalRankListSync.TotalRankDispType == TotalRankDispType.Player)
+            if (TotalRankListSync.TotalRankDispType == TotalRankDispType.Individual)
             {
                 // 個人
-                cntPerBlock = BlockInfoMethod.GetBlockInfo(false, false).Count * (BaseInfo.GameType == GameType.Member ? 1 : BaseInfo.MemberNum);
+                cntPerBlock = BlockInfoMethod.GetBlockInfo(false, false).Count * (BaseInfo.GameType == GameType.Individual ? 1 : BaseInfo.MemberNum);
             }
             else
             {
@@ -182,7 +182,8 @@ public class UcTotalRankViewModel: BindableBase
                 cntPerBlock = BlockInfoMethod.GetBlockInfo(false, false).Count;
             }
             // ページ数計算
-            TotalRankListSync.TotalPageCnt = (cntPerBlock / TotalRankListSync.MaxLine) + 1;
+            // 25 rows make one page, 26 make two.
+            TotalRankListSync.TotalPageCnt = ((cntPerBlock - 1) / TotalRankListSync.MaxLine) + 1;
 
             var method = Container.Resolve<IViewToPrint>();
             method.PageMediaSizeName = PageMediaSizeName.ISOA4;

@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using LMAppUcLeagueTable.ViewModels;
 
 namespace LMAppUcLeagueTable.Views
 {
@@ -14,5 +16,12 @@ namespace LMAppUcLeagueTable.Views
 		{
 			InitializeComponent();
 		}
+
+		// Events that have no command binding are handed to the view model's commands.
+		private void DispKbn_SelectionChanged(object sender, SelectionChangedEventArgs e)
+			=> (DataContext as UcLeagueTableViewModel)?.DispKbnChangeCommand.Execute();
+
+		private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+			=> (DataContext as UcLeagueTableViewModel)?.WindowClose.Execute();
 	}
 }

@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using LMAppUcLeagueTable.ViewModels;
 
 namespace LMAppUcLeagueTable.Views
 {
@@ -15,5 +17,9 @@ namespace LMAppUcLeagueTable.Views
 		{
 			InitializeComponent();
 		}
+
+		// Leaving the screen detaches the view model from the block selection (no command binding for events).
+		private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+			=> (DataContext as UcLeagueTableControlViewModel)?.WindowClose.Execute();
 	}
 }

@@ -1,0 +1,206 @@
+// The program's own jobs (004 LMApp) that run without WPF. MainWindowViewModel can't be built without WPF (it
+// holds WPF types), so its file jobs are followed through the methods it calls, in its order, with the
+// program's embedded resources and registrations (AppContainer.RegisterTypes).
+using System.Text;
+using LMApp.Methods;
+using LMApp.Methods.IF;
+using LMApp.Models;
+using LMAppModels.Extentions;
+using LMAppModels.Methods;
+using LMAppModels.Models;
+using LMAppModels.Models.Database;
+using log4net;
+using Prism.Dialogs;
+using Prism.Ioc;
+using Prism.Unity;
+using Xunit;
+using AppResources = LMApp.Properties.Resources;
+
+namespace LMApp.Tests;
+
+public class AppTests
+{
+    /// <summary>Takes the place of the WPF dialog service: notes each message and answers OK.</summary>
+    sealed class Messages : List<string>, IDialogService
+    {
+        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
+
+        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
+        {
+            Add(parameters.GetValue<string>("Text"));
+            callback(new DialogResult(ButtonResult.OK));
+        }
+    }
+
+    /// <summary>An embedded resource of the program, read as DataFileNewRtn / DataFileOpenRtn read it.</summary>
+    static string ProgramResource(string name)
+    {
+        using var st = new StreamReader(typeof(AppContainer).Assembly.GetManifestResourceStream(name)!, Encoding.UTF8);
+        return st.ReadToEnd();
+    }
+
+    [Fact]
+    public void NewDataFile_IsMadeFromTheProgramsSchemaAndReadBack()
+    {
+        var container = new UnityContainerExtension();
+        AppContainer.RegisterTypes(container, new AppArgs(), LogManager.GetLogger(typeof(AppTests)));
+        var path = Path.Combine(Path.GetTempPath(), $"lmapp-new-{Guid.NewGuid():N}.xlm");
+        try
+        {
+            // DataFileNewRtn
+            container.Resolve<IDbCommon>().DataSource = path;
+            var ret = container.Resolve<IDbConnection>().DbCreate(path, ProgramResource("LMApp.Resources.LM-App-TableCreate.sql"));
+            Assert.True(ret.Result, ret.ErrMsg);
+            var appStatus = container.Resolve<IAppStatus>();
+            appStatus.DataSource = path;
+            container.Resolve<IAppStatusMethod>().Init();
+            container.Resolve<IBaseInfoMethod>().Init();
+            container.Resolve<IBlockSettingMethod>().Init();
+            container.Resolve<ISetsuInfoMethod>().Init();
+            container.Resolve<IVersionMethod>().Init();
+            container.Resolve<IHomeInfoMethod>().Init();
+            container.Resolve<IAppStatusMethod>().GetValue(appStatus);
+            var baseInfo = container.Resolve<IBaseInfo>();
+            container.Resolve<IBaseInfoMethod>().GetBaseInfo(baseInfo);
+
+            Assert.Equal("団体戦王座決定戦ＬＭ", appStatus.AppName);
+            Assert.Equal((SettingType.Setting, GameStartType.No), (appStatus.Settings, appStatus.GameStart));
+            Assert.Equal((GameType.Individual, 1, "TNo"), (baseInfo.GameType, baseInfo.MemberNum, baseInfo.TablePrefix));
+            Assert.Equal(Consts.DbVersion, container.Resolve<IVersionMethod>().GetVersion().DbVersion);
+            Assert.Equal(new[] { 1, 2 }, container.Resolve<IBlockSettingMethod>().GetBlockSettings().Select(x => x.Ptn));
+            Assert.Equal(26, container.Resolve<ISetsuInfoMethod>().GetSetsuInfo().Count);
+        }
+        finally
+        {
+            container.Resolve<IDbConnection>().Close();
+            container.Instance.Dispose();
+            File.Delete(path);
+        }
+    }
+
+    [Fact]
+    public void OlderDataFile_IsUpgradedByTheProgramsAlterScript()
+    {
+        using var data = new TestData();
+        var db = data.Resolve<IDbConnection>();
+        db.ExecQuery("drop table PlayerLank; update Version set DbVersion = '2.0';");
+        var version = data.Resolve<IVersionMethod>();
+
+        // DataFileOpenRtn: a file not newer than the program, and older, gets the alter script.
+        Assert.True(version.GetVersion().DbVersion.ToDouble() <= Consts.DbVersion.ToDouble());
+        Assert.True(version.DbVersionCheckBefore(Consts.DbVersion));
+        var ret = db.DbAlter(ProgramResource("LMApp.Resources.LM-App-TableAlter.sql"));
+
+        Assert.True(ret.Result, ret.ErrMsg);
+        Assert.Equal(Consts.DbVersion, version.GetVersion().DbVersion);
+        Assert.Empty(data.Resolve<IPlayerLankMethod>().GetPlayerLank());
+        data.Resolve<IAppStatusMethod>().GetValue(data.Resolve<IAppStatus>());
+        Assert.Equal(SettingType.Setting, data.Resolve<IAppStatus>().Settings);
+    }
+
+    [Fact]
+    public void VsMatchTable_HoldsARoundRobinForEveryTeamCount()
+    {
+        using var data = new TestData();
+        var vsMatchInfo = data.Resolve<VsMatchInfo>();
+
+        Assert.Equal(Enumerable.Range(Consts.TeamNumMin, Consts.TeamNumMax - Consts.TeamNumMin + 1), vsMatchInfo.VsMatch.NumPeople.Select(x => x.Num));
+        foreach (var people in vsMatchInfo.VsMatch.NumPeople)
+        {
+            int n = people.Num;
+            // VsListMethod takes setsu k at index k-1 and the first setsu's size for all of them; SetsuInfo offers 13.
+            Assert.Equal(Enumerable.Range(1, people.SetsuList.Count), people.SetsuList.Select(x => x.ID));
+            Assert.InRange(people.SetsuList.Count, 1, 13);
+            Assert.All(people.SetsuList, s => Assert.Equal(people.SetsuList[0].NoList.Count, s.NoList.Count));
+            // In one setsu every team plays once (even count) or twice (odd count: GamesPerPlayer's 2 per setsu).
+            foreach (var setsu in people.SetsuList)
+            {
+                var plays = setsu.NoList.SelectMany(x => new[] { x.Player1, x.Player2 }).GroupBy(x => x);
+                Assert.Equal(Enumerable.Range(1, n), plays.Select(g => g.Key).Order());
+                Assert.All(plays, g => Assert.Equal(n % 2 == 0 ? 1 : 2, g.Count()));
+            }
+            // All setsu together: every pair exactly once.
+            var pairs = people.SetsuList.SelectMany(s => s.NoList).Select(x => (Math.Min(x.Player1, x.Player2), Math.Max(x.Player1, x.Player2))).ToList();
+            Assert.Equal(n * (n - 1) / 2, pairs.Distinct().Count());
+            Assert.Equal(pairs.Count, pairs.Distinct().Count());
+        }
+        Assert.Equal(("", ""), (data.Resolve<IDbCommon>().UserId, data.Resolve<IDbCommon>().Passwd));
+    }
+
+    [Fact]
+    public void GameStart_PlaysEveryPairOfTheBlockOnceAndIsMarkedStarted()
+    {
+        using var data = new TestData();
+        var messages = new Messages();
+        data.Container.RegisterInstance<IDialogService>(messages);
+        var appStatus = data.Resolve<IAppStatus>();
+        var setting = data.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
+        (setting.BlockNum, setting.TeamNum) = (1, 4);
+        data.Resolve<IBlockSettingMethod>().SaveValue(setting);
+        foreach (var setsu in data.Resolve<ISetsuInfoMethod>().GetSetsuInfo().Where(x => x.Ptn == 1 && x.Setsu <= 3))
+        {
+            setsu.UseFlag = SetsuUseFlagType.Use;
+            data.Resolve<ISetsuInfoMethod>().SaveValue(setsu);
+        }
+        Assert.True(data.Resolve<IGameInit>().GameInitRtn());
+
+        // Settings not confirmed yet: refused.
+        Assert.False(data.Resolve<IGameStart>().Proc());
+        Assert.Equal(AppResources.DontSettingError, messages.Last());
+
+        // Confirmed as BtnSettingOk confirms; one slot still without its team: refused.
+        appStatus.Settings = SettingType.Done;
+        data.Resolve<IAppStatusMethod>().SetValue(appStatus);
+        for (int id = 1; id <= 4; id++)
+        {
+            var member = data.Resolve<ITeamMemberInfo>();
+            (member.TeamID, member.OrderNum, member.PlayerID) = (id, 1, id);
+            data.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
+        }
+        var slots = data.Resolve<IBlockInfoMethod>().GetBlockInfo();
+        foreach (var slot in slots.Take(3))
+        {
+            slot.TeamID = slot.OrderNum;
+            data.Resolve<IBlockInfoMethod>().SaveValue(slot);
+        }
+        Assert.False(data.Resolve<IGameStart>().Proc());
+        Assert.Equal(AppResources.BlockSettingNotSet, messages.Last());
+
+        slots[3].TeamID = 4;
+        data.Resolve<IBlockInfoMethod>().SaveValue(slots[3]);
+        Assert.True(data.Resolve<IGameStart>().Proc());
+
+        var games = data.Resolve<IVsListMethod>().GetVsList(1);
+        Assert.Equal(6, games.Select(x => (Math.Min(x.LeftTeamID, x.RightTeamID), Math.Max(x.LeftTeamID, x.RightTeamID))).Distinct().Count());
+        Assert.Equal(Enumerable.Range(1, 6), games.Select(x => x.GameNo).Order());
+        appStatus.GameStart = GameStartType.No;
+        data.Resolve<IAppStatusMethod>().GetValue(appStatus);
+        Assert.Equal(GameStartType.Yes, appStatus.GameStart);
+
+        // Started already: nothing more, no message.
+        int shown = messages.Count;
+        Assert.False(data.Resolve<IGameStart>().Proc());
+        Assert.Equal(shown, messages.Count);
+    }
+
+    [Fact]
+    public void Licence_IsRefusedByTheCheckerAndTheUnlicensedLimitsHoldOnAnOpenedFile()
+    {
+        using var data = new TestData();
+        var licence = data.Resolve<ILicenseMethod>();
+        Assert.False(licence.Check("0123-4567-89AB-CDEF"));
+        Assert.False(licence.Check());
+
+        // A file saved with 3 blocks of 6 teams, opened without a licence (Init: AuthenticationStatus = Check()).
+        var appStatus = data.Resolve<IAppStatus>();
+        appStatus.AuthenticationStatus = true;
+        var setting = data.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
+        (setting.BlockNum, setting.TeamNum) = (3, 6);
+        data.Resolve<IBlockSettingMethod>().SaveValue(setting);
+        appStatus.AuthenticationStatus = licence.Check();
+
+        var opened = data.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
+        Assert.Equal(("E010", "E011"),
+            (opened.GetErrors(nameof(IBlockSetting.BlockNum)).Cast<string>().Single(), opened.GetErrors(nameof(IBlockSetting.TeamNum)).Cast<string>().Single()));
+    }
+}
