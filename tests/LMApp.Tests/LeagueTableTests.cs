@@ -148,8 +148,30 @@ public class LeagueTableTests
     public void LeagueTableExcel_OfABlock_IsFilledFromTheTemplate()
     {
         using var data = League(GameType.Team);
-        data.Resolve<UcLeagueTableViewModel>();
-        // The Excel job of UcLeagueTableViewModel.LeagueTablePrint for the current block, to a chosen file.
+        var vm = data.Resolve<UcLeagueTableViewModel>();
+        string blockName = data.Resolve<IBlockNameInfoMethod>().GetBlockName(1).BlockNameTextDisp;
+        Assert.Equal([["リーグ大会"], [blockName + "（団体）"], ["T1", "T2", "T3"],
+                      ["T1", "", "2 - 0", "2 - 0", "2", "0", "4", "0", "44", "16", "1"],
+                      ["T2", "0 - 2", "", "2 - 0", "1", "1", "2", "2", "29", "31", "2"],
+                      ["T3", "0 - 2", "0 - 2", "", "0", "2", "0", "4", "18", "44", "3"],
+                      ["", "", "", "", "", "", "", "", "", "", ""]], Excel(data, blockName, 11));
+
+        // Display group 2: the players at order 2, on the individual sheet.
+        vm.DispKbnIdx = 2;
+        vm.DispKbnChangeCommand.Execute();
+        Assert.Equal([["リーグ大会"], [blockName + "（個人：第2組）"], ["T1", "T2", "T3"],
+                      ["T1 m2", "", "11 - 4", "11 - 5", "2", "0", "22", "9", "1"],
+                      ["T2 m2", "4 - 11", "", "11 - 5", "1", "1", "15", "16", "2"],
+                      ["T3 m2", "5 - 11", "5 - 11", "", "0", "2", "10", "22", "3"],
+                      ["", "", "", "", "", "", "", "", ""]], Excel(data, blockName, 9));
+    }
+
+    /// <summary>
+    /// The Excel job of UcLeagueTableViewModel.LeagueTablePrint for the current block, to a chosen file, read back:
+    /// A1, A4, the header row and rows 7-10 (first lines of the cells), after checking that only the block's sheet is left.
+    /// </summary>
+    static string[][] Excel(TestData data, string sheetName, int columns)
+    {
         var method = data.Resolve<ILmExcelPrintMethod>();
         method.LmExcelParam = data.Resolve<ILmExcelParam>();
         method.LmExcelParam.BlockItems.Add(data.Resolve<IBlockSelectSync>().BlockID);
@@ -159,15 +181,10 @@ public class LeagueTableTests
             method.ExcelPrint();
             using var wb = new XLWorkbook(method.OutputPath);
             var sheet = Assert.Single(wb.Worksheets);
-            Assert.Equal(data.Resolve<IBlockNameInfoMethod>().GetBlockName(1).BlockNameTextDisp, sheet.Name);
-            Assert.Equal(("リーグ大会", sheet.Name + "（団体）"), (sheet.Cell("A1").GetText(), sheet.Cell("A4").GetText()));
-            Assert.Equal(["T1", "T2", "T3"], sheet.Range("B6:D6").Cells().Select(x => x.GetText()));
-            Assert.Equal([["T1", "", "2 - 0", "2 - 0", "2", "0", "4", "0", "44", "16", "1"],
-                          ["T2", "0 - 2", "", "2 - 0", "1", "1", "2", "2", "29", "31", "2"],
-                          ["T3", "0 - 2", "0 - 2", "", "0", "2", "0", "4", "18", "44", "3"],
-                          ["", "", "", "", "", "", "", "", "", "", ""]],
-                Enumerable.Range(7, 4).Select(row => sheet.Range(row, 1, row, 11).Cells().Select(x => x.GetFormattedString().Split('\n')[0]).ToArray()));
+            Assert.Equal(sheetName, sheet.Name);
             Assert.Empty(sheet.CellsUsed(x => x.HasComment));
+            return [[sheet.Cell("A1").GetText()], [sheet.Cell("A4").GetText()], sheet.Range("B6:D6").Cells().Select(x => x.GetText()).ToArray(),
+                    .. Enumerable.Range(7, 4).Select(row => sheet.Range(row, 1, row, columns).Cells().Select(x => x.GetFormattedString().Split('\n')[0]).ToArray())];
         }
         finally
         {

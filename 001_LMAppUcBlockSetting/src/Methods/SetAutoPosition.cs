@@ -36,7 +36,7 @@ namespace LMAppUcBlockSetting.Methods
             DialogParameters dp = new DialogParameters
             {
                 { "Title", AppStatus.AppName },
-                { "SelectMode", PlayerSelectType.NoType },
+                { "SelectMode", PlayerSelectType.AutoSet },
             };
 
             IDialogResult? ret = null;
@@ -66,7 +66,7 @@ namespace LMAppUcBlockSetting.Methods
             DialogParameters dp = new DialogParameters
             {
                 { "Title", AppStatus.AppName },
-                { "SelectMode", PlayerSelectType.NoType },
+                { "SelectMode", PlayerSelectType.AutoSet },
             };
 
             IDialogResult? ret = null;

@@ -167,7 +167,7 @@ namespace LMAppUcBlockSetting.ViewModels
         {
             // The handler fires on any property of the sync but acts only when Status is Update, the
             // value the setting view models and the block list set after saving slots.
-            if (BlockInfoSelectSync!.Status == SyncStatus.SelectChange)
+            if (BlockInfoSelectSync!.Status == SyncStatus.Update)
             {
                 PlayerInfoList = GetPlayerInfos();
                 // Clearing PlayerID and setting SelectIdx to -1 drop the old selection, whose

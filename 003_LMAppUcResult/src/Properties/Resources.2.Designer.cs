@@ -6,46 +6,7 @@ namespace LMAppUcResult.Properties {
     // または Visual Studio のようなツールを使用して自動生成されました。
     // メンバーを追加または削除するには、.ResX ファイルを編集して、/str オプションと共に
     // ResGen を実行し直すか、または VS プロジェクトをビルドし直します。
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
-        
-        private static global::System.Resources.ResourceManager resourceMan;
-        
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
-        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Resources() {
-        }
-        
-        /// <summary>
-        ///   このクラスで使用されているキャッシュされた ResourceManager インスタンスを返します。
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
-            get {
-                if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("LMAppUcResult.Properties.Resources", typeof(Resources).Assembly);
-                    resourceMan = temp;
-                }
-                return resourceMan;
-            }
-        }
-        
-        /// <summary>
-        ///   厳密に型指定されたこのリソース クラスを使用して、すべての検索リソースの
-        ///   CurrentUICulture プロパティをオーバーライドします。
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
+    internal partial class Resources {
         
         /// <summary>
         ///   再生エラーが発生しました: {0} に類似しているローカライズされた文字列を検索します。
@@ -66,29 +27,11 @@ namespace LMAppUcResult.Properties {
         }
         
         /// <summary>
-        ///   試合場所が未定です、試合結果情報画面の試合場所を記入して下さい。 に類似しているローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string AutoSpeakNullPlaceError {
-            get {
-                return ResourceManager.GetString("AutoSpeakNullPlaceError", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   試合場所が未定です、試合結果情報画面から記入して下さい。自動呼び上げ機能を終了しますか？ に類似しているローカライズされた文字列を検索します。
         /// </summary>
         internal static string AutoSpeakNullPlaceQuestion {
             get {
                 return ResourceManager.GetString("AutoSpeakNullPlaceQuestion", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   結果をキャンセルしますか？ に類似しているローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string CancellationOfResults {
-            get {
-                return ResourceManager.GetString("CancellationOfResults", resourceCulture);
             }
         }
         
@@ -107,15 +50,6 @@ namespace LMAppUcResult.Properties {
         internal static string GameStopQuestion {
             get {
                 return ResourceManager.GetString("GameStopQuestion", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   PlayerInfo取得中にエラーが発生しました に類似しているローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string GetPlayerInfoError {
-            get {
-                return ResourceManager.GetString("GetPlayerInfoError", resourceCulture);
             }
         }
         
@@ -143,35 +77,6 @@ namespace LMAppUcResult.Properties {
         internal static string NoSearchMatch {
             get {
                 return ResourceManager.GetString("NoSearchMatch", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   保存に失敗しました。 に類似しているローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string SaveError {
-            get {
-                return ResourceManager.GetString("SaveError", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   このコースコントロールは再生可能な制御ではありません: 
-        ///名前: {0}
-        ///{1} に類似しているローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string UnplayableSpeakCtrl {
-            get {
-                return ResourceManager.GetString("UnplayableSpeakCtrl", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   表示中の画面を正常に印刷できませんでした（Crystal Report） に類似しているローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string VsCardPrintError {
-            get {
-                return ResourceManager.GetString("VsCardPrintError", resourceCulture);
             }
         }
     }

@@ -9,7 +9,7 @@ namespace LMAppUcResult.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources {
+    internal partial class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -48,40 +48,11 @@ namespace LMAppUcResult.Properties {
         }
         
         /// <summary>
-        ///   {0}は異常発生により停止しました。
-        ///システム管理者にご連絡ください。の類似ローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string AutoSpeakError {
-            get {
-                return ResourceManager.GetString("AutoSpeakError", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   {0}名の設定がされていません。を類似ローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string AutoSpeakNullNameError {
-            get {
-                return ResourceManager.GetString("AutoSpeakNullNameError", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   {0}が実況卓で登録されていません。を類似ローカライズされた文字列を検索します。
         /// </summary>
         internal static string AutoSpeakNullPlaceError {
             get {
                 return ResourceManager.GetString("AutoSpeakNullPlaceError", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   {0}が設定されていません。スコアボード表示を行いますか？
-        ///＊{1} 表示変更にはスコアボードの再起動が必要です。 の類似ローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string AutoSpeakNullPlaceQuestion {
-            get {
-                return ResourceManager.GetString("AutoSpeakNullPlaceQuestion", resourceCulture);
             }
         }
         
@@ -95,58 +66,12 @@ namespace LMAppUcResult.Properties {
         }
         
         /// <summary>
-        ///   を類似ローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string GameEndBtnCommandStart {
-            get {
-                return ResourceManager.GetString("GameEndBtnCommandStart", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   を行いますか？に類似ローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string GameStopQuestion {
-            get {
-                return ResourceManager.GetString("GameStopQuestion", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   主審ユーザー情報の呼び出しに失敗しました。
         ///システム管理者にお問い合わせください。の類似ローカライズされた文字列を検索します。
         /// </summary>
         internal static string GetPlayerInfoError {
             get {
                 return ResourceManager.GetString("GetPlayerInfoError", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   予定リスト情報の保存に成功しました。
-        ///対戦番号について の類似ローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string LogVsListSaveOK {
-            get {
-                return ResourceManager.GetString("LogVsListSaveOK", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   ได้š 対戦結果情報 Save OKの類似ローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string LogVsResultSaveOk {
-            get {
-                return ResourceManager.GetString("LogVsResultSaveOk", resourceCulture);
-            }
-        }
-        
-        /// <summary>
-        ///   該当する項目がありません。を類似ローカライズされた文字列を検索します。
-        /// </summary>
-        internal static string NoSearchMatch {
-            get {
-                return ResourceManager.GetString("NoSearchMatch", resourceCulture);
             }
         }
         
@@ -178,6 +103,15 @@ namespace LMAppUcResult.Properties {
         internal static string VsCardPrintError {
             get {
                 return ResourceManager.GetString("VsCardPrintError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Method Invoke に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        internal static string MethodInvoke {
+            get {
+                return ResourceManager.GetString("MethodInvoke", resourceCulture);
             }
         }
     }

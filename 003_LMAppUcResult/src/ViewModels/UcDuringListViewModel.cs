@@ -43,7 +43,7 @@ namespace LMAppUcResult.ViewModels
 		/// コンテナ
 		/// </summary>
 		[Dependency]
-		public IUnityContainer Container
+		public IContainerProvider Container
 		{
 			get; set;
 		}
@@ -376,7 +376,7 @@ namespace LMAppUcResult.ViewModels
 		/// </summary>
 		void GetBlockName() {
 			IBlockNameInfo blockNameInfo = BlockNameInfoMethod.GetBlockName(BlockSelectSync.BlockID);
-			if (BaseInfo.BlockNameType == BlockNameType.Text)
+			if (BaseInfo.BlockNameType == BlockNameType.Alphabet)
 			{
 				BlockName = blockNameInfo.BlockNameTextDisp;
 			}
@@ -422,9 +422,9 @@ namespace LMAppUcResult.ViewModels
 		/// </summary>
 		void BlockSelectSyncPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			// Every property change raises this handler, but only the Updated status triggers a
+			// Every property change raises this handler, but only the Update status triggers a
 			// reload.
-			if (BlockSelectSync.Status == SyncStatus.Updated)
+			if (BlockSelectSync.Status == SyncStatus.Update)
 			{
 				GetBlockName();
 				GetVsList();
@@ -443,7 +443,7 @@ namespace LMAppUcResult.ViewModels
 			DialogParameters param = new()
 			{
 				{"Title", AppStatus.AppName },
-				{"SelectMode",PlayerSelectType.Single }
+				{"SelectMode",PlayerSelectType.One }
 			};
 
 			//ダイアログ表示
@@ -508,7 +508,7 @@ namespace LMAppUcResult.ViewModels
 				// With classes, each side is judged on its own by whether its points reached its
 				// WinPoint. Otherwise the higher score wins. With equal scores, for example 3 to
 				// 3, the left side is recorded as Lose and the right side as Win.
-				if (BaseInfo.UseClass == UseClassType.Used)
+				if (BaseInfo.UseClass == UseClassType.Use)
 				{
 					// クラス使用時の勝敗判定は先勝ち数の取得を勝利カウント数へ
 					leftResult.Result = leftResult.Point == leftResult.WinPoint ? ResultType.Win : ResultType.Lose;
@@ -544,7 +544,7 @@ namespace LMAppUcResult.ViewModels
 			{
 				Log.Error(ex);
 				DbConnection.RollBack();
-
+				DialogService.ShowMessageErr(SaveError);
 			}
 			return;
 		}
@@ -567,7 +567,7 @@ namespace LMAppUcResult.ViewModels
 
 			item.TableNo = vsListItem.TableNo;
 			item.RefreePlayerName = vsResultItem.PlayerInfo.NameJ;
-			item.RefreeTeamName = BaseInfo.GameType == GameType.GameSingle ? vsResultItem.PlayerInfo.HomeName : vsResultItem.TeamInfo.TeamName;
+			item.RefreeTeamName = BaseInfo.GameType == GameType.Individual ? vsResultItem.PlayerInfo.HomeName : vsResultItem.TeamInfo.TeamName;
 			VsListMethod.SaveValue(item);
 		}
 
@@ -579,12 +579,12 @@ namespace LMAppUcResult.ViewModels
 		void ExecuteGameStopBtnCommand()
 		{
 			// 試合停止は対戦表を待ち状態へ、結果をクリア後、画面削除
-			SelectedItem.Status = StatusType.Normal;
+			SelectedItem.Status = StatusType.NotStart;
 			SelectedItem.GameStartDateTime = null;
 			SelectedItem.LeftResult.Point = null;
-			SelectedItem.LeftResult.Result = ResultType.Normal;
+			SelectedItem.LeftResult.Result = ResultType.Invalid;
 			SelectedItem.RightResult.Point = null;
-			SelectedItem.RightResult.Result = ResultType.Normal;
+			SelectedItem.RightResult.Result = ResultType.Invalid;
 
 			VsListMethod.SaveValue(SelectedItem);
 			VsResultMethod.SaveValue(SelectedItem.LeftResult);
@@ -634,9 +634,9 @@ namespace LMAppUcResult.ViewModels
 		{
 			Log.Debug("Method Call Injection : Initialize Called.");
 
-			GameType = BaseInfo?.GameType ?? GameType.GameSingle;
+			GameType = BaseInfo?.GameType ?? GameType.Individual;
 			TablePrefix = BaseInfo.TablePrefix;
-			OrderInTeamVisibility = BaseInfo.GameType == GameType.GameTeam;
+			OrderInTeamVisibility = BaseInfo.GameType == GameType.Team;
 
 			Init();
 		}
@@ -678,7 +678,7 @@ namespace LMAppUcResult.ViewModels
 				SpeakType = SpeakType.Match,
 				GameNo = SelectedItem.GameNo,
 				Place = SelectedItem.TableNo ?? "",
-				PlaceName = BaseInfo.PlaceName,
+				PlaceName = BaseInfo.PlaceName ?? "",
 				Wording = speakCtrlSetting.TextFormat,
 			};
 
@@ -704,7 +704,7 @@ namespace LMAppUcResult.ViewModels
 
 				if (i == 0)
 				{
-					teamName = BaseInfo.GameType == GameType.GameSingle
+					teamName = BaseInfo.GameType == GameType.Individual
 						? (String.IsNullOrEmpty(SelectedItem.LeftResult.PlayerInfo.HomeNameKana)
 							? SelectedItem.LeftResult.PlayerInfo.HomeName
 							: SelectedItem.LeftResult.PlayerInfo.HomeNameKana)
@@ -719,7 +719,7 @@ namespace LMAppUcResult.ViewModels
 				}
 				else
 				{
-					teamName = BaseInfo.GameType == GameType.GameSingle
+					teamName = BaseInfo.GameType == GameType.Individual
 						? (String.IsNullOrEmpty(SelectedItem.RightResult.PlayerInfo.HomeNameKana)
 							? SelectedItem.RightResult.PlayerInfo.HomeName
 							: SelectedItem.RightResult.PlayerInfo.HomeNameKana)
@@ -731,7 +731,7 @@ namespace LMAppUcResult.ViewModels
 					lastName = SelectedItem.RightResult.PlayerInfo.LastNameK;
 					firstName = SelectedItem.RightResult.PlayerInfo.FirstNameK;
 				}
-				param.TeamName.Add(teamName);
+				param.TeamName.Add(teamName ?? "");
 				param.LastName.Add(lastName ?? "");
 				// The team name and last name are already added when this check fails, but the
 				// return means the item is never sent.
@@ -755,7 +755,7 @@ namespace LMAppUcResult.ViewModels
 			catch (RpcException ex)
 			{
 				Log.Error(ex);
-				DialogService.ShowMessageErr(AutoSpeakError);
+				DialogService.ShowMessageErr(AutoSpeakError.Format(ex.Status.Detail));
 			}
 
 		}

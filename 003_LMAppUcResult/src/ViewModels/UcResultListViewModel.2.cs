@@ -24,8 +24,7 @@ namespace LMAppUcResult.ViewModels;
 /// <summary>
 /// 試合結果一覧ViewModel
 /// </summary>
-[RegionMemberLifetime(KeepAlive = false)]
-public class UcResultListViewModel : BindableBase, IDisposable
+public partial class UcResultListViewModel : BindableBase, IDisposable
 {
     private ObservableCollection<IVsList> vsLists = [];
     private List<int>? selectPlayers;
@@ -88,7 +87,7 @@ public class UcResultListViewModel : BindableBase, IDisposable
     public void Initialize()
     {
         Log.Debug("Method Call Injection : Initialize Called.");
-        GameType = BaseInfo?.GameType ?? GameType.ArrangeTeam;
+        GameType = BaseInfo?.GameType ?? GameType.Individual;
         Init();
     }
 
@@ -99,21 +98,19 @@ public class UcResultListViewModel : BindableBase, IDisposable
     private void Init()
     {
         TablePrefix = BaseInfo.TablePrefix;
-        OrderInTeamVisibility = BaseInfo.GameType == GameType.TeamSelect;
-        // GetVsList must run before CompRate is set. Its awaited task is already complete, so
-        // VsLists and EndGameCount are filled before this method continues.
+        OrderInTeamVisibility = BaseInfo.GameType == GameType.Team;
+        GetBlockName();
         GetVsList();
-        // The total counts every match, while EndGameCount counts only the result list.
-        GameTotalCount = VsListMethod.GetVsList().Count;
-        // Example: 12 finished of 40 gives 0.3. With no matches the rate is 0 rather than NaN from
-        // 0/0.
-        CompRate = (GameTotalCount > 0) ? ((double)EndGameCount / (double)GameTotalCount) : 0;
         SetAction();
         // The settings read here replace the injected AppSettings, so the brushes below use these
         // values.
         AppSettings = Consts.ReadSettings(Log);
         ResultWiner = AppSettings.ColorSettings.ResultWinerBackGroundColor.GetSolidColorBrush();
         ResultLoser = AppSettings.ColorSettings.ResultLoserBackGroundColor.GetSolidColorBrush();
+
+        // Removing the handler before adding it keeps a single subscription if Init runs again.
+        BlockSelectSync.PropertyChanged -= BlockSelectSyncPropertyChanged;
+        BlockSelectSync.PropertyChanged += BlockSelectSyncPropertyChanged;
     }
 
     private async void GetVsList()
@@ -122,11 +119,12 @@ public class UcResultListViewModel : BindableBase, IDisposable
 
         VsLists = new(gameResultList);
         EndGameCount = VsLists.Count;
-    }
-
-    private Task<List<IVsList>> GetVsListResult()
-    {
-        return Task.FromResult(VsListMethod.GetVsListResult());
+        // The total counts every match of the block, while EndGameCount counts only the result list.
+        // Both are taken on every load, so the rate follows corrections, cancellations and block changes.
+        GameTotalCount = VsListMethod.GetVsList(BlockSelectSync.BlockID).Count;
+        // Example: 12 finished of 40 gives 0.3. With no matches the rate is 0 rather than NaN from
+        // 0/0.
+        CompRate = (GameTotalCount > 0) ? ((double)EndGameCount / (double)GameTotalCount) : 0;
     }
 
     /// <summary>
@@ -246,7 +244,7 @@ public class UcResultListViewModel : BindableBase, IDisposable
             IVsResult right = vsList.RightResult;
 
             // チーム情報の場合は対戦結果更新
-            if (BaseInfo.UseClass == UseClassType.Team)
+            if (BaseInfo.UseClass == UseClassType.Use)
             {
                 // In team mode each side is judged only against its own WinPoint, so both sides
                 // can end up Win or both Lose.
@@ -306,7 +304,7 @@ public class UcResultListViewModel : BindableBase, IDisposable
         DialogParameters parameters = new()
         {
             { "Title", AppStatus.AppName },
-            { "SelectMode", PlayerSelectType.ListBoxAndAuto },
+            { "SelectMode", PlayerSelectType.One },
 
         };
 
@@ -320,10 +318,10 @@ public class UcResultListViewModel : BindableBase, IDisposable
         selectPlayers = ret.Parameters.GetValue<List<int>>("selectPlayers");
         try
         {
-            // Only the first selected player is used. The name is trimmed so a missing part leaves
-            // no stray space, e.g. "A" and "" give "A".
+            // Only the first selected player is used. The name is family name first, as the other
+            // lists build it, and trimmed so a missing part leaves no stray space, e.g. "A" and "" give "A".
             var playerInfo = PlayerInfoMethod.GetPlayerInfo(selectPlayers[0]);
-            SelectedItem!.RefreePlayerName = $"{playerInfo.FirstNameJ} {playerInfo.LastNameJ}".Trim();
+            SelectedItem!.RefreePlayerName = $"{playerInfo.LastNameJ} {playerInfo.FirstNameJ}".Trim();
             SelectedItem.RefreeTeamName = playerInfo.HomeName;
         }
         catch (SQLiteException)
@@ -350,11 +348,11 @@ public class UcResultListViewModel : BindableBase, IDisposable
 
         // 結果をキャンセルしますか？
         var btnRet = DialogService.ShowMessageQuestion(Resources.CancellationOfResults);
-        // Only an explicit No stops here. Any other button result goes on with the cancellation.
-        if(btnRet.Result == ButtonResult.No) return;    // [Noの場合]
+        // The question offers OK and Cancel: anything but OK stops here.
+        if(btnRet.Result != ButtonResult.OK) return;    // [Cancelの場合]
 
-        // 棄権情報を付加
-        SelectedItem.Status = StatusType.Giveup;
+        // 棄権情報を付加 (the match goes back to the schedule)
+        SelectedItem.Status = StatusType.NotStart;
 
         // 台番号、主審などをクリア
         SelectedItem.TableNo = null;
@@ -376,11 +374,14 @@ public class UcResultListViewModel : BindableBase, IDisposable
             vsResult.Point = null;
 
             // 勝者情報を初期化
-            vsResult.Result = ResultType.None;
+            vsResult.Result = ResultType.Invalid;
 
             // 試合結果データを保存
             VsResultMethod.SaveValue(vsResult);
         }
+
+        // 試合結果リスト更新
+        GetVsList();
     }
 
     public DelegateCommand WindowClose =>
@@ -397,6 +398,7 @@ public class UcResultListViewModel : BindableBase, IDisposable
         if (disposing)
         {
             Log.Info("UcResultListViewModel Dispose Called!");
+            BlockSelectSync.PropertyChanged -= BlockSelectSyncPropertyChanged;
         }
     }
 

@@ -31,7 +31,7 @@ namespace LMAppUcResult.ViewModels
         public ILog Log { get; set; }
 
         [Dependency]
-        public IUnityContainer Container { get; set; }
+        public IContainerProvider Container { get; set; }
 
         [Dependency]
         public IDialogService DialogService { get; set; }
@@ -64,8 +64,9 @@ namespace LMAppUcResult.ViewModels
         {
             Log.Debug("Method Call Injection : Initialize Called.");
             // 様々りる必要な初期化処理をこっちに移動。
-            SpeakOnFlag = AppSettings.SpeakInfo.SpeakOnFlag;
-            BlockNameTextVisibility = BaseInfo?.BlockNameType == BlockNameType.Text;
+            // The field, not the property: the property's setter saves the settings file.
+            speakOnFlag = AppSettings.SpeakInfo.SpeakOnFlag;
+            BlockNameTextVisibility = BaseInfo?.BlockNameType == BlockNameType.Alphabet;
             BlockNameNumericVisibility = BaseInfo?.BlockNameType == BlockNameType.Numeric;
             GameType = BaseInfo?.GameType ?? GameType.Individual;
             TablePrefix = BaseInfo!.TablePrefix!;
@@ -222,7 +223,7 @@ namespace LMAppUcResult.ViewModels
             IDialogParameters parameters = new DialogParameters
             {
                 { "Title", AppStatus!.AppName },
-                { "SelectMode", PlayerSelectType.Refree }
+                { "SelectMode", PlayerSelectType.One }
             };
 
             IDialogResult? ret = null;
@@ -265,7 +266,7 @@ namespace LMAppUcResult.ViewModels
                     SpeakStart(SpeakType.GameStart);
             }
 
-            SelectedItem.Status = StatusType.InProgress;
+            SelectedItem.Status = StatusType.GameStart;
             SelectedItem.GameStartDateTime = DateTime.Now.ToString();
             VsListMethod.SaveValue(SelectedItem);
 
@@ -313,7 +314,7 @@ namespace LMAppUcResult.ViewModels
                 SpeakType = speakType == SpeakType.StandbyCall ? SpeakCtrlRpcService.SpeakType.StandbyCall : SpeakCtrlRpcService.SpeakType.GameStart,
                 GameNo = SelectedItem.GameNo,
                 Place = SelectedItem.TableNo ?? "",
-                PlaceName = BaseInfo!.PlaceName!,
+                PlaceName = BaseInfo!.PlaceName ?? "",
                 Wording = speakCtrlSetting.TextFormat
             };
 
@@ -372,7 +373,7 @@ namespace LMAppUcResult.ViewModels
             catch (Grpc.Core.RpcException ex)
             {
                 Log.Error(ex);
-                DialogService.ShowMessageErr(Properties.Resources.AutoSpeakError);
+                DialogService.ShowMessageErr(Properties.Resources.AutoSpeakError.Format(ex.Status.Detail));
             }
         }
 

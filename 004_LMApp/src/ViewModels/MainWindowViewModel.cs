@@ -843,7 +843,7 @@ namespace LMApp.ViewModels
                 //　対戦進行
                 case "gameSchedule":
                     ModuleManager.LoadModule("LMAppUcResultModule");
-                    RegionManager.RequestNavigate("UcArea", "UcMatchProgressCardFormatList");
+                    RegionManager.RequestNavigate("UcArea", "UcScheduleList");
                     WindowMinWidth = 1100;
                     WindowHeight = 800;
                     CardPrintEnabled = true;

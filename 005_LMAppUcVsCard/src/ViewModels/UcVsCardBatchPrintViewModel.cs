@@ -73,10 +73,10 @@ public class UcVsCardBatchPrintViewModel : BindableBase, IDisposable, INavigatio
     public void Initialize()
     {
         Log.Debug("Method Call Injection : Initialize Called.");
-        BlockNameTextVisibility = BaseInfo?.BlockNameType == BlockNameType.Text;
+        BlockNameTextVisibility = BaseInfo?.BlockNameType == BlockNameType.Alphabet;
         BlockNameNumericVisibility = BaseInfo?.BlockNameType == BlockNameType.Numeric;
 
-        GameType = BaseInfo?.GameType ?? GameType.IndivSR;
+        GameType = BaseInfo?.GameType ?? GameType.Individual;
         TablePrefix = BaseInfo.TablePrefix;
         OrderInTeamVisibility = BaseInfo.GameType == GameType.Team;
 
@@ -89,8 +89,8 @@ public class UcVsCardBatchPrintViewModel : BindableBase, IDisposable, INavigatio
     private void Init()
     {
         GetVsList();
-        // A width of 0 hides the order-in-team column for IndivSR; every other game type gets 50.
-        OrderInTeamWidth = BaseInfo.GameType == GameType.IndivSR ? 0 : 50;
+        // A width of 0 hides the order-in-team column for individual games; every other game type gets 50.
+        OrderInTeamWidth = BaseInfo.GameType == GameType.Individual ? 0 : 50;
     }
 
     private void GetVsList()
@@ -175,6 +175,7 @@ public class UcVsCardBatchPrintViewModel : BindableBase, IDisposable, INavigatio
             return;
         }
         vsCard.Select = !vsCard.Select;
+        ExecuteSelectChangeCommand();
     }
     #endregion
 
@@ -281,7 +282,7 @@ public class UcVsCardBatchPrintViewModel : BindableBase, IDisposable, INavigatio
         DialogParameters parameters = new()
         {
             { "Title", AppStatus.AppName },
-            { "SelectMode", PlayerSelectType.OneAndSelectMode}
+            { "SelectMode", PlayerSelectType.One}
         };
 
         // The callback runs before ShowDialog returns, so ret is already set when it is checked.
@@ -302,7 +303,7 @@ public class UcVsCardBatchPrintViewModel : BindableBase, IDisposable, INavigatio
             var player = PlayerInfoMethod.GetPlayerInfo(selectPlayers[0]);
             // Trim removes the separator when a name part is empty, e.g. "Taro" + " " + "" gives
             // "Taro".
-            SelectedItem.RefreePlayerName = (player.FirstNameJ + " " + player.LastNameJ).Trim();
+            SelectedItem.RefreePlayerName = (player.LastNameJ + " " + player.FirstNameJ).Trim();
             SelectedItem.RefreeTeamName = player.HomeName;
         }
         catch (SQLiteException)

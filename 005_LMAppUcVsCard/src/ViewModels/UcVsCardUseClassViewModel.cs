@@ -1,9 +1,11 @@
 using log4net;
 using LMAppModels.Models;
+using LMAppModels.Syncs;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Navigation.Regions;
 using System;
+using System.Globalization;
 using Unity;
 
 namespace LMAppUcVsCard.ViewModels;
@@ -14,6 +16,8 @@ namespace LMAppUcVsCard.ViewModels;
 [RegionMemberLifetime(KeepAlive = false)]
 public class UcVsCardUseClassViewModel : BindableBase, IDisposable
 {
+    private IVsList _vsListSync;
+    private string _blockName;
     private DelegateCommand windowClose;
 
     #region Dependency Injection
@@ -22,7 +26,38 @@ public class UcVsCardUseClassViewModel : BindableBase, IDisposable
     [Dependency]
     public IBaseInfo BaseInfo { get; set; }
     [Dependency]
-    public IVsList VsListSync { get; set; }
+    public IVsListSync DepVsListSync { get; set; }
+
+    /// <summary>
+    /// Reads the match handed to the shared sync, as UcVsCardViewModel does.
+    /// </summary>
+    [InjectionMethod]
+    public void Initialize()
+    {
+        VsListSync = DepVsListSync.VsList;
+        if (BaseInfo.BlockNameType == BlockNameType.Alphabet)
+        {
+            BlockName = VsListSync?.BlockNameInfo?.BlockNameText;
+        }
+        else
+        {
+            BlockName = VsListSync?.BlockNameInfo?.BlockNameNumeric.ToString(CultureInfo.CurrentCulture);
+        }
+    }
+    #endregion
+
+    #region プロパティ
+    public IVsList VsListSync
+    {
+        get => _vsListSync;
+        set => SetProperty(ref _vsListSync, value);
+    }
+
+    public string BlockName
+    {
+        get => _blockName;
+        set => SetProperty(ref _blockName, value);
+    }
     #endregion
 
     #region Close Command

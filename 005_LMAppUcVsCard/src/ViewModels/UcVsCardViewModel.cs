@@ -35,7 +35,7 @@ public class UcVsCardViewModel : BindableBase, IDisposable
         VsListSync = DepVsListSync.VsList;
         // BlockNameType decides whether the text or the numeric block name is shown. A missing
         // match or block info leaves BlockName null.
-        if (BaseInfo.BlockNameType == BlockNameType.Text)
+        if (BaseInfo.BlockNameType == BlockNameType.Alphabet)
         {
             BlockName = VsListSync?.BlockNameInfo?.BlockNameText;
         }

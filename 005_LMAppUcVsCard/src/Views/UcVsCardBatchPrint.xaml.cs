@@ -1,4 +1,8 @@
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using LMAppModels.Models;
+using LMAppUcVsCard.ViewModels;
 
 namespace LMAppUcVsCard.Views;
 
@@ -8,10 +12,43 @@ namespace LMAppUcVsCard.Views;
 public partial class UcVsCardBatchPrint : UserControl
 {
     /// <summary>
-    /// Code-behind only loads the XAML layout; no logic lives here.
+    /// Code-behind only loads the XAML layout and hands its events on to the view model's commands.
     /// </summary>
     public UcVsCardBatchPrint()
     {
         InitializeComponent();
     }
+
+    private UcVsCardBatchPrintViewModel? Vm => DataContext as UcVsCardBatchPrintViewModel;
+
+    /// <summary>The row handlers act on the selected row, so a click in a row (its buttons too) selects it first.</summary>
+    private void RowPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) => ((DataGridRow)sender).IsSelected = true;
+
+    private void SelectCellPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        => Vm?.MouseLeftButtonDown.Execute(((FrameworkElement)sender).DataContext as IVsCardBatchPrint);
+
+    /// <summary>
+    /// Saved once the grid has committed the row. The command saves SelectedItem, and a click in another row has
+    /// already selected that one, so the edited row is selected for the save and the selection put back after.
+    /// </summary>
+    private void RowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
+    {
+        if (e.EditAction != DataGridEditAction.Commit || e.Row.Item is not IVsCardBatchPrint edited)
+            return;
+        Dispatcher.BeginInvoke(() =>
+        {
+            if (Vm is not { } vm)
+                return;
+            IVsCardBatchPrint selected = vm.SelectedItem;
+            vm.SelectedItem = edited;
+            vm.DgRowEditEnding.Execute();
+            vm.SelectedItem = selected;
+        });
+    }
+
+    private void RefreeGotFocus(object sender, RoutedEventArgs e) => Vm?.RefreeFocusCommand.Execute();
+
+    private void RefreeLostFocus(object sender, RoutedEventArgs e) => Vm?.RefreeLostFocusCommand.Execute();
+
+    private void ViewUnloaded(object sender, RoutedEventArgs e) => Vm?.WindowClose.Execute();
 }

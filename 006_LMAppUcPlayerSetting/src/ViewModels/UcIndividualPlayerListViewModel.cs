@@ -736,9 +736,9 @@ namespace LMAppUcPlayerSetting.ViewModels
             //選手がフィールド上にいない場合は、下げれない（押下不可）
             if (param is IBlockInfo bissrc)
             {
-                // A block whose BlockID equals TeamNotSet is treated as not on the field, so the
-                // command is disabled for it.
-                if (bissrc.BlockID == Consts.TeamNotSet)
+                // A slot holding no team (TeamNotSet) has no one to take off, so the command is
+                // disabled for it.
+                if (bissrc.TeamID == Consts.TeamNotSet)
                 {
                     return false;
                 }
@@ -794,18 +794,17 @@ namespace LMAppUcPlayerSetting.ViewModels
         public void Drop(IDropInfo dropInfo)
         {
             //ドラッグされたアイテムが選手情報か
-            if (dropInfo.Data is IPlayerInfo pi)
+            if (dropInfo.Data is IPlayerInfo pi && dropInfo.TargetItem is IBlockInfo)
             {
                 //移動先の設定
                 IBlockInfo info = (IBlockInfo)dropInfo.TargetItem;
 
-                // Drop casts TargetItem to IBlockInfo without a check. It relies on DragOver and
-                // the view to limit drop targets to blocks.
+                // Only a drop onto a slot places the player; other targets are ignored.
                 BlockInfoUpdate(info.BlockID, info.OrderNum, pi.PlayerID);
             }
 
             //ドラッグされたアイテムがブロック情報か
-            if (dropInfo.Data is IBlockInfo bi)
+            if (dropInfo.Data is IBlockInfo bi && dropInfo.TargetItem is IBlockInfo)
             {
                 //移動先の設定
                 IBlockInfo info = (IBlockInfo)dropInfo.TargetItem;

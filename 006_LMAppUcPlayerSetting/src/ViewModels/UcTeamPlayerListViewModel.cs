@@ -447,7 +447,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         /// </summary>
         public void Drop(IDropInfo dropInfo)
         {
-            if (dropInfo.Data is ITeamMemberInfo fData)
+            if (dropInfo.Data is ITeamMemberInfo fData && dropInfo.TargetItem is ITeamMemberInfo)
             {
                 var item = (ITeamMemberInfo)dropInfo.TargetItem!;
 
@@ -460,7 +460,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                 TeamMemberInfoMethod!.SaveValue(fData);
             }
 
-            if (dropInfo.Data is IBlockInfo fBlockInfo)
+            if (dropInfo.Data is IBlockInfo fBlockInfo && dropInfo.TargetItem is IBlockInfo)
             {
                 var item = (IBlockInfo)dropInfo.TargetItem!;
 

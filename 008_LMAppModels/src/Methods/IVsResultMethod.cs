@@ -30,6 +30,7 @@ namespace LMAppModels.Methods
 
         /// <summary>得点差チェック</summary>
         /// <param name="vsResult">対戦結果情報</param>
-        void PointCheck(List<IVsResult> vsResult);
+        /// <param name="param">the edited side: "Left" or "Right"</param>
+        void PointCheck(List<IVsResult> vsResult, string param);
     }
 }

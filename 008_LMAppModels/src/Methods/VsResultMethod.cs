@@ -150,10 +150,12 @@ namespace LMAppModels.Methods
         #region チェック
         /// <summary>
         /// Expects exactly two entries, one for each side of the same game; any null entry skips
-        /// the check and leaves earlier errors in place.
+        /// the check and leaves earlier errors in place. param names the side whose point was
+        /// edited ("Left" or "Right"); that side is checked first.
         /// </summary>
-        public void PointCheck(List<IVsResult> vsResult)
+        public void PointCheck(List<IVsResult> vsResult, string param)
         {
+            if (param == "Right") vsResult = [vsResult[1], vsResult[0]];
             if(vsResult.Any(x => x == null))
             {
                 return;

@@ -48,8 +48,10 @@ namespace LMAppModels.Models
         public int MatchRight { get; set; }
         public int LeftTeamID { get; set; }
         public int RightTeamID { get; set; }
-        public string RefreeTeamName { get; set; }
-        public string RefreePlayerName { get; set; }
+        private string refreeTeamName;
+        public string RefreeTeamName { get => refreeTeamName; set => SetProperty(ref refreeTeamName, value); }
+        private string refreePlayerName;
+        public string RefreePlayerName { get => refreePlayerName; set => SetProperty(ref refreePlayerName, value); }
         /// <summary>
         /// A null player name concatenates as empty, so only the bracketed team remains; an empty
         /// team name still prints empty brackets here.

@@ -239,7 +239,8 @@ namespace LMAppUcLeagueTable.Models {
 
         private string GetTemplatePath() {
             // The template is read from the Resources folder next to the executable.
-            var exepath = Path.GetDirectoryName(Environment.ProcessPath);
+            // The program's folder also when it runs under the dotnet host, where ProcessPath is dotnet's.
+            var exepath = AppContext.BaseDirectory;
             Log.Info($"実行ファイルパス：{exepath}");
             return Path.Combine(exepath!, "Resources", "template.xlsx");
         }

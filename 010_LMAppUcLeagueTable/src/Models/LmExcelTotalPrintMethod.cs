@@ -57,7 +57,8 @@ namespace LMAppUcLeagueTable.Models {
         }
 
         private string GetTemplatePath() {
-            var exepath = Path.GetDirectoryName(Environment.ProcessPath);
+            // The program's folder also when it runs under the dotnet host, where ProcessPath is dotnet's.
+            var exepath = AppContext.BaseDirectory;
             Log.Info($"実行ファイルパス：{exepath}");
             string templatefileName;
             // There are four templates: individual or team, each with a _rate variant chosen when
