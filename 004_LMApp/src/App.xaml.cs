@@ -46,8 +46,7 @@ namespace LMApp
         {
             AppContainer.RegisterTypes(containerRegistry, appArgs, GetLogger());
 
-            // 印刷（ViewToPrint keeps its pages, so each print gets a new one）
-            containerRegistry.Register<LMAppModels.Methods.Print.ICardPrint, LMAppModels.Methods.Print.CardPrint>();
+            // 印刷（ViewToPrint holds WPF print settings and keeps its pages, so each print gets a new one）
             containerRegistry.Register<LMAppModels.Methods.Print.IViewToPrint, LMAppModels.Methods.Print.ViewToPrint>();
 
             containerRegistry.RegisterForNavigation<Views.UcBlank>();

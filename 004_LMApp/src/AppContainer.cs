@@ -2,7 +2,7 @@
  * The program's container registrations that need no WPF type: the shared state (one instance
  * each), the data file methods, the row models (one new object per resolve, as DataReaderConverter
  * resolves one per row) and the program's own methods. App.RegisterTypes calls RegisterTypes and
- * adds what needs WPF (printing, views, dialogs); the tests register the container through the same method.
+ * adds what needs WPF (ViewToPrint, views, dialogs); the tests register the container through the same method.
  */
 using System.Collections.ObjectModel;
 using LMApp.Methods;
@@ -10,6 +10,7 @@ using LMApp.Methods.IF;
 using LMApp.Models;
 using LMAppModels;
 using LMAppModels.Methods;
+using LMAppModels.Methods.Print;
 using LMAppModels.Models;
 using LMAppModels.Models.Database;
 using LMAppModels.Syncs;
@@ -83,6 +84,7 @@ namespace LMApp
             containerRegistry.Register<IVsListMethod, VsListMethod>();
             containerRegistry.Register<IVsResultMethod, VsResultMethod>();
             containerRegistry.Register<IGetLeagueTable, GetLeagueTable>();
+            containerRegistry.Register<ICardPrint, CardPrint>();
             containerRegistry.Register<IGameInit, GameInit>();
             containerRegistry.Register<IGameStart, GameStart>();
             containerRegistry.Register<ILicenseMethod, LicenseMethod>();

@@ -26,6 +26,7 @@ public class ResultTests
         d.Container.RegisterInstance<IDialogService>(new Answers());
         d.Container.Register<ISpeakCtrlSettingsMethod, SpeakCtrlSettingsMethod>();
         d.Container.RegisterSingleton<ISpeakCtrlSync, SpeakCtrlSync>();
+        d.Container.Register<LMAppModels.Methods.Print.ICardPrint, LMAppModels.Methods.Print.CardPrint>();
         var during = d.Resolve<UcDuringListViewModel>();
         var sched = d.Resolve<UcScheduleListViewModel>();
         var res = d.Resolve<UcResultListViewModel>();

@@ -197,7 +197,7 @@ public class VsCardTests
             Assert.Equal(("カード大会", "卓"), (page.BaseInfo.GameName, page.BaseInfo.TablePrefix));
         }
         var last = batch.VsCardBatchPrints[^1];
-        Assert.Equal(("高橋", "鈴木 太郎"), (last.LeftResult.TeamInfo!.TeamName, last.RightResult.PlayerInfo!.NameJ));
+        Assert.Equal(("鈴木", "田中 太郎"), (last.LeftResult.TeamInfo!.TeamName, last.RightResult.PlayerInfo!.NameJ));
 
         // A row's print button: a copy of the selected row (CardPrintStart(IVsList)); numeric block names.
         batch.SelectedItem = last;

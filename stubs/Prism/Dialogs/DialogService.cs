@@ -43,7 +43,7 @@ namespace Prism.Dialogs
         {
             var view = container.Resolve(typeof(object), name);
             ViewModelLocator.AutoWire(view, container);
-            if ((view as FrameworkElement)?.DataContext is not IDialogAware dialog)
+            if (ViewModelLocator.ViewModelOf(view) is not IDialogAware dialog)
                 throw new InvalidOperationException($"The view model of dialog '{name}' must implement IDialogAware.");
 
             var window = (IDialogWindow)container.Resolve(typeof(IDialogWindow));
@@ -52,9 +52,10 @@ namespace Prism.Dialogs
             var owner = Application.Current?.Windows.OfType<Window>().FirstOrDefault(w => w.IsActive);
             if (owner != null && !ReferenceEquals(owner, window)) window.Owner = owner;
 
-            bool loaded = false, closeRequested = false;
+            bool loaded = false, closeRequested = false, closed = false;
             DialogUtilities.InitializeListener(dialog, result =>
             {
+                if (closed) return;
                 window.Result = result;
                 if (loaded) window.Close(); else closeRequested = true;
             });
@@ -69,6 +70,7 @@ namespace Prism.Dialogs
             EventHandler onClosed = null!;
             onClosed = (_, _) =>
             {
+                closed = true;
                 window.Closing -= onClosing;
                 window.Closed -= onClosed;
                 dialog.OnDialogClosed();

@@ -27,11 +27,16 @@ namespace Prism.Mvvm
 
         internal static void Register(Type viewType, Type viewModelType) => registered[viewType] = viewModelType;
 
-        /// <summary>Wires a view that has no DataContext yet (shell, navigation targets, dialogs).</summary>
+        /// <summary>Wires a view that has no DataContext of its own yet (shell, navigation targets, dialogs).</summary>
         internal static void AutoWire(object view, IContainerProvider container)
         {
-            if (view is FrameworkElement element && element.DataContext == null) Wire(element, container);
+            if (view is FrameworkElement element && ViewModelOf(element) == null) Wire(element, container);
         }
+
+        /// <summary>The DataContext set on the view itself, not one inherited from where it is shown.</summary>
+        internal static object? ViewModelOf(object view)
+            => view is FrameworkElement element && element.ReadLocalValue(FrameworkElement.DataContextProperty) is var value
+               && value != DependencyProperty.UnsetValue ? value : null;
 
         private static void Wire(FrameworkElement view, IContainerProvider container)
         {

@@ -89,10 +89,10 @@ namespace Prism.Navigation.Regions
 
         /// <summary>The view and its view model, where they take part in navigation.</summary>
         private static IEnumerable<IRegionAware> Aware(object view)
-            => new[] { view, (view as FrameworkElement)?.DataContext }.OfType<IRegionAware>().Distinct().ToList();
+            => new[] { view, ViewModelLocator.ViewModelOf(view) }.OfType<IRegionAware>().Distinct().ToList();
 
         private static bool KeepAlive(object view)
-            => new[] { view, (view as FrameworkElement)?.DataContext }.Where(o => o != null)
+            => new[] { view, ViewModelLocator.ViewModelOf(view) }.Where(o => o != null)
                 .All(o => o!.GetType().GetCustomAttribute<RegionMemberLifetimeAttribute>()?.KeepAlive ?? true);
     }
 }
