@@ -16,6 +16,10 @@ using Prism.Unity;
 using Xunit;
 using AppResources = LMApp.Properties.Resources;
 
+// BlockSetting's validators read a static AppStatus (set by the last BlockSetting built), so tests whose containers
+// run side by side would read each other's licence state: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LMApp.Tests;
 
 public class AppTests

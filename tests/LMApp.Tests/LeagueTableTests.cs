@@ -3,7 +3,6 @@
 // individual and team games, over a temporary data file whose games are all finished.
 // The league table control's view model holds WPF brushes, so its path is followed through the sync it
 // listens to and the GetLeagueTable calls it makes.
-using System.ComponentModel;
 using ClosedXML.Excel;
 using LMApp.Models;
 using LMAppModels.Methods;

@@ -14,6 +14,8 @@ using static SpeakCtrlRpcService.SpeakCtrlRpc;
 
 namespace LMApp.Tests;
 
+// Shares the collection with ResultTests: both start the stand-in server on localhost:55001.
+[Collection("SpeakServer")]
 public class SpeakTests
 {
     /// <summary>A container with SpeakCtrlModule's non-view registrations (its dialogs are WPF views).</summary>

@@ -515,7 +515,7 @@ namespace LMApp.ViewModels
             // The open waits until start-up has finished (modules loaded, so the dialogs exist,
             // and the "UcArea" region shown), so its messages and navigation work.
             if (AppArgs?.DataFileName.IsNullOrEmpty() == false)
-            Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, () =>
+                Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, () =>
             {
                 // StartType "1" opens an existing file; any other value creates a new data file at
                 // the given path, overwriting through DbCreate.

@@ -139,10 +139,10 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
     public bool ExcelPrintFlg { get => excelPrintFlg; set => SetProperty(ref excelPrintFlg, value); }
 
     /// <summary>
-    /// ブロック切替用のブロック名List（表示はBlockNameTypeの列）
+    /// ブロック切替用のブロック名List（表示はBlockNameTypeの名称："A" / "1"）
     /// </summary>
     public List<IBlockNameInfo> BlockNameInfos { get; private set; } = [];
-    public string BlockNameMember => BaseInfo.BlockNameType == BlockNameType.Alphabet ? nameof(IBlockNameInfo.BlockNameTextDisp) : nameof(IBlockNameInfo.BlockNameNumericDisp);
+    public string BlockNameMember => BaseInfo.BlockNameType == BlockNameType.Alphabet ? nameof(IBlockNameInfo.BlockNameText) : nameof(IBlockNameInfo.BlockNameNumeric);
     /// <summary>
     /// 表示ブロック：変更すると表示中のリーグ表がそのブロックに切り替わる
     /// </summary>
