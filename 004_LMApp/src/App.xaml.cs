@@ -141,29 +141,16 @@ namespace LMApp
             base.ConfigureModuleCatalog(moduleCatalog);
 
             // WhenAvailable modules load at startup; the OnDemand screen modules load only when
-            // the module manager is asked for them. A screen module is added once LMApp.csproj
-            // references its project and defines its constant (e.g. LMAPP_UCBASESETTING).
+            // the module manager is asked for them.
             moduleCatalog.AddModule<LMAppModels.LMAppModelsModule>(InitializationMode.WhenAvailable);
             moduleCatalog.AddModule<LMAppDialog.LMAppDialogModule>(InitializationMode.WhenAvailable);
             moduleCatalog.AddModule<LMAppStyles.LMAppStylesModule>(InitializationMode.WhenAvailable);
-#if LMAPP_UCBASESETTING
             moduleCatalog.AddModule<LMAppUcBaseSetting.LMAppUcBaseSettingModule>(InitializationMode.OnDemand);
-#endif
-#if LMAPP_UCBLOCKSETTING
             moduleCatalog.AddModule<LMAppUcBlockSetting.LMAppUcBlockSettingModule>(InitializationMode.OnDemand);
-#endif
-#if LMAPP_UCLEAGUETABLE
             moduleCatalog.AddModule<LMAppUcLeagueTable.LMAppUcLeagueTableModule>(InitializationMode.OnDemand);
-#endif
-#if LMAPP_UCPLAYERSETTING
             moduleCatalog.AddModule<LMAppUcPlayerSetting.LMAppUcPlayerSettingModule>(InitializationMode.OnDemand);
-#endif
-#if LMAPP_UCRESULT
             moduleCatalog.AddModule<LMAppUcResult.LMAppUcResultModule>(InitializationMode.OnDemand);
-#endif
-#if LMAPP_UCVSCARD
             moduleCatalog.AddModule<LMAppUcVsCard.LMAppUcVsCardModule>(InitializationMode.OnDemand);
-#endif
 
             moduleCatalog.AddModule<SpeakCtrl.SpeakCtrlModule>(InitializationMode.WhenAvailable);
         }

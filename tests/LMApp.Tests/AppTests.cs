@@ -1,18 +1,11 @@
 // The program's own jobs (004 LMApp) that run without WPF. MainWindowViewModel can't be built without WPF (it
 // holds WPF types), so its file jobs are followed through the methods it calls, in its order, with the
 // program's embedded resources and registrations (AppContainer.RegisterTypes).
-using System.Text;
-using LMApp.Methods;
 using LMApp.Methods.IF;
-using LMApp.Models;
 using LMAppModels.Extentions;
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using LMAppModels.Models.Database;
-using log4net;
-using Prism.Dialogs;
-using Prism.Ioc;
-using Prism.Unity;
 using Xunit;
 using AppResources = LMApp.Properties.Resources;
 
@@ -24,62 +17,20 @@ namespace LMApp.Tests;
 
 public class AppTests
 {
-    /// <summary>Takes the place of the WPF dialog service: notes each message and answers OK.</summary>
-    sealed class Messages : List<string>, IDialogService
-    {
-        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
-
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
-        {
-            Add(parameters.GetValue<string>("Text"));
-            callback(new DialogResult(ButtonResult.OK));
-        }
-    }
-
-    /// <summary>An embedded resource of the program, read as DataFileNewRtn / DataFileOpenRtn read it.</summary>
-    static string ProgramResource(string name)
-    {
-        using var st = new StreamReader(typeof(AppContainer).Assembly.GetManifestResourceStream(name)!, Encoding.UTF8);
-        return st.ReadToEnd();
-    }
-
     [Fact]
     public void NewDataFile_IsMadeFromTheProgramsSchemaAndReadBack()
     {
-        var container = new UnityContainerExtension();
-        AppContainer.RegisterTypes(container, new AppArgs(), LogManager.GetLogger(typeof(AppTests)));
-        var path = Path.Combine(Path.GetTempPath(), $"lmapp-new-{Guid.NewGuid():N}.xlm");
-        try
-        {
-            // DataFileNewRtn
-            container.Resolve<IDbCommon>().DataSource = path;
-            var ret = container.Resolve<IDbConnection>().DbCreate(path, ProgramResource("LMApp.Resources.LM-App-TableCreate.sql"));
-            Assert.True(ret.Result, ret.ErrMsg);
-            var appStatus = container.Resolve<IAppStatus>();
-            appStatus.DataSource = path;
-            container.Resolve<IAppStatusMethod>().Init();
-            container.Resolve<IBaseInfoMethod>().Init();
-            container.Resolve<IBlockSettingMethod>().Init();
-            container.Resolve<ISetsuInfoMethod>().Init();
-            container.Resolve<IVersionMethod>().Init();
-            container.Resolve<IHomeInfoMethod>().Init();
-            container.Resolve<IAppStatusMethod>().GetValue(appStatus);
-            var baseInfo = container.Resolve<IBaseInfo>();
-            container.Resolve<IBaseInfoMethod>().GetBaseInfo(baseInfo);
+        // DataFileNewRtn, as the fixture runs it.
+        using var data = new TestData();
+        var appStatus = data.Resolve<IAppStatus>();
+        var baseInfo = data.Resolve<IBaseInfo>();
 
-            Assert.Equal("団体戦王座決定戦ＬＭ", appStatus.AppName);
-            Assert.Equal((SettingType.Setting, GameStartType.No), (appStatus.Settings, appStatus.GameStart));
-            Assert.Equal((GameType.Individual, 1, "TNo"), (baseInfo.GameType, baseInfo.MemberNum, baseInfo.TablePrefix));
-            Assert.Equal(Consts.DbVersion, container.Resolve<IVersionMethod>().GetVersion().DbVersion);
-            Assert.Equal(new[] { 1, 2 }, container.Resolve<IBlockSettingMethod>().GetBlockSettings().Select(x => x.Ptn));
-            Assert.Equal(26, container.Resolve<ISetsuInfoMethod>().GetSetsuInfo().Count);
-        }
-        finally
-        {
-            container.Resolve<IDbConnection>().Close();
-            container.Instance.Dispose();
-            File.Delete(path);
-        }
+        Assert.Equal("団体戦王座決定戦ＬＭ", appStatus.AppName);
+        Assert.Equal((SettingType.Setting, GameStartType.No), (appStatus.Settings, appStatus.GameStart));
+        Assert.Equal((GameType.Individual, 1, "TNo"), (baseInfo.GameType, baseInfo.MemberNum, baseInfo.TablePrefix));
+        Assert.Equal(Consts.DbVersion, data.Resolve<IVersionMethod>().GetVersion().DbVersion);
+        Assert.Equal(new[] { 1, 2 }, data.Resolve<IBlockSettingMethod>().GetBlockSettings().Select(x => x.Ptn));
+        Assert.Equal(26, data.Resolve<ISetsuInfoMethod>().GetSetsuInfo().Count);
     }
 
     [Fact]
@@ -93,10 +44,12 @@ public class AppTests
         // DataFileOpenRtn: a file not newer than the program, and older, gets the alter script.
         Assert.True(version.GetVersion().DbVersion.ToDouble() <= Consts.DbVersion.ToDouble());
         Assert.True(version.DbVersionCheckBefore(Consts.DbVersion));
-        var ret = db.DbAlter(ProgramResource("LMApp.Resources.LM-App-TableAlter.sql"));
+        var ret = db.DbAlter(TestData.ProgramResource("LMApp.Resources.LM-App-TableAlter.sql"));
 
         Assert.True(ret.Result, ret.ErrMsg);
+        Assert.EndsWith($"（{data.DataFile}）", ret.ErrMsg);
         Assert.Equal(Consts.DbVersion, version.GetVersion().DbVersion);
+        Assert.False(version.DbVersionCheckBefore(Consts.DbVersion));
         Assert.Empty(data.Resolve<IPlayerLankMethod>().GetPlayerLank());
         data.Resolve<IAppStatusMethod>().GetValue(data.Resolve<IAppStatus>());
         Assert.Equal(SettingType.Setting, data.Resolve<IAppStatus>().Settings);
@@ -135,18 +88,9 @@ public class AppTests
     public void GameStart_PlaysEveryPairOfTheBlockOnceAndIsMarkedStarted()
     {
         using var data = new TestData();
-        var messages = new Messages();
-        data.Container.RegisterInstance<IDialogService>(messages);
+        var messages = data.Dialogs;
         var appStatus = data.Resolve<IAppStatus>();
-        var setting = data.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        (setting.BlockNum, setting.TeamNum) = (1, 4);
-        data.Resolve<IBlockSettingMethod>().SaveValue(setting);
-        foreach (var setsu in data.Resolve<ISetsuInfoMethod>().GetSetsuInfo().Where(x => x.Ptn == 1 && x.Setsu <= 3))
-        {
-            setsu.UseFlag = SetsuUseFlagType.Use;
-            data.Resolve<ISetsuInfoMethod>().SaveValue(setsu);
-        }
-        Assert.True(data.Resolve<IGameInit>().GameInitRtn());
+        data.Confirm(1, 4, 3);
 
         // Settings not confirmed yet: refused.
         Assert.False(data.Resolve<IGameStart>().Proc());
@@ -161,17 +105,11 @@ public class AppTests
             (member.TeamID, member.OrderNum, member.PlayerID) = (id, 1, id);
             data.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
         }
-        var slots = data.Resolve<IBlockInfoMethod>().GetBlockInfo();
-        foreach (var slot in slots.Take(3))
-        {
-            slot.TeamID = slot.OrderNum;
-            data.Resolve<IBlockInfoMethod>().SaveValue(slot);
-        }
+        data.Place(1, 2, 3);
         Assert.False(data.Resolve<IGameStart>().Proc());
         Assert.Equal(AppResources.BlockSettingNotSet, messages.Last());
 
-        slots[3].TeamID = 4;
-        data.Resolve<IBlockInfoMethod>().SaveValue(slots[3]);
+        data.Place(4);
         Assert.True(data.Resolve<IGameStart>().Proc());
 
         var games = data.Resolve<IVsListMethod>().GetVsList(1);

@@ -1,7 +1,6 @@
 // Base settings screen (009): base info saved and shown again on reopen, player classes, default classes,
 // block settings and setsu with the licence limits, and the confirm that GameInit follows.
 using LMApp.Models;
-using LMAppModels;
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using LMAppModels.Models.Database;
@@ -16,25 +15,6 @@ namespace LMApp.Tests;
 
 public class BaseSettingTests
 {
-    /// <summary>Takes the place of the WPF dialog service: records the message texts.</summary>
-    sealed class ShownMessages : List<string>, IDialogService
-    {
-        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
-
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
-        {
-            Add(parameters.GetValue<string>("Text"));
-            callback(new DialogResult(ButtonResult.OK));
-        }
-    }
-
-    static TestData Data(ShownMessages? messages = null)
-    {
-        var d = new TestData();
-        d.Container.RegisterInstance<IDialogService>(messages ?? new ShownMessages());
-        return d;
-    }
-
     static void AddClass(UcBaseSettingViewModel vm, string name, int point)
     {
         // The view's TextChanged events run the two editing commands.
@@ -49,7 +29,7 @@ public class BaseSettingTests
     [Fact]
     public void BaseInfoIsSavedAndShownAgainWhenTheFileIsReopened()
     {
-        using var d = Data();
+        using var d = new TestData();
         var vm = d.Resolve<UcBaseSettingViewModel>();
         Assert.True(vm.IsEnabled);
         var b = vm.BaseInfo!;
@@ -65,7 +45,7 @@ public class BaseSettingTests
         // DataFileOpenRtn in a new program: point at the file, read the status and the base info.
         var reopened = new UnityContainerExtension();
         AppContainer.RegisterTypes(reopened, new AppArgs(), LogManager.GetLogger(typeof(BaseSettingTests)));
-        reopened.RegisterInstance<IDialogService>(new ShownMessages());
+        reopened.RegisterInstance<IDialogService>(new TestDialogs());
         reopened.Resolve<IDbCommon>().DataSource = d.DataFile;
         reopened.Resolve<IAppStatusMethod>().GetValue(reopened.Resolve<IAppStatus>());
         reopened.Resolve<IBaseInfoMethod>().GetBaseInfo(reopened.Resolve<IBaseInfo>());
@@ -79,7 +59,7 @@ public class BaseSettingTests
     [Fact]
     public void ClassesAreAddedEditedAndTheDeletedRowIsTheOneSelected()
     {
-        using var d = Data();
+        using var d = new TestData();
         d.Resolve<IBaseInfo>().UseClass = UseClassType.Use;
         var vm = d.Resolve<UcBaseSettingViewModel>();
         Assert.True(vm.IsHandyEnabled);
@@ -112,8 +92,7 @@ public class BaseSettingTests
         try
         {
             Directory.CreateDirectory(Consts.LocalAppDirPath());
-            var messages = new ShownMessages();
-            using (var d = Data(messages))
+            using (var d = new TestData())
             {
                 d.Resolve<IBaseInfo>().UseClass = UseClassType.Use;
                 var vm = d.Resolve<UcBaseSettingViewModel>();
@@ -121,10 +100,10 @@ public class BaseSettingTests
                 AddClass(vm, "初級", 1);
                 AddClass(vm, "上級", 3);
                 vm.SaveDefaultClass.Execute();
-                Assert.Equal(["保存しました。"], messages);
+                Assert.Equal(["保存しました。"], d.Dialogs);
             }
 
-            using var other = Data();
+            using var other = new TestData();
             other.Resolve<IBaseInfo>().UseClass = UseClassType.Use;
             var vm2 = other.Resolve<UcBaseSettingViewModel>();
             Assert.True(vm2.SetDefaultClass.CanExecute());
@@ -145,7 +124,7 @@ public class BaseSettingTests
     [Fact]
     public void BlockSettingsAndSetsuAreSavedAndPastTheLimitsTheErrorIsRaised()
     {
-        using var d = Data();
+        using var d = new TestData();
         var baseInfo = d.Resolve<IBaseInfo>();
         var vm = d.Resolve<UcBlockSettingViewModel>();
         Assert.False(vm.Ptn2Enabled);
@@ -179,7 +158,7 @@ public class BaseSettingTests
     [Fact]
     public void ConfirmingTheSettingsWritesTheBlocksAndTheScreenTurnsReadOnlyUntilReopened()
     {
-        using var d = Data();
+        using var d = new TestData();
         var baseInfo = d.Resolve<IBaseInfo>();
         var appStatus = d.Resolve<IAppStatus>();
         var screen = d.Resolve<UcBaseSettingViewModel>();

@@ -2,13 +2,11 @@
 // and the players entered: the screen's view models as the module wires them, the ribbon's auto position and
 // clear all, and GameStart.Proc.
 using LMApp.Methods.IF;
-using LMApp.Models;
 using LMAppDialog.ViewModels;
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using LMAppUcBlockSetting;
 using LMAppUcBlockSetting.ViewModels;
-using Prism.Dialogs;
 using Prism.Ioc;
 using Xunit;
 
@@ -17,83 +15,35 @@ namespace LMApp.Tests;
 public class BlockSettingTests
 {
     /// <summary>
-    /// The user of the dialogs: in a select dialog (007's own view model, opened in the mode the caller asks for) ticks
-    /// as many of the offered rows as it allows and presses OK; answers every message box with OK and notes its text.
-    /// </summary>
-    sealed class User(TestData d) : List<string>, IDialogService
-    {
-        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
-
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
-        {
-            if (name == "UcPlayerSelect")
-            {
-                var dialog = d.Resolve<UcPlayerSelectViewModel>();
-                DialogUtilities.InitializeListener(dialog, callback);
-                dialog.OnDialogOpened(parameters);
-                foreach (var p in dialog.PlayerDatas.Take(dialog.SelectMax)) p.PlayerSelect = true;
-                dialog.OkCommand.Execute();
-            }
-            else if (name == "UcTeamSelect")
-            {
-                var dialog = d.Resolve<UcTeamSelectViewModel>();
-                DialogUtilities.InitializeListener(dialog, callback);
-                dialog.OnDialogOpened(parameters);
-                foreach (var t in dialog.TeamDatas.Take(dialog.SelectMax)) t.TeamSelect = true;
-                dialog.OkCommand.Execute();
-            }
-            else
-            {
-                Add(parameters.GetValue<string>("Text"));
-                callback(new DialogResult(ButtonResult.OK));
-            }
-        }
-    }
-
-    /// <summary>
     /// One block of 4, setsu 1-3 used, settings confirmed (GameInit, Settings Done) and entries 1..4 entered as the
     /// player screens enter them: an individual game's player n is team n; a team game's team n has players
-    /// 2n-1, 2n. No slot is placed yet.
+    /// 2n-1, 2n. No slot is placed yet. The user of the dialogs: in a select dialog (007's own view model, opened in
+    /// the mode the caller asks for) ticks as many of the offered rows as it allows and presses OK; answers every
+    /// message box with OK and notes its text.
     /// </summary>
-    static (TestData d, User user) Tournament(GameType gameType)
+    static TestData Tournament(GameType gameType)
     {
         var d = new TestData();
         LMAppUcBlockSettingModule.RegisterNonViewTypes(d.Container);
-        var user = new User(d);
-        d.Container.RegisterInstance<IDialogService>(user);
+        d.Dialogs.Open<UcPlayerSelectViewModel>("UcPlayerSelect", d, dialog =>
+        {
+            foreach (var p in dialog.PlayerDatas.Take(dialog.SelectMax)) p.PlayerSelect = true;
+            dialog.OkCommand.Execute();
+        });
+        d.Dialogs.Open<UcTeamSelectViewModel>("UcTeamSelect", d, dialog =>
+        {
+            foreach (var t in dialog.TeamDatas.Take(dialog.SelectMax)) t.TeamSelect = true;
+            dialog.OkCommand.Execute();
+        });
 
         var baseInfo = d.Resolve<IBaseInfo>();
         (baseInfo.GameType, baseInfo.MemberNum) = (gameType, 2);
         d.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-        var setting = d.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        (setting.BlockNum, setting.TeamNum) = (1, 4);
-        d.Resolve<IBlockSettingMethod>().SaveValue(setting);
-        foreach (var setsu in d.Resolve<ISetsuInfoMethod>().GetSetsuInfo().Where(s => s.Ptn == 1 && s.Setsu <= 3))
-        {
-            setsu.UseFlag = SetsuUseFlagType.Use;
-            d.Resolve<ISetsuInfoMethod>().SaveValue(setsu);
-        }
-        Assert.True(d.Resolve<IGameInit>().GameInitRtn());
+        d.Confirm(1, 4, 3);
         d.Resolve<IAppStatus>().Settings = SettingType.Done;
         d.Resolve<IAppStatusMethod>().SetValue(d.Resolve<IAppStatus>());
-
-        int members = gameType == GameType.Team ? 2 : 1;
-        for (int team = 1; team <= 4; team++)
-        {
-            for (int order = 1; order <= members; order++)
-            {
-                var player = d.Resolve<IPlayerInfo>();
-                (player.PlayerID, player.LastNameJ, player.FirstNameJ) = ((team - 1) * members + order, $"選手{team}", $"{order}");
-                d.Resolve<IPlayerInfoMethod>().SaveValue(player);
-                var member = d.Resolve<ITeamMemberInfo>();
-                (member.TeamID, member.OrderNum, member.PlayerID) = (team, order, player.PlayerID);
-                d.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
-            }
-            var teamInfo = d.Resolve<ITeamInfoMethod>().GetTeamInfo(team);
-            teamInfo.TeamName = $"T{team}";
-            d.Resolve<ITeamInfoMethod>().SaveValue(teamInfo);
-        }
-        return (d, user);
+        d.EnterTeams(4, gameType == GameType.Team ? 2 : 1);
+        return d;
     }
 
     static int[] Slots(TestData d) => d.Resolve<IBlockInfoMethod>().GetBlockInfo().OrderBy(s => s.OrderNum).Select(s => s.TeamID).ToArray();
@@ -101,8 +51,7 @@ public class BlockSettingTests
     [Fact]
     public void Individual_PlacesAPlayer_SwapsWithTheSlotsOccupant_AndClearsASlot()
     {
-        var (d, _) = Tournament(GameType.Individual);
-        using var __ = d;
+        using var d = Tournament(GameType.Individual);
         // As UcIndividualBlockSetting builds them: the host, then the slot list and the player list.
         var screen = d.Resolve<UcIndividualBlockSettingViewModel>();
         var slots = d.Resolve<UcBlockInfoListViewModel>();
@@ -140,8 +89,7 @@ public class BlockSettingTests
     [Fact]
     public void Team_PlacesATeam_SwapsWithTheSlotsOccupant_AndClearsASlot()
     {
-        var (d, _) = Tournament(GameType.Team);
-        using var __ = d;
+        using var d = Tournament(GameType.Team);
         var screen = d.Resolve<UcTeamBlockSettingViewModel>();
         var slots = d.Resolve<UcBlockInfoListViewModel>();
         var teams = d.Resolve<UcTeamInfoListViewModel>();
@@ -169,8 +117,7 @@ public class BlockSettingTests
     [Fact]
     public void AutoPosition_FillsEveryFreeSlotWithDistinctUnplacedPlayers_AndClearAllEmptiesThem()
     {
-        var (d, _) = Tournament(GameType.Individual);
-        using var __ = d;
+        using var d = Tournament(GameType.Individual);
         var slot = d.Resolve<IBlockInfoMethod>().GetBlockInfo().Single(s => s.OrderNum == 3);
         slot.TeamID = 1;
         d.Resolve<IBlockInfoMethod>().SaveValue(slot);
@@ -198,8 +145,8 @@ public class BlockSettingTests
     [InlineData(GameType.Team, 2)]
     public void GameStart_RefusesWhileASlotIsEmpty_ThenBuildsTheMatchesAndResults(GameType gameType, int rowsPerGame)
     {
-        var (d, user) = Tournament(gameType);
-        using var __ = d;
+        using var d = Tournament(gameType);
+        var user = d.Dialogs;
         var appStatus = d.Resolve<IAppStatus>();
         var vsList = d.Resolve<IVsListMethod>();
 

@@ -1,30 +1,16 @@
 // Dialogs (007): the select dialogs' modes over a temporary data file, their refusal past SelectMax and their
 // playoff filter, their close on a database error while opening, and the running dialog's result.
-using LMApp.Models;
 using LMAppDialog.ViewModels;
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using LMAppModels.Models.Database;
 using Prism.Dialogs;
-using Prism.Ioc;
 using Xunit;
 
 namespace LMApp.Tests;
 
 public class DialogTests
 {
-    /// <summary>Takes the place of the WPF dialog service for the message boxes the select dialogs show.</summary>
-    sealed class ShownMessages : List<string>, IDialogService
-    {
-        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
-
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
-        {
-            Add(parameters.GetValue<string>("Text"));
-            callback(new DialogResult(ButtonResult.OK));
-        }
-    }
-
     /// <summary>A UI thread busy in a Wait: what it is posted never runs.</summary>
     sealed class BusyUiContext : SynchronizationContext
     {
@@ -35,36 +21,12 @@ public class DialogTests
     /// An individual game of one block of 4, confirmed as the base settings job does, with players 1..4
     /// (each its own team, 姓 in kanji 佐藤/鈴木/高橋/田中) placed at the given slots.
     /// </summary>
-    static (TestData data, ShownMessages messages) Tournament(params int[] placed)
+    static TestData Tournament(params int[] placed)
     {
         var d = new TestData();
-        var messages = new ShownMessages();
-        d.Container.RegisterInstance<IDialogService>(messages);
-        var setting = d.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        setting.BlockNum = 1;
-        setting.TeamNum = 4;
-        d.Resolve<IBlockSettingMethod>().SaveValue(setting);
-        Assert.True(d.Resolve<IGameInit>().GameInitRtn());
-
-        string[] kanji = ["佐藤", "鈴木", "高橋", "田中"], kana = ["さとう", "すずき", "たかはし", "たなか"];
-        for (int id = 1; id <= 4; id++)
-        {
-            var player = d.Resolve<IPlayerInfo>();
-            (player.PlayerID, player.LastNameJ, player.FirstNameJ, player.LastNameK, player.FirstNameK) = (id, kanji[id - 1], "太郎", kana[id - 1], "たろう");
-            d.Resolve<IPlayerInfoMethod>().SaveValue(player);
-            var member = d.Resolve<ITeamMemberInfo>();
-            (member.TeamID, member.OrderNum, member.PlayerID) = (id, 1, id);
-            d.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
-            var team = d.Resolve<ITeamInfoMethod>().GetTeamInfo(id);
-            team.TeamName = kanji[id - 1];
-            d.Resolve<ITeamInfoMethod>().SaveValue(team);
-        }
-        foreach (var slot in d.Resolve<IBlockInfoMethod>().GetBlockInfo().Where(b => placed.Contains(b.OrderNum)))
-        {
-            slot.TeamID = slot.OrderNum;
-            d.Resolve<IBlockInfoMethod>().SaveValue(slot);
-        }
-        return (d, messages);
+        d.Confirm(1, 4, 0);
+        d.EnterFourPlayers(placed);
+        return d;
     }
 
     /// <summary>The match list of setsu 1 (1-2, 3-4) made as the game start makes it, with 1-2 started.</summary>
@@ -84,19 +46,14 @@ public class DialogTests
         vsListMethod.SaveValue(match);
     }
 
-    static T Open<T>(TestData d, PlayerSelectType mode, List<IDialogResult> closed) where T : IDialogAware
-    {
-        var vm = d.Resolve<T>();
-        DialogUtilities.InitializeListener(vm, closed.Add);
-        vm.OnDialogOpened(new DialogParameters { { "Title", "LM" }, { "SelectMode", mode } });
-        return vm;
-    }
+    static T Open<T>(TestData d, PlayerSelectType mode, List<IDialogResult> closed) where T : IDialogAware =>
+        d.OpenDialog<T>(new DialogParameters { { "Title", "LM" }, { "SelectMode", mode } }, closed.Add);
 
     [Fact]
     public void OneMode_LeavesOutWhoIsPlaying_AndTakesOnlyOne()
     {
-        var (d, messages) = Tournament(1, 2, 3, 4);
-        using var _ = d;
+        using var d = Tournament(1, 2, 3, 4);
+        var messages = d.Dialogs;
         StartFirstMatch(d);
 
         // The referee pickers of 003 and 005.
@@ -137,8 +94,7 @@ public class DialogTests
     [Fact]
     public void AutoSetMode_OffersTheUnplaced_UpToTheOpenSlots_OnlyPlayoffTargetsWithAPlayoff()
     {
-        var (d, _) = Tournament(1);
-        using var __ = d;
+        using var d = Tournament(1);
 
         // The auto-position of 001 and 006.
         var players = Open<UcPlayerSelectViewModel>(d, PlayerSelectType.AutoSet, []);
@@ -159,15 +115,14 @@ public class DialogTests
     [Fact]
     public void SelectDialogs_DataErrorWhileOpening_ShowTheErrorAndCloseWithAbort()
     {
-        var (d, messages) = Tournament(1, 2, 3, 4);
-        using var _ = d;
+        using var d = Tournament(1, 2, 3, 4);
         d.Resolve<IDbConnection>().ExecQuery("drop table VsList");
 
         var closed = new List<IDialogResult>();
         Open<UcPlayerSelectViewModel>(d, PlayerSelectType.One, closed);
         Open<UcTeamSelectViewModel>(d, PlayerSelectType.One, closed);
         Assert.Equal([ButtonResult.Abort, ButtonResult.Abort], closed.Select(r => r.Result));
-        Assert.Equal(2, messages.Count(m => m == "データの読み込み中にエラーが発生しました。"));
+        Assert.Equal(2, d.Dialogs.Count(m => m == "データの読み込み中にエラーが発生しました。"));
     }
 
     [Fact]
@@ -177,9 +132,7 @@ public class DialogTests
         IDialogResult Run(Action action)
         {
             var done = new TaskCompletionSource<IDialogResult>();
-            var vm = d.Resolve<UcRunningViewModel>();
-            DialogUtilities.InitializeListener(vm, r => done.TrySetResult(r));
-            vm.OnDialogOpened(new DialogParameters { { "Title", "" }, { "Action", action } });
+            d.OpenDialog<UcRunningViewModel>(new DialogParameters { { "Title", "" }, { "Action", action } }, r => done.TrySetResult(r));
             Assert.True(done.Task.Wait(TimeSpan.FromSeconds(30)));
             return done.Task.Result;
         }

@@ -4,14 +4,12 @@
 // The league table control's view model holds WPF brushes, so its path is followed through the sync it
 // listens to and the GetLeagueTable calls it makes.
 using ClosedXML.Excel;
-using LMApp.Models;
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using LMAppModels.Syncs;
 using LMAppUcLeagueTable;
 using LMAppUcLeagueTable.Models;
 using LMAppUcLeagueTable.ViewModels;
-using Prism.Dialogs;
 using Prism.Ioc;
 using Prism.Navigation.Regions;
 using Xunit;
@@ -20,83 +18,37 @@ namespace LMApp.Tests;
 
 public class LeagueTableTests
 {
-    /// <summary>Takes the place of the WPF region manager (notes each navigation) and dialog service (none is shown here).</summary>
-    sealed class Shell : List<(string, string)>, IRegionManager, IDialogService
+    /// <summary>Takes the place of the WPF region manager: notes each navigation.</summary>
+    sealed class Shell : List<(string, string)>, IRegionManager
     {
         public IRegionManager RegisterViewWithRegion(string regionName, Type viewType) => this;
         public void RequestNavigate(string regionName, string source) => Add((regionName, source));
-        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => throw new InvalidOperationException(name);
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback) => throw new InvalidOperationException(name);
     }
-
-    /// <summary>Round robin of 3: each setsu has one pairing of block slots, the third slot rests.</summary>
-    static VsMatchInfo RoundRobinOfThree() => new()
-    {
-        VsMatch = new VsMatch
-        {
-            NumPeople = [new NumberOfPeople
-            {
-                Num = 3,
-                SetsuList = [
-                    new Setsu { ID = 1, NoList = [new No { Player1 = 1, Player2 = 2 }] },
-                    new Setsu { ID = 2, NoList = [new No { Player1 = 2, Player2 = 3 }] },
-                    new Setsu { ID = 3, NoList = [new No { Player1 = 3, Player2 = 1 }] }],
-            }],
-        },
-    };
 
     /// <summary>
     /// Two blocks of 3 (teams T1-T3, T4-T6; players "T{team} m{order}", 2 a team in a team game), every game
     /// finished: in block 1 the lower slot wins, in block 2 the higher, 11 to (loser's slot + order in team).
-    /// The module's non-view types registered as its RegisterTypes does.
+    /// The module's non-view types registered as its RegisterTypes does; no dialog is shown here (every one throws).
     /// </summary>
     static TestData League(GameType gameType)
     {
-        var data = new TestData(RoundRobinOfThree());
+        var data = new TestData(TestData.RoundRobinOfThree());
         LMAppUcLeagueTableModule.RegisterModels(data.Container);
-        var shell = new Shell();
-        data.Container.RegisterInstance<IRegionManager>(shell);
-        data.Container.RegisterInstance<IDialogService>(shell);
+        data.Container.RegisterInstance<IRegionManager>(new Shell());
+        data.Dialogs.On.Clear();
         int members = gameType == GameType.Team ? 2 : 1;
         var baseInfo = data.Resolve<IBaseInfo>();
         (baseInfo.GameType, baseInfo.MemberNum, baseInfo.GameName) = (gameType, members, "リーグ大会");
         data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-        var setting = data.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        (setting.BlockNum, setting.TeamNum) = (2, 3);
-        data.Resolve<IBlockSettingMethod>().SaveValue(setting);
-        var setsuMethod = data.Resolve<ISetsuInfoMethod>();
-        foreach (var setsu in setsuMethod.GetSetsuInfo().Where(x => x.Ptn == 1 && x.Setsu <= 3))
-        {
-            setsu.UseFlag = SetsuUseFlagType.Use;
-            setsuMethod.SaveValue(setsu);
-        }
-        Assert.True(data.Resolve<IGameInit>().GameInitRtn());
-
-        for (int team = 1; team <= 6; team++)
-        {
-            var teamInfo = data.Resolve<ITeamInfoMethod>().GetTeamInfo(team);
-            teamInfo.TeamName = $"T{team}";
-            data.Resolve<ITeamInfoMethod>().SaveValue(teamInfo);
-            for (int order = 1; order <= members; order++)
-            {
-                var player = data.Resolve<IPlayerInfo>();
-                (player.PlayerID, player.LastNameJ, player.FirstNameJ) = ((team - 1) * members + order, $"T{team}", $"m{order}");
-                data.Resolve<IPlayerInfoMethod>().SaveValue(player);
-                var member = data.Resolve<ITeamMemberInfo>();
-                (member.TeamID, member.OrderNum, member.PlayerID) = (team, order, player.PlayerID);
-                data.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
-            }
-        }
+        data.Confirm(2, 3, 3);
+        data.EnterTeams(6, members);
         foreach (var slot in data.Resolve<IBlockInfoMethod>().GetBlockInfo())
         {
             slot.TeamID = (slot.BlockID - 1) * 3 + slot.OrderNum;
             data.Resolve<IBlockInfoMethod>().SaveValue(slot);
         }
 
-        // As GameStart does: the match list, then two result rows per game.
-        var vsListMethod = data.Resolve<IVsListMethod>();
-        vsListMethod.Init(baseInfo, data.Resolve<IBlockSettingMethod>().GetBlockSettings(), data.Resolve<VsMatchInfo>().VsMatch, setsuMethod.GetSetsuInfo());
-        data.Resolve<IVsResultMethod>().Init(vsListMethod.GetVsList());
+        var vsListMethod = data.MakeMatches();
         foreach (var game in vsListMethod.GetVsList())
         {
             int left = (game.LeftTeamID - 1) % 3 + 1, right = (game.RightTeamID - 1) % 3 + 1;

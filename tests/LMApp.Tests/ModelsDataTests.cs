@@ -4,7 +4,6 @@ using LMApp.Models;
 using LMAppModels;
 using LMAppModels.Methods;
 using LMAppModels.Models;
-using LMAppModels.Models.Database;
 using Xunit;
 
 namespace LMApp.Tests;
@@ -54,24 +53,6 @@ public class ModelsDataTests
         Assert.Equal((GameType.Team, 3, BlockNameType.Numeric, Ptn2UseType.Use, UseClassType.Use, RankingType.WinRate, PlayoffType.Yes),
             (baseInfo.GameType, baseInfo.MemberNum, baseInfo.BlockNameType, baseInfo.Ptn2UseFlag, baseInfo.UseClass, baseInfo.RankingPtn, baseInfo.Playoff));
         Assert.Equal(("メモ", 11, "卓"), (baseInfo.GameMemo, baseInfo.WinPoint, baseInfo.TablePrefix));
-    }
-
-    [Fact]
-    public void OlderDataFile_IsBroughtToTheCurrentVersionOnce()
-    {
-        using var data = new TestData();
-        var db = data.Resolve<IDbConnection>();
-        db.ExecQuery("drop table PlayerLank; update Version set DbVersion = '2.0';");
-        var version = data.Resolve<IVersionMethod>();
-        Assert.True(version.DbVersionCheckBefore(Consts.DbVersion));
-
-        var (ok, msg) = db.DbAlter(File.ReadAllText(TestData.ScriptPath("LM-App-TableAlter.sql")));
-
-        Assert.True(ok, msg);
-        Assert.EndsWith($"（{data.DataFile}）", msg);
-        Assert.Equal(Consts.DbVersion, version.GetVersion().DbVersion);
-        Assert.False(version.DbVersionCheckBefore(Consts.DbVersion));
-        Assert.Empty(data.Resolve<IPlayerLankMethod>().GetPlayerLank());
     }
 
     [Fact]
@@ -149,67 +130,26 @@ public class ModelsDataTests
         Assert.Equal(0, data.Resolve<IPlayerInfoMethod>().PlayerCount());
     }
 
-    /// <summary>Round robin of 3: each setsu has one pairing of block slots, the third slot rests.</summary>
-    private static VsMatchInfo ThreeTeamRoundRobin() => new()
-    {
-        VsMatch = new VsMatch
-        {
-            NumPeople = [new NumberOfPeople
-            {
-                Num = 3,
-                SetsuList = [
-                    new Setsu { ID = 1, NoList = [new No { Player1 = 1, Player2 = 2 }] },
-                    new Setsu { ID = 2, NoList = [new No { Player1 = 2, Player2 = 3 }] },
-                    new Setsu { ID = 3, NoList = [new No { Player1 = 3, Player2 = 1 }] }],
-            }],
-        },
-    };
-
     [Fact]
     public void MatchListResultsAndLeagueTable_ForATeamGame()
     {
-        using var data = new TestData(ThreeTeamRoundRobin());
+        using var data = new TestData(TestData.RoundRobinOfThree());
         var baseInfo = data.Resolve<IBaseInfo>();
         baseInfo.GameType = GameType.Team;
         baseInfo.MemberNum = 2;
         data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-        var setsuMethod = data.Resolve<ISetsuInfoMethod>();
-        foreach (var setsu in setsuMethod.GetSetsuInfo().Where(x => x.Ptn == 1 && x.Setsu <= 3))
-        {
-            setsu.UseFlag = SetsuUseFlagType.Use;
-            setsuMethod.SaveValue(setsu);
-        }
-        Assert.True(data.Resolve<IGameInit>().GameInitRtn());
+        // The new file's one block of 3.
+        data.Confirm(1, 3, 3);
 
         // Teams T1..T3 with players (team-1)*2+order; block slot k holds team k%3+1.
-        for (int team = 1; team <= 3; team++)
-        {
-            var teamInfo = data.Resolve<ITeamInfo>();
-            teamInfo.TeamID = team;
-            teamInfo.TeamName = $"T{team}";
-            data.Resolve<ITeamInfoMethod>().SaveValue(teamInfo);
-            for (int order = 1; order <= 2; order++)
-            {
-                var player = data.Resolve<IPlayerInfo>();
-                player.PlayerID = (team - 1) * 2 + order;
-                player.LastNameJ = $"T{team}";
-                player.FirstNameJ = $"m{order}";
-                data.Resolve<IPlayerInfoMethod>().SaveValue(player);
-                var member = data.Resolve<ITeamMemberInfo>();
-                (member.TeamID, member.OrderNum, member.PlayerID) = (team, order, player.PlayerID);
-                data.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
-            }
-        }
+        data.EnterTeams(3, 2);
         foreach (var slot in data.Resolve<IBlockInfoMethod>().GetBlockInfo())
         {
             slot.TeamID = slot.OrderNum % 3 + 1;
             data.Resolve<IBlockInfoMethod>().SaveValue(slot);
         }
 
-        // As GameStart does: the match list, then two result rows per game.
-        var vsListMethod = data.Resolve<IVsListMethod>();
-        vsListMethod.Init(baseInfo, data.Resolve<IBlockSettingMethod>().GetBlockSettings(), data.Resolve<VsMatchInfo>().VsMatch, setsuMethod.GetSetsuInfo());
-        data.Resolve<IVsResultMethod>().Init(vsListMethod.GetVsList());
+        var vsListMethod = data.MakeMatches();
 
         var games = vsListMethod.GetVsList(1);
         Assert.Equal(new[] { (1, 1, 2, 3, 1), (1, 2, 2, 3, 2), (2, 3, 3, 1, 1), (2, 4, 3, 1, 2), (3, 5, 1, 2, 1), (3, 6, 1, 2, 2) },

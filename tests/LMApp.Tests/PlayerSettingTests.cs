@@ -2,7 +2,6 @@
 // module wires them, the refusal to delete a placed player after the start, CSV export and the reload after an
 // import, and delete all. PlayerInfoMethod.CsvInput itself can't run here: it calls Consts.CursorsWait, which
 // needs WPF's Application (PresentationFramework).
-using LMApp.Models;
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using LMAppModels.Syncs;
@@ -16,32 +15,15 @@ namespace LMApp.Tests;
 
 public class PlayerSettingTests
 {
-    /// <summary>Takes the place of the WPF dialog service: records each message and answers with Answer.</summary>
-    sealed class Messages : List<string>, IDialogService
-    {
-        public ButtonResult Answer = ButtonResult.OK;
-        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
-        {
-            Add(parameters.GetValue<string>("Text"));
-            callback(new DialogResult(Answer));
-        }
-    }
-
     /// <summary>One block of `teams` slots, confirmed as the base settings job does (teams 1..n, 2 member slots in a team game).</summary>
-    static (TestData d, Messages messages) Game(GameType gameType, int teams)
+    static TestData Game(GameType gameType, int teams)
     {
         var d = new TestData();
-        var messages = new Messages();
-        d.Container.RegisterInstance<IDialogService>(messages);
         var baseInfo = d.Resolve<IBaseInfo>();
         (baseInfo.GameType, baseInfo.MemberNum) = (gameType, 2);
         d.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-        var setting = d.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        (setting.BlockNum, setting.TeamNum) = (1, teams);
-        d.Resolve<IBlockSettingMethod>().SaveValue(setting);
-        Assert.True(d.Resolve<IGameInit>().GameInitRtn());
-        return (d, messages);
+        d.Confirm(1, teams, 0);
+        return d;
     }
 
     static void AddPlayer(UcIndividualPlayerRegistViewModel vm, string last, string first)
@@ -63,8 +45,7 @@ public class PlayerSettingTests
     [Fact]
     public void IndividualPlayer_AddEditDelete_PlayerTeamAndMemberRowsFollow()
     {
-        var (d, _) = Game(GameType.Individual, 4);
-        using var _ = d;
+        using var d = Game(GameType.Individual, 4);
         var vm = d.Resolve<UcIndividualPlayerRegistViewModel>();
         Assert.Equal((0, 4), (vm.RegisteredNumber, vm.RequiredNumber));
 
@@ -92,8 +73,8 @@ public class PlayerSettingTests
     [Fact]
     public void DeletePlayer_AfterTheStart_IsRefusedForAPlacedPlayerOnly()
     {
-        var (d, messages) = Game(GameType.Individual, 4);
-        using var _ = d;
+        using var d = Game(GameType.Individual, 4);
+        var messages = d.Dialogs;
         var vm = d.Resolve<UcIndividualPlayerRegistViewModel>();
         AddPlayer(vm, "佐藤", "太郎");
         AddPlayer(vm, "鈴木", "次郎");
@@ -114,8 +95,8 @@ public class PlayerSettingTests
     [Fact]
     public void Team_AddChooseMembersDelete_MemberGridFollowsTheTeamGrid()
     {
-        var (d, messages) = Game(GameType.Team, 2);
-        using var _ = d;
+        using var d = Game(GameType.Team, 2);
+        var messages = d.Dialogs;
         d.Resolve<ITeamInfoSync>().TeamID = 1;   // as MainWindowViewModel does before showing the team screen
         var members = d.Resolve<UcTeamPlayerRegistViewModel>();
         var teams = d.Resolve<UcTeamRegistViewModel>();
@@ -158,8 +139,7 @@ public class PlayerSettingTests
     [Fact]
     public void Csv_ExportIsShiftJis_AndTheListReloadsAfterAnImport()
     {
-        var (d, _) = Game(GameType.Individual, 4);
-        using var _d = d;
+        using var d = Game(GameType.Individual, 4);
         var vm = d.Resolve<UcIndividualPlayerRegistViewModel>();
         AddPlayer(vm, "佐藤", "太郎");
         var file = Path.Combine(Path.GetTempPath(), $"lmapp-players-{Guid.NewGuid():N}.csv");
@@ -183,19 +163,18 @@ public class PlayerSettingTests
     [Fact]
     public void DeleteAll_FromTheRibbonAction_AsksFirstThenClearsPlayersTeamsMembersAndSlots()
     {
-        var (d, messages) = Game(GameType.Individual, 4);
-        using var _ = d;
+        using var d = Game(GameType.Individual, 4);
+        var messages = d.Dialogs;
         var vm = d.Resolve<UcIndividualPlayerRegistViewModel>();
         var action = d.Resolve<IAppStatus>().PlayerAllDeleteAction;
         Assert.Null(action.ActionProc);
         AddPlayer(vm, "佐藤", "太郎");
         Place(d, 0, 1);
 
-        messages.Answer = ButtonResult.Cancel;
+        messages.Answers.Enqueue(ButtonResult.Cancel);
         action.ActionProc!.Invoke();
         Assert.Equal(1, d.Resolve<IPlayerInfoMethod>().PlayerCount());
 
-        messages.Answer = ButtonResult.OK;
         action.ActionProc!.Invoke();
         Assert.Equal(2, messages.Count);
         Assert.Equal(0, d.Resolve<IPlayerInfoMethod>().PlayerCount());
@@ -209,8 +188,8 @@ public class PlayerSettingTests
     [Fact]
     public void DeleteAll_OnTheTeamScreen_AsksFirstThenEmptiesPlayersAndMemberSlots()
     {
-        var (d, messages) = Game(GameType.Team, 2);
-        using var _ = d;
+        using var d = Game(GameType.Team, 2);
+        var messages = d.Dialogs;
         d.Resolve<ITeamInfoSync>().TeamID = 1;
         var members = d.Resolve<UcTeamPlayerRegistViewModel>();
         members.SelectedItem = members.MemberInfos[0];

@@ -5,7 +5,6 @@
 // and its load can't touch here: it is built with the dependencies Unity gives it, without its Initialize.
 using Grpc.Core;
 using LMApp.Methods.IF;
-using LMApp.Models;
 using LMAppDialog.ViewModels;
 using LMAppModels.Methods;
 using LMAppModels.Methods.Print;
@@ -27,82 +26,27 @@ namespace LMApp.Tests;
 public class ResultTests
 {
     /// <summary>
-    /// Takes the place of the WPF dialog service: a message is noted and answered from Answers (else OK); another
-    /// dialog gets its real view model, opened as the dialog service opens it, and Press pushes its buttons.
-    /// </summary>
-    sealed class Ui(TestData d) : List<string>, IDialogService
-    {
-        public Queue<ButtonResult> Answers { get; } = new();
-        public Action<IDialogAware> Press { get; set; } = _ => { };
-
-        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
-
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
-        {
-            if (name == "UcMessage")
-            {
-                Add(parameters.GetValue<string>("Text"));
-                callback(new DialogResult(Answers.Count > 0 ? Answers.Dequeue() : ButtonResult.OK));
-                return;
-            }
-            Add(name);
-            var vm = (IDialogAware)d.Container.Resolve(name == "UcPlayerSelect" ? typeof(UcPlayerSelectViewModel) : typeof(UcResultCardFormatItemDetailViewModel));
-            DialogUtilities.InitializeListener(vm, callback);
-            vm.OnDialogOpened(parameters);
-            Press(vm);
-        }
-    }
-
-    /// <summary>
     /// An individual game, one block of 4 (players 1..4, each its own team: 佐藤/鈴木/高橋/田中 太郎, kana names),
     /// setsu 1-3, win point 11, started by the game start: 6 matches in the schedule.
     /// Besides AppContainer, what App.RegisterTypes and SpeakCtrlModule register for these screens (no view).
     /// </summary>
-    static (TestData d, Ui ui) StartedGame()
+    static TestData StartedGame()
     {
         var d = new TestData();
-        var ui = new Ui(d);
-        d.Container.RegisterInstance<IDialogService>(ui);
         d.Container.Register<ICardPrint, CardPrint>();
         d.Container.Register<ISpeakCtrlSettingsMethod, SpeakCtrlSettingsMethod>();
         d.Container.RegisterSingleton<ISpeakCtrlSync, SpeakCtrlSync>();
 
-        var setting = d.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        (setting.BlockNum, setting.TeamNum) = (1, 4);
-        d.Resolve<IBlockSettingMethod>().SaveValue(setting);
-        foreach (var setsu in d.Resolve<ISetsuInfoMethod>().GetSetsuInfo().Where(x => x.Ptn == 1 && x.Setsu <= 3))
-        {
-            setsu.UseFlag = SetsuUseFlagType.Use;
-            d.Resolve<ISetsuInfoMethod>().SaveValue(setsu);
-        }
-        Assert.True(d.Resolve<IGameInit>().GameInitRtn());
+        d.Confirm(1, 4, 3);
         var baseInfo = d.Resolve<IBaseInfo>();
         baseInfo.WinPoint = 11;
         d.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-
-        string[] kanji = ["佐藤", "鈴木", "高橋", "田中"], kana = ["さとう", "すずき", "たかはし", "たなか"];
-        for (int id = 1; id <= 4; id++)
-        {
-            var player = d.Resolve<IPlayerInfo>();
-            (player.PlayerID, player.LastNameJ, player.FirstNameJ, player.LastNameK, player.FirstNameK) = (id, kanji[id - 1], "太郎", kana[id - 1], "たろう");
-            d.Resolve<IPlayerInfoMethod>().SaveValue(player);
-            var member = d.Resolve<ITeamMemberInfo>();
-            (member.TeamID, member.OrderNum, member.PlayerID) = (id, 1, id);
-            d.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
-            var team = d.Resolve<ITeamInfoMethod>().GetTeamInfo(id);
-            team.TeamName = kanji[id - 1];
-            d.Resolve<ITeamInfoMethod>().SaveValue(team);
-        }
-        foreach (var slot in d.Resolve<IBlockInfoMethod>().GetBlockInfo())
-        {
-            slot.TeamID = slot.OrderNum;
-            d.Resolve<IBlockInfoMethod>().SaveValue(slot);
-        }
+        d.EnterFourPlayers(1, 2, 3, 4);
         var appStatus = d.Resolve<IAppStatus>();
         appStatus.Settings = SettingType.Done;
         d.Resolve<IAppStatusMethod>().SetValue(appStatus);
         Assert.True(d.Resolve<IGameStart>().Proc());
-        return (d, ui);
+        return d;
     }
 
     /// <summary>The schedule's start button on its row (the view selects the row whose button is pressed).</summary>
@@ -135,8 +79,7 @@ public class ResultTests
     [Fact]
     public void StartedFromSchedule_ShowsInPlayForItsBlock_AndStopPutsItBack()
     {
-        var (d, _) = StartedGame();
-        using var _d = d;
+        using var d = StartedGame();
         var schedule = d.Resolve<UcScheduleListViewModel>();
         Assert.Equal(6, schedule.YoteiGameCount);
 
@@ -164,8 +107,7 @@ public class ResultTests
     [Fact]
     public void PointsCheckedForTheEditedSide_GameEnded_ResultsSavedAndCounted_NextMatchGetsAReferee()
     {
-        var (d, _) = StartedGame();
-        using var _d = d;
+        using var d = StartedGame();
         var match = StartFromSchedule(d, 0, "1");
         var during = DuringList(d);
         during.AutoSetReferee = true;
@@ -200,8 +142,8 @@ public class ResultTests
     [Fact]
     public void RefereePickedInPlayerSelect_IsSavedWithTheRow()
     {
-        var (d, ui) = StartedGame();
-        using var _d = d;
+        using var d = StartedGame();
+        var ui = d.Dialogs;
         var playing = StartFromSchedule(d, 0, "1");
         var schedule = d.Resolve<UcScheduleListViewModel>();
         var row = schedule.VsLists[0];
@@ -209,14 +151,13 @@ public class ResultTests
 
         // The referee cell gets focus, then the ribbon's player select button runs the pick.
         schedule.RefreeFocusCommand.Execute();
-        ui.Press = vm =>
+        ui.Open<UcPlayerSelectViewModel>("UcPlayerSelect", d, select =>
         {
-            var select = (UcPlayerSelectViewModel)vm;
             // Who plays now can't referee.
             Assert.DoesNotContain(select.PlayerDatas, p => p.PlayerID == playing.LeftResult.PlayerID || p.PlayerID == playing.RightResult.PlayerID);
             select.PlayerDatas.Single(p => p.PlayerID == 3).PlayerSelect = true;
             select.OkCommand.Execute();
-        };
+        });
         d.Resolve<IAppStatus>().PlayerSelectAction.ActionProc!();
         Assert.Equal("高橋 太郎", row.RefreePlayerName);
 
@@ -231,8 +172,8 @@ public class ResultTests
     [Fact]
     public async Task ResultCorrectedInItsCard_SearchedByNumber_CancelledOnlyOnOK()
     {
-        var (d, ui) = StartedGame();
-        using var _d = d;
+        using var d = StartedGame();
+        var ui = d.Dialogs;
         var first = StartFromSchedule(d, 0, "1");
         var second = StartFromSchedule(d, 0, "2");
         var during = DuringList(d);
@@ -248,13 +189,12 @@ public class ResultTests
         };
 
         // Corrected in the card detail dialog: the right side wins 11 - 9.
-        ui.Press = vm =>
+        ui.Open<UcResultCardFormatItemDetailViewModel>("UcResultCardFormatItemDetail", d, card =>
         {
-            var card = (UcResultCardFormatItemDetailViewModel)vm;
             card.GameResult!.LeftResult.Point = 9;
             card.PointLostFocusCommand.Execute("Left");
             card.UpdateCommand.Execute();
-        };
+        });
         results.CardClickCommand.Execute(d.Resolve<IVsListMethod>().GetVsListResult(1).Single(x => x.GameNo == first.GameNo));
         var corrected = d.Resolve<IVsListMethod>().GetVsListResult(1).Single(x => x.GameNo == first.GameNo);
         Assert.Equal((9, ResultType.Lose, 11, ResultType.Win), (corrected.LeftResult.Point, corrected.LeftResult.Result, corrected.RightResult.Point, corrected.RightResult.Result));
@@ -266,7 +206,7 @@ public class ResultTests
         Assert.Equal("検索対象の試合がありません", ui.Last());
         await Task.Delay(400); // the list takes no card click for 300 ms after a dialog
         IVsList? shown = null;
-        ui.Press = vm => { shown = ((UcResultCardFormatItemDetailViewModel)vm).GameResult; ((UcResultCardFormatItemDetailViewModel)vm).TorikeshiCommand.Execute(); };
+        ui.Open<UcResultCardFormatItemDetailViewModel>("UcResultCardFormatItemDetail", d, card => { shown = card.GameResult; card.TorikeshiCommand.Execute(); });
         ui.Answers.Enqueue(ButtonResult.Cancel);
         results.SearchMatchNumber = second.GameNo.ToString();
         results.SearchMatchCommand.Execute();
@@ -288,8 +228,8 @@ public class ResultTests
     [Fact]
     public void SpokenCalls_ReachTheStandInSpeechServer()
     {
-        var (d, ui) = StartedGame();
-        using var _d = d;
+        using var d = StartedGame();
+        var ui = d.Dialogs;
         d.Resolve<AppSettings>().SpeakInfo.SpeakOnFlag = true;
         var schedule = d.Resolve<UcScheduleListViewModel>();
         var match = schedule.VsLists[0];

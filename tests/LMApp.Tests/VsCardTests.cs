@@ -4,7 +4,6 @@
 // The printed page itself is WPF (CardPrint -> ViewToPrint builds UcVsCard[UseClass] by type name and sets
 // VsListSync.VsList before each page), so the pages are followed here by setting the sync as ViewToPrint does
 // and resolving the card's view model as the view's AutoWire does.
-using LMApp.Models;
 using LMAppModels.Extentions;
 using LMAppModels.Methods;
 using LMAppModels.Methods.Print;
@@ -20,18 +19,6 @@ namespace LMApp.Tests;
 
 public class VsCardTests
 {
-    /// <summary>Takes the place of the WPF dialog service: notes each dialog and answers with Answer.</summary>
-    sealed class Dialogs : List<(string Name, IDialogParameters Parameters)>, IDialogService
-    {
-        public IDialogResult Answer { get; set; } = new DialogResult(ButtonResult.Cancel);
-        public void Show(string name, IDialogParameters parameters, Action<IDialogResult> callback) => ShowDialog(name, parameters, callback);
-        public void ShowDialog(string name, IDialogParameters parameters, Action<IDialogResult> callback)
-        {
-            Add((name, parameters));
-            callback(Answer);
-        }
-    }
-
     /// <summary>Setsu 1: 1-2, 3-4; setsu 2: 1-3, 2-4.</summary>
     static VsMatchInfo FourInTwoSetsu() => new()
     {
@@ -52,59 +39,28 @@ public class VsCardTests
     /// 東京/大阪/京都/福岡), started as GameStart starts it; the first game by number is playing, the second finished,
     /// the third on standby. Printing registered as App.RegisterTypes registers it.
     /// </summary>
-    static (TestData data, Dialogs dialogs, List<IVsList> games) StartedGame()
+    static (TestData data, List<IVsList> games) StartedGame()
     {
         var d = new TestData(FourInTwoSetsu());
         d.Container.Register<ICardPrint, CardPrint>();
-        var dialogs = new Dialogs();
-        d.Container.RegisterInstance<IDialogService>(dialogs);
         var baseInfo = d.Resolve<IBaseInfo>();
         (baseInfo.GameName, baseInfo.GameType, baseInfo.MemberNum, baseInfo.TablePrefix, baseInfo.BlockNameType) = ("カード大会", GameType.Individual, 1, "卓", BlockNameType.Alphabet);
         d.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-        var setting = d.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        (setting.BlockNum, setting.TeamNum) = (1, 4);
-        d.Resolve<IBlockSettingMethod>().SaveValue(setting);
-        var setsuMethod = d.Resolve<ISetsuInfoMethod>();
-        foreach (var setsu in setsuMethod.GetSetsuInfo().Where(x => x.Ptn == 1 && x.Setsu <= 2))
-        {
-            setsu.UseFlag = SetsuUseFlagType.Use;
-            setsuMethod.SaveValue(setsu);
-        }
-        Assert.True(d.Resolve<IGameInit>().GameInitRtn());
+        d.Confirm(1, 4, 2);
+        d.EnterFourPlayers(1, 2, 3, 4);
 
-        string[] kanji = ["佐藤", "鈴木", "高橋", "田中"], home = ["東京", "大阪", "京都", "福岡"];
-        for (int id = 1; id <= 4; id++)
-        {
-            var player = d.Resolve<IPlayerInfo>();
-            (player.PlayerID, player.LastNameJ, player.FirstNameJ, player.HomeName) = (id, kanji[id - 1], "太郎", home[id - 1]);
-            d.Resolve<IPlayerInfoMethod>().SaveValue(player);
-            var member = d.Resolve<ITeamMemberInfo>();
-            (member.TeamID, member.OrderNum, member.PlayerID) = (id, 1, id);
-            d.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
-            var team = d.Resolve<ITeamInfoMethod>().GetTeamInfo(id);
-            team.TeamName = kanji[id - 1];
-            d.Resolve<ITeamInfoMethod>().SaveValue(team);
-        }
-        foreach (var slot in d.Resolve<IBlockInfoMethod>().GetBlockInfo())
-        {
-            slot.TeamID = slot.OrderNum;
-            d.Resolve<IBlockInfoMethod>().SaveValue(slot);
-        }
-
-        var vsListMethod = d.Resolve<IVsListMethod>();
-        vsListMethod.Init(baseInfo, d.Resolve<IBlockSettingMethod>().GetBlockSettings(), d.Resolve<VsMatchInfo>().VsMatch, setsuMethod.GetSetsuInfo());
-        d.Resolve<IVsResultMethod>().Init(vsListMethod.GetVsList());
+        var vsListMethod = d.MakeMatches();
         var games = vsListMethod.GetVsList().OrderBy(x => x.GameNo).ToList();
         Assert.Equal(4, games.Count);
         (games[0].Status, games[1].Status, games[2].Status) = (StatusType.GameStart, StatusType.GameEnd, StatusType.Standby);
         foreach (var game in games.Take(3)) vsListMethod.SaveValue(game);
-        return (d, dialogs, games);
+        return (d, games);
     }
 
     [Fact]
     public void BatchPrint_ListsTheUnplayedMatches_AndThePrintButtonFollowsEverySelectChange()
     {
-        var (d, _, games) = StartedGame();
+        var (d, games) = StartedGame();
         using var _d = d;
         var vm = d.Resolve<UcVsCardBatchPrintViewModel>();
         vm.OnNavigatedTo(new NavigationContext());
@@ -142,7 +98,7 @@ public class VsCardTests
     [Fact]
     public void BatchPrint_RowEdit_TableAndRefereePickedFromThePlayerSelect_IsShownAndSaved()
     {
-        var (d, dialogs, games) = StartedGame();
+        var (d, games) = StartedGame();
         using var _d = d;
         var appStatus = d.Resolve<IAppStatus>();
         var vm = d.Resolve<UcVsCardBatchPrintViewModel>();
@@ -154,9 +110,10 @@ public class VsCardTests
         vm.RefreeFocusCommand.Execute();
         var answer = new DialogResult(ButtonResult.OK);
         answer.Parameters.Add("selectPlayers", new List<int> { 4 });
-        dialogs.Answer = answer;
+        IDialogParameters? asked = null;
+        d.Dialogs.On["UcPlayerSelect"] = (parameters, callback) => { asked = parameters; callback(answer); };
         appStatus.PlayerSelectAction.ActionProc();
-        Assert.Equal(("UcPlayerSelect", PlayerSelectType.One), (dialogs[0].Name, dialogs[0].Parameters.GetValue<PlayerSelectType>("SelectMode")));
+        Assert.Equal(("UcPlayerSelect", PlayerSelectType.One), (d.Dialogs[0], asked!.GetValue<PlayerSelectType>("SelectMode")));
         Assert.Equal(("田中 太郎", "福岡"), (row.RefreePlayerName, row.RefreeTeamName));
         Assert.Contains(nameof(IVsList.RefreePlayerName), shown);
         Assert.Contains(nameof(IVsList.RefreeTeamName), shown);
@@ -165,7 +122,7 @@ public class VsCardTests
 
         // Cancelled: the row keeps its referee.
         vm.RefreeFocusCommand.Execute();
-        dialogs.Answer = new DialogResult(ButtonResult.Cancel);
+        answer = new DialogResult(ButtonResult.Cancel);
         appStatus.PlayerSelectAction.ActionProc();
         Assert.Equal("田中 太郎", row.RefreePlayerName);
 
@@ -178,7 +135,7 @@ public class VsCardTests
     [Fact]
     public void Cards_ReadTheMatchHandedToVsListSync_OrPrintBlank()
     {
-        var (d, _, _) = StartedGame();
+        var (d, _) = StartedGame();
         using var _d = d;
         var sync = d.Resolve<IVsListSync>();
         var baseInfo = d.Resolve<IBaseInfo>();

@@ -1,55 +1,14 @@
 /*
- * Player info dialog: edits the IPlayerInfo the caller passes (a copy) in place. OK with Save or
- * Delete under "InputModeType"; Delete only in Editable mode; anything else closes with Cancel.
+ * Player info dialog: edits the IPlayerInfo passed under "PlayerInfo" (see InfoDialogViewModelBase).
  */
-using Prism.Commands;
-using Prism.Dialogs;
-using Prism.Mvvm;
 using LMAppModels.Models;
 
 namespace LMAppDialog.ViewModels
 {
-    public class UcPlayerInfoViewModel : BindableBase, IDialogAware
+    public class UcPlayerInfoViewModel : InfoDialogViewModelBase<IPlayerInfo>
     {
-        public string Title { get => title; set => SetProperty(ref title, value); }
-        private string title;
+        public UcPlayerInfoViewModel() : base(nameof(PlayerInfo), p => p.ValidateProperties()) { }
 
-        public IPlayerInfo PlayerInfo { get => playerInfo; set => SetProperty(ref playerInfo, value); }
-        private IPlayerInfo playerInfo;
-
-        public DisplayModeType ModeType { get => modeType; set => SetProperty(ref modeType, value); }
-        private DisplayModeType modeType;
-
-        public DelegateCommand SaveCommand => saveCommand ??= new DelegateCommand(() =>
-        {
-            PlayerInfo.ValidateProperties();
-            if (!PlayerInfo.HasErrors) Close(InputModeType.Save);
-        });
-        private DelegateCommand saveCommand;
-
-        public DelegateCommand DeleteCommand => deleteCommand ??= new DelegateCommand(() => Close(InputModeType.Delete),
-            () => ModeType == DisplayModeType.Editable).ObservesProperty(() => ModeType);
-        private DelegateCommand deleteCommand;
-
-        public DelegateCommand CancelCommand => cancelCommand ??= new DelegateCommand(() => RequestClose.Invoke(new DialogResult(ButtonResult.Cancel)));
-        private DelegateCommand cancelCommand;
-
-        private void Close(InputModeType inputMode)
-            => RequestClose.Invoke(new DialogParameters { { nameof(InputModeType), inputMode } }, ButtonResult.OK);
-
-        public DialogCloseListener RequestClose { get; }
-
-        public bool CanCloseDialog() => true;
-
-        public void OnDialogClosed()
-        {
-        }
-
-        public void OnDialogOpened(IDialogParameters parameters)
-        {
-            Title = parameters.GetValue<string>("Title");
-            PlayerInfo = parameters.GetValue<IPlayerInfo>("PlayerInfo");
-            ModeType = parameters.GetValue<DisplayModeType>("ModeType");
-        }
+        public IPlayerInfo PlayerInfo => Item;
     }
 }
