@@ -38,7 +38,7 @@ public class AppTests
     {
         using var data = new TestData();
         var db = data.Resolve<IDbConnection>();
-        db.ExecQuery("drop table PlayerLank; update Version set DbVersion = '2.0';");
+        db.ExecQuery("drop table PlayerLank; alter table BaseInfo drop column PlaceName; update Version set DbVersion = '2.0';");
         var version = data.Resolve<IVersionMethod>();
 
         // DataFileOpenRtn: a file not newer than the program, and older, gets the alter script.
@@ -53,6 +53,12 @@ public class AppTests
         Assert.Empty(data.Resolve<IPlayerLankMethod>().GetPlayerLank());
         data.Resolve<IAppStatusMethod>().GetValue(data.Resolve<IAppStatus>());
         Assert.Equal(SettingType.Setting, data.Resolve<IAppStatus>().Settings);
+        var baseInfo = data.Resolve<IBaseInfo>();
+        baseInfo.PlaceName = "市民体育館";
+        data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
+        baseInfo.PlaceName = null;
+        data.Resolve<IBaseInfoMethod>().GetBaseInfo(baseInfo);
+        Assert.Equal("市民体育館", baseInfo.PlaceName);
     }
 
     [Fact]

@@ -2,6 +2,9 @@
 -- Tables the file lacks are made as LM-App-TableCreate.sql makes them; tables it has are kept.
 -- The Version row is rewritten last, so the upgrade runs once.
 
+-- 基本情報: the place name column came with Version 2.1
+ALTER TABLE BaseInfo ADD COLUMN PlaceName TEXT;
+
 -- アプリ状態 (one row, inserted with default values)
 CREATE TABLE IF NOT EXISTS AppStatus (
     GameStart       INTEGER DEFAULT 0,
