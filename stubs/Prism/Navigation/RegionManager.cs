@@ -71,18 +71,18 @@ namespace Prism.Navigation.Regions
             var current = region.Host.Content;
             var target = region.Views.FirstOrDefault(v => v.GetType().Name == source
                 && Aware(v).All(a => a.IsNavigationTarget(context)));
+            if (target == null && !container.IsRegistered(typeof(object), source)) return;
+            // The view left hears of it before a new view is made, so what it saves there the new view reads.
+            var leaving = current != null && !ReferenceEquals(current, target);
+            if (leaving)
+                foreach (var aware in Aware(current!)) aware.OnNavigatedFrom(context);
             if (target == null)
             {
-                if (!container.IsRegistered(typeof(object), source)) return;
                 target = container.Resolve(typeof(object), source);
                 ViewModelLocator.AutoWire(target, container);
                 region.Views.Add(target);
             }
-            if (current != null && !ReferenceEquals(current, target))
-            {
-                foreach (var aware in Aware(current)) aware.OnNavigatedFrom(context);
-                if (!KeepAlive(current)) region.Views.Remove(current);
-            }
+            if (leaving && !KeepAlive(current!)) region.Views.Remove(current!);
             region.Host.Content = target;
             foreach (var aware in Aware(target)) aware.OnNavigatedTo(context);
         }
