@@ -66,6 +66,7 @@ public class BlockSettingTests
             screen.PlayerSetCommand.Execute();
         }
         Place(1, 1);
+        Assert.NotNull(d.Resolve<IAppStatus>().PlayerPositionAllClearAction.ActionProc);   // the ribbon's clear all follows
         Place(2, 2);
         Assert.Equal([1, 2, 0, 0], Slots(d));
         // Both lists reloaded, and the choice is cleared.
@@ -121,7 +122,7 @@ public class BlockSettingTests
         var slot = d.Resolve<IBlockInfoMethod>().GetBlockInfo().Single(s => s.OrderNum == 3);
         slot.TeamID = 1;
         d.Resolve<IBlockInfoMethod>().SaveValue(slot);
-        d.Resolve<UcIndividualBlockSettingViewModel>();
+        var screen = d.Resolve<UcIndividualBlockSettingViewModel>();
         var slots = d.Resolve<UcBlockInfoListViewModel>();
         var players = d.Resolve<UcPlayerInfoListViewModel>();
         var appStatus = d.Resolve<IAppStatus>();
@@ -133,6 +134,9 @@ public class BlockSettingTests
         Assert.Equal([1, 2, 3, 4], placed.Order());
         Assert.All(players.PlayerInfoList!, p => Assert.NotNull(p.BlockId));
         Assert.Null(appStatus.PlayerAutoPositionAction.ActionProc);
+        slots.SelectedItem = slots.BlockInfoList.Single(s => s.OrderNum == 1);
+        screen.PlayerUnsetCommand.Execute();
+        Assert.NotNull(appStatus.PlayerAutoPositionAction.ActionProc);   // a slot emptied by hand offers it again
 
         appStatus.PlayerPositionAllClearAction.ActionProc!.Invoke();
         Assert.Equal([0, 0, 0, 0], Slots(d));

@@ -167,7 +167,7 @@ public class LeagueTableTests
     }
 
     /// <summary>The Excel job of UcTotalRankViewModel.TotalRankPrint, to a chosen file: header row 5, one row per entry from row 6.</summary>
-    static void AssertExcel(UcTotalRankViewModel vm, string[] header, string[] first, int rows)
+    static void AssertExcel(UcTotalRankViewModel vm, string[] header, string[] first, int rows, string[]? last = null)
     {
         var method = vm.LmExcelTotalPrintMethod;
         (method.TeamNameHeader, method.DetailList, method.WinRateVisibility, method.OutputPath) = (vm.TeamNameHeader, vm.DetailList, vm.WinRateVisibility, TempXlsx());
@@ -180,6 +180,7 @@ public class LeagueTableTests
             Assert.Equal("リーグ大会", sheet.Cell("A1").GetText());
             Assert.Equal(header, Row(5));
             Assert.Equal(first, Row(6));
+            if (last != null) Assert.Equal(last, Row(5 + rows));
             Assert.Equal(vm.DetailList.Select(x => x.PlayerName), Enumerable.Range(6, rows).Select(row => sheet.Cell(row, 2).GetText()));
             Assert.True(sheet.Row(6 + rows).IsEmpty());
         }
@@ -187,6 +188,24 @@ public class LeagueTableTests
         {
             File.Delete(method.OutputPath);
         }
+    }
+
+    [Fact]
+    public void TotalRanking_Excel_ShowsAnEntrantWithNoGamesUnranked()
+    {
+        using var data = League(GameType.Individual);
+        var vsListMethod = data.Resolve<IVsListMethod>();
+        foreach (var game in vsListMethod.GetVsList().Where(g => g.BlockID == 2))
+        {
+            game.Status = StatusType.NotStart;
+            vsListMethod.SaveValue(game);
+        }
+        data.Resolve<ITotalRankListSync>().TotalRankDispType = TotalRankDispType.Individual;
+        var vm = data.Resolve<UcTotalRankViewModel>();
+        var unranked = vm.DetailList.Last();
+        Assert.Equal(int.MaxValue, unranked.Rank);
+        AssertExcel(vm, ["順位", "選手名", "所属", "勝数", "負数", "得点", "失点"], ["1", "T1 m1", "", "2", "0", "22", "7"], 6,
+            ["-", unranked.PlayerName, "", "0", "0", "0", "0"]);
     }
 
     [Fact]

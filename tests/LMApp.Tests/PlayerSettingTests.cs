@@ -107,6 +107,7 @@ public class PlayerSettingTests
         Assert.True(teams.TeamAddCommand.CanExecute());
         teams.TeamAddCommand.Execute();
         Assert.Equal("東京", d.Resolve<ITeamInfoMethod>().GetTeamInfo(3).TeamName);
+        Assert.Equal(new[] { (3, 1), (3, 2) }, members.MemberInfos.Select(x => (x.TeamID, x.OrderNum)));   // the new team's slots
 
         teams.SelectedItem = teams.TeamInfos.Single(x => x.TeamID == 3);
         teams.SelectTeamChange.Execute();

@@ -132,13 +132,14 @@ namespace LMAppUcBlockSetting.ViewModels
         }
         /// <summary>
         /// Update is set after any slot is saved, cleared or auto-filled, including by this model
-        /// itself, so the list is reloaded from storage.
+        /// itself, so the list is reloaded from storage and the clear and auto-fill actions follow it.
         /// </summary>
         private void BlockInfoSelectSyncPropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             if (BlockInfoSelectSync.Status == SyncStatus.Update)
             {
                 GetBlockInfo();
+                SetAction();
             }
         }
         public ObservableCollection<IBlockInfo> BlockInfoList

@@ -3,6 +3,7 @@
  */
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using LMAppUcResult.ViewModels;
 
 namespace LMAppUcResult.Views
@@ -16,5 +17,12 @@ namespace LMAppUcResult.Views
 
         private void PointLostFocus(object sender, RoutedEventArgs e)
             => (DataContext as UcResultCardFormatItemDetailViewModel)?.PointLostFocusCommand.Execute((string)((FrameworkElement)sender).Tag);
+
+        /// <summary>Enter presses 更新 while a point box keeps the focus: its check runs first, as on leaving it.</summary>
+        private void UpdateClick(object sender, RoutedEventArgs e)
+        {
+            if (Keyboard.FocusedElement is TextBox { Tag: string } box)
+                PointLostFocus(box, e);
+        }
     }
 }

@@ -20,15 +20,20 @@ namespace LMAppUcResult.Views
         /// <summary>The row handlers act on the selected row, so a click in a row (its buttons too) selects it first.</summary>
         private void RowPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) => ((DataGridRow)sender).IsSelected = true;
 
-        /// <summary>Saved once the grid has committed the row.</summary>
+        /// <summary>The edited row is saved once the grid has committed it.</summary>
         private void RowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
         {
+            object row = e.Row.Item;
             if (e.EditAction == DataGridEditAction.Commit)
-                Dispatcher.BeginInvoke(() => Vm?.RowEditEndingCommand.Execute());
+                Dispatcher.BeginInvoke(() => EditedRow.Run(VsListGrid, row, () => Vm?.RowEditEndingCommand.Execute()));
         }
 
-        /// <summary>The point box's Tag names its side.</summary>
-        private void PointLostFocus(object sender, RoutedEventArgs e) => Vm?.PointLostFocusCommand.Execute((string)((FrameworkElement)sender).Tag);
+        /// <summary>The point box's Tag names its side; its row is checked.</summary>
+        private void PointLostFocus(object sender, RoutedEventArgs e)
+        {
+            var box = (FrameworkElement)sender;
+            EditedRow.Run(VsListGrid, box.DataContext, () => Vm?.PointLostFocusCommand.Execute((string)box.Tag));
+        }
 
         private void RefreeGotFocus(object sender, RoutedEventArgs e) => Vm?.RefreeFocusCommand.Execute();
 

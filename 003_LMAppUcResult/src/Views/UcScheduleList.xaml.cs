@@ -20,11 +20,12 @@ namespace LMAppUcResult.Views
         /// <summary>The row handlers act on the selected row, so a click in a row (its buttons too) selects it first.</summary>
         private void RowPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) => ((DataGridRow)sender).IsSelected = true;
 
-        /// <summary>Saved once the grid has committed the row.</summary>
+        /// <summary>The edited row is saved once the grid has committed it.</summary>
         private void RowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
         {
+            object row = e.Row.Item;
             if (e.EditAction == DataGridEditAction.Commit)
-                Dispatcher.BeginInvoke(() => Vm?.DgRowEditEnding.Execute());
+                Dispatcher.BeginInvoke(() => EditedRow.Run(VsListGrid, row, () => Vm?.DgRowEditEnding.Execute()));
         }
 
         private void RefreeGotFocus(object sender, RoutedEventArgs e) => Vm?.RefreeFocusCommand.Execute();

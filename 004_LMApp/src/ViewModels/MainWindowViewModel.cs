@@ -826,6 +826,8 @@ namespace LMApp.ViewModels
                     break;
                 //　ブロック設定
                 case "block":
+                    // The placement lists every block (0), whichever block another screen chose last.
+                    BlockSelectSync.BlockID = 0;
                     ModuleManager.LoadModule("LMAppUcBlockSettingModule");
                     if (BaseInfo.GameType == GameType.Individual)
                         RegionManager.RequestNavigate("UcArea", "UcIndividualBlockSetting");

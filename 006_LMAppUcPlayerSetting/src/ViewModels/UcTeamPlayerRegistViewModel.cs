@@ -209,6 +209,7 @@ namespace LMAppUcPlayerSetting.ViewModels
             switch (TeamInfoSync.Status)
             {
                 case SyncStatus.SelectChange:
+                case SyncStatus.Insert:
                     MemberInfos.Clear();
                     // The existing collection is cleared and refilled instead of being replaced,
                     // so the grid's binding to the same instance is kept.

@@ -20,7 +20,15 @@ namespace LMAppUcBaseSetting.Views
         // The events hand on to the view model's commands (no event-to-command library here).
         private UcBaseSettingViewModel? Vm => DataContext as UcBaseSettingViewModel;
 
-        private void DataSave(object sender, RoutedEventArgs e) => Vm?.DataSaveCommand.Execute();
+        /// <summary>
+        /// Only the view on screen saves: once navigated away (a data file being opened) it is out of the region at
+        /// once but keeps its bindings until unloaded, and the reload of BaseInfo must not be saved into the new file.
+        /// </summary>
+        private void DataSave(object sender, RoutedEventArgs e)
+        {
+            if (Parent != null)
+                Vm?.DataSaveCommand.Execute();
+        }
 
         private void ClassNameEditing(object sender, TextChangedEventArgs e) => Vm?.PlayerLankClassNameEditing.Execute();
 

@@ -37,7 +37,11 @@ namespace LMAppUcLeagueTable.Models {
                 Kaisaibi = kaisaibi,
                 HoleName = BaseInfo.HoleName,
                 TeamNameHeader = TeamNameHeader,
-                DetailList = DetailList,
+                // An entrant with no games is unranked (int.MaxValue) and shows "-", as on the screen.
+                DetailList = DetailList.Select(x => new {
+                    Rank = x.Rank == int.MaxValue ? (object)"-" : x.Rank,
+                    x.PlayerName, x.TeamName, x.WinCount, x.LoseCount, x.SumWinCount, x.SumLoseCount, x.WinPoint, x.LosePoint, x.WinRate,
+                }).ToList(),
             };
             // Copy, open, generate and save all run inside the try, so every failure is logged
             // before it is rethrown.

@@ -102,6 +102,11 @@ namespace LMAppUcLeagueTable.ViewModels
 		public IPrintSync PrintSync { get; set; }
 		#endregion
 
+		/// <summary>
+		/// 枠印刷: a table built for printing (PrintSync.Print) with 枠印刷 on shows the names only, as the Excel sheet does.
+		/// </summary>
+		public bool FramePrint => PrintSync.Print && PrintSync.InitDisp;
+
 		#region プロパティ設定
 
         private List<string> headerList = new ();

@@ -69,6 +69,8 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
     public IBlockNameInfoMethod BlockNameInfoMethod { get; set; }
     [Dependency]
     public IBlockSelectSync BlockSelectSync { get; set; }
+    [Dependency]
+    public IPrintSync PrintSync { get; set; }
 
     /// <summary>
     /// コンストラクタ
@@ -218,6 +220,8 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
             // The user's setting is put back afterwards.
             var printPreview = AppStatus.PrintPreview;
             AppStatus.PrintPreview = true;
+            // The tables built for the pages read it (枠印刷).
+            PrintSync.Print = true;
             if (string.IsNullOrEmpty(param))
             {
                 method.PrintLeagueTable();
@@ -230,6 +234,7 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
                 method.PrintLeagueTable(BlockList);
                 BlockSelectSync.BlockID = blockid;
             }
+            PrintSync.Print = false;
             AppStatus.PrintPreview = printPreview;
         }
     }
