@@ -314,9 +314,10 @@ namespace LMAppUcBlockSetting.ViewModels
         }
         public void Drop(IDropInfo dropInfo)
         {
-            // A drop that lands off a row (a group header, empty space) or drags non-IBlockInfo
-            // data moves nothing.
-            if (dropInfo.TargetItem is not IBlockInfo target || dropInfo.Data is not IBlockInfo source) return;
+            // A drop that lands off a row or drags non-IBlockInfo data fails these casts or leaves
+            // a null; TryCatchOccurredException logs it.
+            IBlockInfo? target = (IBlockInfo)dropInfo.TargetItem;
+            IBlockInfo? source = (IBlockInfo)dropInfo.Data;
 
             // The target's position is kept first because it is overwritten before the source
             // takes it; e.g. block 1 slot 2 and block 3 slot 1 swap to block 3 slot 1 and block 1

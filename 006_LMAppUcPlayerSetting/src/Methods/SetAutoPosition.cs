@@ -7,6 +7,7 @@ using System.Linq;
 using Unity;
 using LMAppModels.Methods;
 using LMAppDialog.Extentions;
+using LMAppUcBlockSetting.Methods.IF;
 using LMAppUcPlayerSetting.Properties;
 using Prism.Ioc;
 
@@ -33,7 +34,7 @@ namespace LMAppUcPlayerSetting.Methods
             // ダイアログ表示用データ作成 
             DialogParameters param = new DialogParameters();
             param.Add("Title", AppStatus!.AppName);
-            param.Add("SelectMode", PlayerSelectType.Home);
+            param.Add("SelectMode", PlayerSelectType.AutoSet);
 
             // 選択画面ダイアログ
             IDialogResult ret = null!;
@@ -72,7 +73,7 @@ namespace LMAppUcPlayerSetting.Methods
             // ダイアログ表示用データ作成 
             DialogParameters param = new DialogParameters();
             param.Add("Title", AppStatus!.AppName);
-            param.Add("SelectMode", PlayerSelectType.Home);
+            param.Add("SelectMode", PlayerSelectType.AutoSet);
 
             // 選択画面ダイアログ
             IDialogResult ret = null!;

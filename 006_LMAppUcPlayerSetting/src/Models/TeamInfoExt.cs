@@ -1,4 +1,5 @@
 using LMAppModels.Models;
+using LMAppUcBlockSetting.Models;
 
 namespace LMAppUcPlayerSetting.Models
 {

@@ -6,6 +6,8 @@ using LMAppModels.Extentions;
 using LMAppModels.Methods;
 using LMAppModels.Models;
 using LMAppModels.Syncs;
+using LMAppUcBlockSetting.Methods.IF;
+using LMAppUcBlockSetting.Models;
 using LMAppUcPlayerSetting.Methods;
 using LMAppUcPlayerSetting.Models;
 using MyLog4Net.Extentions;
@@ -156,11 +158,10 @@ namespace LMAppUcPlayerSetting.ViewModels
         private void SetAction()
         {
             //コート上の選手情報一覧の選択可否を変更（選択不可に指定）
-            BlockInfoSelectSync.Status = SyncStatus.ListForbidSelect;
+            BlockInfoSelectSync.Status = SyncStatus.Invalid;
 
             // During a game, both court-wide actions are cleared and nothing further is evaluated.
-            // The list stays selectable-forbidden because of the line above.
-            if (AppStatus.GameStart == GameStartType.OnGame)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 //試合中は全員取消、オートポジションは使用不可
                 AppStatus.PlayerPositionAllClearAction.ActionProc = null;
@@ -243,7 +244,7 @@ namespace LMAppUcPlayerSetting.ViewModels
             // type.
             ISetAutoPosition sap = Container.Resolve<ISetAutoPosition>();
 
-            if (BaseInfo.GameType == GameType.IndividualMatch)
+            if (BaseInfo.GameType == GameType.Individual)
             {
                 sap.AutoPositionPlayer();
             }
@@ -314,7 +315,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 
                 //ブロック名の形式を判定
                 //DBには文字の配置場所が記録されているので、ブロック名設定（文字か数字か）に同期して表示用文字の組み立て
-                if (BaseInfo.BlockNameType == BlockNameType.Text)
+                if (BaseInfo.BlockNameType == BlockNameType.Alphabet)
                 {
                     //文字で表示
                     playerInfo.BlockPosition = $"{blockName.BlockNameText} - {playerInfo.BlockOrderNum}";
@@ -385,7 +386,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         /// <summary>
         /// 更新可否の判定
         /// </summary>
-        public bool IsReadOnly => AppStatus.GameStart == GameStartType.OnGame;
+        public bool IsReadOnly => AppStatus.GameStart == GameStartType.Yes;
 
         /// <summary>
         /// 選手情報一覧
@@ -462,7 +463,7 @@ namespace LMAppUcPlayerSetting.ViewModels
             //選手情報の初期化
             IPlayerInfo data = Container.Resolve<IPlayerInfo>();
 
-            PlayerDataDetail(data, DisplayModeType.Add);
+            PlayerDataDetail(data, DisplayModeType.NewMode);
         }
 
         /// <summary>
@@ -501,12 +502,12 @@ namespace LMAppUcPlayerSetting.ViewModels
                     Log.Info($"inputMode : {inputMode}");
                     Log.Info($"modeType : {modeType}");
 
-                    // Any OK result whose input mode is not DataUpdate is handled as a delete of
+                    // Any OK result whose input mode is not Save is handled as a delete of
                     // the selected player, as the else branch below shows.
-                    if (inputMode == InputModeType.DataUpdate)
+                    if (inputMode == InputModeType.Save)
                     {
                         //進んだ場合
-                        if (modeType == DisplayModeType.Add)
+                        if (modeType == DisplayModeType.NewMode)
                         {
                             //追加モードの場合は、プレイヤーIDに自動で採番する
                             int plyaerId = 1;
@@ -687,7 +688,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                 //コピーを作成してダイアログで処理（キャンセルボタンを押下された場合に値を戻す処理を避ける）
                 IPlayerInfo pi = player.CopyData<IPlayerInfo>(Container);
 
-                PlayerDataDetail(pi, DisplayModeType.Update);
+                PlayerDataDetail(pi, DisplayModeType.Editable);
                 return;
             }
             catch (Exception ex)
@@ -727,7 +728,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         private bool CanExecutePlayerUnsetCommand(object param)
         {
             //試合中は実行不可
-            if (AppStatus.GameStart == GameStartType.OnGame)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 return false;
             }
@@ -794,17 +795,18 @@ namespace LMAppUcPlayerSetting.ViewModels
         public void Drop(IDropInfo dropInfo)
         {
             //ドラッグされたアイテムが選手情報か
-            if (dropInfo.Data is IPlayerInfo pi && dropInfo.TargetItem is IBlockInfo)
+            if (dropInfo.Data is IPlayerInfo pi)
             {
                 //移動先の設定
                 IBlockInfo info = (IBlockInfo)dropInfo.TargetItem;
 
-                // Only a drop onto a slot places the player; other targets are ignored.
+                // Drop casts TargetItem to IBlockInfo without a check. It relies on DragOver and
+                // the view to limit drop targets to blocks.
                 BlockInfoUpdate(info.BlockID, info.OrderNum, pi.PlayerID);
             }
 
             //ドラッグされたアイテムがブロック情報か
-            if (dropInfo.Data is IBlockInfo bi && dropInfo.TargetItem is IBlockInfo)
+            if (dropInfo.Data is IBlockInfo bi)
             {
                 //移動先の設定
                 IBlockInfo info = (IBlockInfo)dropInfo.TargetItem;
@@ -833,7 +835,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         public bool CanStartDrag(IDragInfo dragInfo)
         {
             //試合中は実行不可
-            if (AppStatus.GameStart == GameStartType.OnGame)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 return false;
             }

@@ -154,12 +154,12 @@ namespace LMAppUcPlayerSetting.ViewModels
         /// </summary>
         private void SetAction()
         {
-            BlockInfoSelectSync!.Status = SyncStatus.EditMode;
+            BlockInfoSelectSync!.Status = SyncStatus.Invalid;
 
             AppStatus!.PlayerPositionAllClearAction.ActionProc = null;
             AppStatus.PlayerAutoPositionAction.ActionProc = null;
 
-            if (AppStatus.GameStart == GameStartType.Started)
+            if (AppStatus.GameStart == GameStartType.Yes)
             {
                 AppStatus.PlayerAllDeleteAction.ActionProc = null;
                 return;
@@ -222,7 +222,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                 // The dialog edits a copy, so a cancelled dialog leaves the displayed team
                 // unchanged.
                 teamInfo = SelectBlockInfo!.TeamInfo!.CopyData(Container!);
-                modeType = DisplayModeType.EditMode;
+                modeType = DisplayModeType.Editable;
             }
 
             DialogParameters param = new()
@@ -241,7 +241,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                     var inputMode = dgRet.Parameters.GetValue<LMAppDialog.ViewModels.InputModeType>("InputModeType");
                     Log!.Info($"inputMode : {inputMode}");
                     Log!.Info($"modeType : {modeType}");
-                    if (inputMode == InputModeType.InputMode)
+                    if (inputMode == InputModeType.Save)
                     {
                         // 保存
                         ITeamMemberInfo teamMemberInfo;
@@ -333,7 +333,7 @@ namespace LMAppUcPlayerSetting.ViewModels
             DisplayModeType modeType =
                 SelectTeamMemberInfo!.PlayerID == Consts.PlayerNotSet
                     ? DisplayModeType.NewMode
-                    : DisplayModeType.EditMode;
+                    : DisplayModeType.Editable;
             DialogParameters param = new()
             {
                 { "Title", "選手情報詳細画面" },
@@ -351,7 +351,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                     var inputMode = dgRet.Parameters.GetValue<LMAppDialog.ViewModels.InputModeType>("InputModeType");
                     Log!.Info($"inputMode : {inputMode}");
                     Log!.Info($"modeType : {modeType}");
-                    if (inputMode == InputModeType.InputMode)
+                    if (inputMode == InputModeType.Save)
                     {
                         // 保存
                         if (modeType == DisplayModeType.NewMode)
@@ -407,7 +407,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         /// </summary>
         public bool CanStartDrag(IDragInfo dragInfo)
         {
-            if (AppStatus!.GameStart == GameStartType.Started)
+            if (AppStatus!.GameStart == GameStartType.Yes)
             {
                 return false;
             }
@@ -447,7 +447,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         /// </summary>
         public void Drop(IDropInfo dropInfo)
         {
-            if (dropInfo.Data is ITeamMemberInfo fData && dropInfo.TargetItem is ITeamMemberInfo)
+            if (dropInfo.Data is ITeamMemberInfo fData)
             {
                 var item = (ITeamMemberInfo)dropInfo.TargetItem!;
 
@@ -460,7 +460,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                 TeamMemberInfoMethod!.SaveValue(fData);
             }
 
-            if (dropInfo.Data is IBlockInfo fBlockInfo && dropInfo.TargetItem is IBlockInfo)
+            if (dropInfo.Data is IBlockInfo fBlockInfo)
             {
                 var item = (IBlockInfo)dropInfo.TargetItem!;
 

@@ -8,7 +8,7 @@ namespace LMAppDialog.ViewModels
     public enum DisplayModeType
     {
         /// <summary>新規登録（削除不可）</summary>
-        Add,
+        NewMode,
         /// <summary>変更（削除可）</summary>
         Editable,
     }
