@@ -14,11 +14,8 @@ using System.Text.Json;
 
 namespace LMAppUcBlockSetting
 {
-    public partial class LMAppUcBlockSettingModule : IModule
+    public class LMAppUcBlockSettingModule : IModule
     {
-        /// <summary>
-        /// Nothing runs at module start-up; types are registered elsewhere in the partial class.
-        /// </summary>
         public void OnInitialized(IContainerProvider containerProvider)
         {
         }

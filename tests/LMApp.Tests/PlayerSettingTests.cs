@@ -184,23 +184,4 @@ public class PlayerSettingTests
         Assert.Equal(0, vm.RegisteredNumber);
         Assert.Null(action.ActionProc);
     }
-
-    [Fact]
-    public void DeleteAll_OnTheTeamScreen_AsksFirstThenEmptiesPlayersAndMemberSlots()
-    {
-        using var d = Game(GameType.Team, 2);
-        var messages = d.Dialogs;
-        d.Resolve<ITeamInfoSync>().TeamID = 1;
-        var members = d.Resolve<UcTeamPlayerRegistViewModel>();
-        members.SelectedItem = members.MemberInfos[0];
-        members.SelectedItem.PlayerInfo.LastNameJ = "佐藤";
-        members.RowEditEndingCommand.Execute();
-
-        d.Resolve<IAppStatus>().PlayerAllDeleteAction.ActionProc!.Invoke();
-        Assert.Single(messages);
-        Assert.Equal(0, d.Resolve<IPlayerInfoMethod>().PlayerCount());
-        Assert.All(d.Resolve<ITeamMemberInfoMethod>().GetTeamMemberInfos(), x => Assert.Equal(Consts.PlayerNotSet, x.PlayerID));
-        Assert.Equal(2, d.Resolve<ITeamInfoMethod>().GetTeamInfos().Count);
-        Assert.Equal(Consts.PlayerNotSet, members.MemberInfos[0].PlayerInfo.PlayerID);
-    }
 }

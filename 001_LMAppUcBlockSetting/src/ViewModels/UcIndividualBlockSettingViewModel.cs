@@ -137,12 +137,19 @@ namespace LMAppUcBlockSetting.ViewModels
             BlockInfoSelectSync.Status = SyncStatus.Update;
         }
         /// <summary>
-        /// Besides the running check, a slot must be picked (OrderNum above 0; any save reloads the
-        /// block list, which sets it back to 0). An empty slot (TeamNotSet) has nothing to remove.
+        /// Besides the running check, Status must be SelectChange, which the block list sets when a slot
+        /// is picked. After any save sets Update, unsetting stays disabled until a slot is picked
+        /// again. An empty slot (TeamNotSet) has nothing to remove.
         /// </summary>
         private bool CanExecutePlayerUnsetCommand()
         {
             if (AppStatus.GameStart == GameStartType.Yes)
+            {
+                return false;
+            }
+
+            // 情報が戻ってきてから
+            if (BlockInfoSelectSync.Status != SyncStatus.SelectChange)
             {
                 return false;
             }

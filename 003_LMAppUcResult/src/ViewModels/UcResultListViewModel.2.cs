@@ -351,7 +351,7 @@ public partial class UcResultListViewModel : BindableBase, IDisposable
         // The question offers OK and Cancel: anything but OK stops here.
         if(btnRet.Result != ButtonResult.OK) return;    // [Cancelの場合]
 
-        // 棄権情報を付加 (the match goes back to the schedule)
+        // The match goes back to the schedule, not started.
         SelectedItem.Status = StatusType.NotStart;
 
         // 台番号、主審などをクリア
@@ -359,7 +359,7 @@ public partial class UcResultListViewModel : BindableBase, IDisposable
         SelectedItem.RefreePlayerName = null;
         SelectedItem.RefreeTeamName = null;
 
-        // 棄権情報を更新
+        // Saves the match.
         VsListMethod.SaveValue(SelectedItem);
 
         List<IVsResult> vsResults =

@@ -5,7 +5,7 @@
  * reloads both. All edits go through SelectedItem: points are checked when a field loses focus,
  * and ending a row edit decides winner and loser and saves the match and both results in one
  * transaction. While the referee field has focus it installs a player-pick action, and each row's
- * cancel button marks its match cancelled after the user confirms.
+ * cancel button, after the user confirms, puts its match back in the schedule with its result cleared.
  * The rest of the class (its properties, the load, the save, the card detail dialog and the match
  * number search) is in UcResultListViewModel.2.cs.
  */

@@ -870,7 +870,7 @@ namespace LMApp.ViewModels
                     break;
                 //　通算順位表
                 case "TotalRank":
-                    // The total ranking view always starts in its "All" display mode.
+                    // The total ranking view always starts ranking each player on their own.
                     TotalRankListSync.TotalRankDispType = TotalRankDispType.Individual;
                     ModuleManager.LoadModule("LMAppUcLeagueTableModule");
                     RegionManager.RequestNavigate("UcArea", "UcTotalRank");

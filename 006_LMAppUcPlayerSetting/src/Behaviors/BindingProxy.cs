@@ -6,27 +6,21 @@ using System.Windows;
 
 namespace LMAppUcPlayerSetting.Behaviors
 {
-    /// <summary>
-    /// A Freezable placed in resources inherits the DataContext, so elements outside the visual
-    /// tree can bind through Data.
-    /// </summary>
-    internal class BindingProxy : Freezable
-    {
-        /// <summary>
-        /// Freezable requires this factory so WPF can clone the proxy.
-        /// </summary>
-        protected override Freezable CreateInstanceCore()
-        {
-            return new BindingProxy();
-        }
-        public object Data
-        {
-            get { return GetValue(DataProperty); }
-            set { SetValue(DataProperty, value); }
-        }
-        // Using a DependencyProperty as the backing store for Data.  This enables animation, styling, binding, etc...
-        public static readonly DependencyProperty DataProperty =
-            DependencyProperty.Register("Data", typeof(object), typeof(BindingProxy), new UIPropertyMetadata(null));
+	class BindingProxy : Freezable
+	{
+		protected override Freezable CreateInstanceCore()
+		{
+			return new BindingProxy();
+		}
 
-    }
+		public object Data
+		{
+			get { return (object)GetValue(DataProperty); }
+			set { SetValue(DataProperty, value); }
+		}
+
+		// Using a DependencyProperty as the backing store for Data.  This enables animation, styling, binding, etc...
+		public static readonly DependencyProperty DataProperty =
+			DependencyProperty.Register("Data", typeof(object), typeof(BindingProxy), new UIPropertyMetadata(null));
+	}
 }

@@ -2,10 +2,10 @@
  * Manages the member grid of the team currently selected in TeamInfoSync. It loads that team's
  * member rows and attaches each member's player record. A grid edit saves the player; if the
  * player has no ID yet, it receives the next free ID and a new member row in the team.
- * TeamInfoSync status changes drive the screen: SelectChange reloads the members for the current
- * team ID, and Delete deletes the listed members' players and empties the grid. While the game has
- * not started, the screen also publishes an all-delete action on the shared AppStatus that resets
- * the player data and the member slots.
+ * TeamInfoSync status changes drive the screen: SelectChange reloads the members for the current team
+ * ID, and Delete deletes the listed members' players and empties the grid. While the game has not
+ * started, the screen also publishes an all-delete action on the shared AppStatus that resets
+ * player data only.
  */
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -338,19 +338,9 @@ namespace LMAppUcPlayerSetting.ViewModels
         }
         private void PlayerAllDelete()
         {
-            // Resets the player data and empties every member slot, after confirmation; the teams
-            // stay.
-            if (DialogService.ShowMessageQuestion(Properties.Resources.PlayerDataAllClearConfrim).Result != ButtonResult.OK)
-                return;
-
+            // Resets only the player data, with no confirmation dialog and without touching the
+            // team or member tables.
             PlayerInfoMethod.Init();
-            foreach (var member in TeamMemberInfoMethod.GetTeamMemberInfos())
-            {
-                member.PlayerID = Consts.PlayerNotSet;
-                TeamMemberInfoMethod.SaveValue(member);
-            }
-            MemberInfos.Clear();
-            MemberInfos.AddRange(GetMemberInfos(TeamInfoSync.TeamID));
         }
         #endregion
 

@@ -102,7 +102,7 @@ namespace LMAppDialog.ViewModels
                 {
                     FillterVisibility = true;
                     SelectMax = 1;
-                    // Wait blocks this thread until the started matches are read; the awaited
+                    // GetResult blocks this thread until the started matches are read; the awaited
                     // query resumes with ConfigureAwait(false), so it does not need this thread to
                     // finish.
                     Task<ObservableCollection<IVsList>> task = GetVsListGameStart();
@@ -167,7 +167,7 @@ namespace LMAppDialog.ViewModels
             try
             {
                 // Runs the query on the thread pool and keeps only Started matches;
-                // ConfigureAwait(false) lets it finish while Init blocks in Wait.
+                // ConfigureAwait(false) lets it finish while Init blocks in GetResult.
                 return new ObservableCollection<IVsList>(await Task.Run(() => VsListMethod.GetVsList().Where(x => x.Status == StatusType.GameStart).ToList())
                                                               .ConfigureAwait(false));
             }

@@ -239,7 +239,7 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
                         FillterVisibility = true;
                         SelectMax = 1;
                         var ret = GetVsListGameStart();
-                        // Wait blocks until the started-game list is read. Every team on either
+                        // GetResult blocks until the started-game list is read. Every team on either
                         // side of a started match is then removed, so a team already playing
                         // cannot be picked.
                         ret.GetAwaiter().GetResult();
@@ -439,7 +439,7 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
     }
     /// <summary>
     /// Reads the match list on a thread-pool thread and keeps matches with status GameStart; it
-    /// does not resume on the UI thread, which Init's Wait blocks. Failures are logged and rethrown.
+    /// does not resume on the UI thread, which Init's GetResult blocks. Failures are logged and rethrown.
     /// </summary>
     private async Task<ObservableCollection<IVsList>> GetVsListGameStart()
     {

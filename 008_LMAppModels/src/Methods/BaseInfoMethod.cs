@@ -55,8 +55,7 @@ public class BaseInfoMethod : MethodBase, IBaseInfoMethod
                              $"    Playoff       = @Playoff ,\r\n" +
                              $"    GameMemo      = @GameMemo ,\r\n" +
                              $"    WinPoint      = @WinPoint ,\r\n" +
-                             $"    TablePrefix   = @TablePrefix ,\r\n" +
-                             $"    PlaceName     = @PlaceName\r\n" +
+                             $"    TablePrefix   = @TablePrefix\r\n" +
                              $"    ";
 
         // A null argument writes the values of a freshly resolved instance, rather than skipping
@@ -81,11 +80,11 @@ public class BaseInfoMethod : MethodBase, IBaseInfoMethod
             new SQLiteParameter("@GameMemo",baseInfo.GameMemo),
             new SQLiteParameter("@WinPoint",baseInfo.WinPoint),
             new SQLiteParameter("@TablePrefix",baseInfo.TablePrefix),
-            new SQLiteParameter("@PlaceName",baseInfo.PlaceName),
 
         ];
 
         this.ExecQuery(sql, parm);
+        this.ExecQuery($"update {this.tableName} set PlaceName = @PlaceName", [new SQLiteParameter("@PlaceName", baseInfo.PlaceName)]);
     }
 
     /// <summary>

@@ -29,10 +29,10 @@ namespace LMAppModels.Syncs
       get { return status; }
       set
       {
-        SetProperty(ref status, value);
-        // After the change is raised the field goes back to Invalid, so assigning the same value
-        // again raises another notification.
-        status = SyncStatus.Invalid;
+        // Every assignment raises a notification, even of the same value, and the value stays
+        // for the unset command to read.
+        status = value;
+        RaisePropertyChanged();
       }
     }
 
