@@ -25,9 +25,10 @@ public class AppTests
         var appStatus = data.Resolve<IAppStatus>();
         var baseInfo = data.Resolve<IBaseInfo>();
 
+        Assert.Equal($"データベースを新規作成しました。{data.DataFile}", data.CreateMessage);
         Assert.Equal("団体戦王座決定戦ＬＭ", appStatus.AppName);
         Assert.Equal((SettingType.Setting, GameStartType.No), (appStatus.Settings, appStatus.GameStart));
-        Assert.Equal((GameType.Individual, 1, "TNo"), (baseInfo.GameType, baseInfo.MemberNum, baseInfo.TablePrefix));
+        Assert.Equal((GameType.Individual, 1, "TNo", (int?)0), (baseInfo.GameType, baseInfo.MemberNum, baseInfo.TablePrefix, baseInfo.WinPoint));
         Assert.Equal(Consts.DbVersion, data.Resolve<IVersionMethod>().GetVersion().DbVersion);
         Assert.Equal(new[] { 1, 2 }, data.Resolve<IBlockSettingMethod>().GetBlockSettings().Select(x => x.Ptn));
         Assert.Equal(26, data.Resolve<ISetsuInfoMethod>().GetSetsuInfo().Count);
@@ -53,12 +54,8 @@ public class AppTests
         Assert.Empty(data.Resolve<IPlayerLankMethod>().GetPlayerLank());
         data.Resolve<IAppStatusMethod>().GetValue(data.Resolve<IAppStatus>());
         Assert.Equal(SettingType.Setting, data.Resolve<IAppStatus>().Settings);
-        var baseInfo = data.Resolve<IBaseInfo>();
-        baseInfo.PlaceName = "市民体育館";
-        data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-        baseInfo.PlaceName = null;
-        data.Resolve<IBaseInfoMethod>().GetBaseInfo(baseInfo);
-        Assert.Equal("市民体育館", baseInfo.PlaceName);
+        // The place name column is back: a select of a missing column throws.
+        db.SelectData("select PlaceName from BaseInfo").Dispose();
     }
 
     [Fact]
@@ -91,64 +88,11 @@ public class AppTests
     }
 
     [Fact]
-    public void GameStart_PlaysEveryPairOfTheBlockOnceAndIsMarkedStarted()
-    {
-        using var data = new TestData();
-        var messages = data.Dialogs;
-        var appStatus = data.Resolve<IAppStatus>();
-        data.Confirm(1, 4, 3);
-
-        // Settings not confirmed yet: refused.
-        Assert.False(data.Resolve<IGameStart>().Proc());
-        Assert.Equal(AppResources.DontSettingError, messages.Last());
-
-        // Confirmed as BtnSettingOk confirms; one slot still without its team: refused.
-        appStatus.Settings = SettingType.Done;
-        data.Resolve<IAppStatusMethod>().SetValue(appStatus);
-        for (int id = 1; id <= 4; id++)
-        {
-            var member = data.Resolve<ITeamMemberInfo>();
-            (member.TeamID, member.OrderNum, member.PlayerID) = (id, 1, id);
-            data.Resolve<ITeamMemberInfoMethod>().SaveValue(member);
-        }
-        data.Place(1, 2, 3);
-        Assert.False(data.Resolve<IGameStart>().Proc());
-        Assert.Equal(AppResources.BlockSettingNotSet, messages.Last());
-
-        data.Place(4);
-        Assert.True(data.Resolve<IGameStart>().Proc());
-
-        var games = data.Resolve<IVsListMethod>().GetVsList(1);
-        Assert.Equal(6, games.Select(x => (Math.Min(x.LeftTeamID, x.RightTeamID), Math.Max(x.LeftTeamID, x.RightTeamID))).Distinct().Count());
-        Assert.Equal(Enumerable.Range(1, 6), games.Select(x => x.GameNo).Order());
-        appStatus.GameStart = GameStartType.No;
-        data.Resolve<IAppStatusMethod>().GetValue(appStatus);
-        Assert.Equal(GameStartType.Yes, appStatus.GameStart);
-
-        // Started already: nothing more, no message.
-        int shown = messages.Count;
-        Assert.False(data.Resolve<IGameStart>().Proc());
-        Assert.Equal(shown, messages.Count);
-    }
-
-    [Fact]
-    public void Licence_IsRefusedByTheCheckerAndTheUnlicensedLimitsHoldOnAnOpenedFile()
+    public void Licence_IsRefusedByTheChecker()
     {
         using var data = new TestData();
         var licence = data.Resolve<ILicenseMethod>();
         Assert.False(licence.Check("0123-4567-89AB-CDEF"));
         Assert.False(licence.Check());
-
-        // A file saved with 3 blocks of 6 teams, opened without a licence (Init: AuthenticationStatus = Check()).
-        var appStatus = data.Resolve<IAppStatus>();
-        appStatus.AuthenticationStatus = true;
-        var setting = data.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        (setting.BlockNum, setting.TeamNum) = (3, 6);
-        data.Resolve<IBlockSettingMethod>().SaveValue(setting);
-        appStatus.AuthenticationStatus = licence.Check();
-
-        var opened = data.Resolve<IBlockSettingMethod>().GetBlockSettings()[0];
-        Assert.Equal(("E010", "E011"),
-            (opened.GetErrors(nameof(IBlockSetting.BlockNum)).Cast<string>().Single(), opened.GetErrors(nameof(IBlockSetting.TeamNum)).Cast<string>().Single()));
     }
 }

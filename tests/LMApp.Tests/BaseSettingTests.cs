@@ -1,5 +1,6 @@
 // Base settings screen (009): base info saved and shown again on reopen, player classes, default classes,
 // block settings and setsu with the licence limits, and the confirm that GameInit follows.
+using LMApp.Methods.IF;
 using LMApp.Models;
 using LMAppModels.Methods;
 using LMAppModels.Models;
@@ -35,6 +36,8 @@ public class BaseSettingTests
         var b = vm.BaseInfo!;
         (b.GameName, b.HoleName, b.GameType, b.MemberNum, b.Ptn2UseFlag, b.WinPoint, b.TablePrefix, b.PlaceName) =
             ("春季大会", "第一ホール", GameType.Team, 5, Ptn2UseType.Use, 2, "T", "市民体育館");
+        (b.FromDay, b.BlockNameType, b.UseClass, b.RankingPtn, b.Playoff) =
+            (new DateTime(2024, 4, 1), BlockNameType.Numeric, UseClassType.Use, RankingType.WinRate, PlayoffType.Yes);
         vm.DataSaveCommand.Execute();
         Assert.True(vm.MemberNumIsEnabled);
         // A negative win point is an error: it is not saved.
@@ -52,6 +55,8 @@ public class BaseSettingTests
         var shown = reopened.Resolve<UcBaseSettingViewModel>().BaseInfo!;
         Assert.Equal(("春季大会", "第一ホール", GameType.Team, 5, Ptn2UseType.Use, (int?)2, "T", "市民体育館"),
             (shown.GameName, shown.HoleName, shown.GameType, shown.MemberNum, shown.Ptn2UseFlag, shown.WinPoint, shown.TablePrefix, shown.PlaceName));
+        Assert.Equal((new DateTime(2024, 4, 1), BlockNameType.Numeric, UseClassType.Use, RankingType.WinRate, PlayoffType.Yes),
+            (shown.FromDay, shown.BlockNameType, shown.UseClass, shown.RankingPtn, shown.Playoff));
         reopened.Resolve<IDbConnection>().Close();
         reopened.Instance.Dispose();
     }
@@ -141,30 +146,44 @@ public class BaseSettingTests
         var setsu = d.Resolve<ISetsuInfoMethod>().GetSetsuInfo();
         Assert.Equal([(1, 2), (2, 1)], setsu.Where(x => x.UseFlag == SetsuUseFlagType.Use).Select(x => (x.Ptn, x.Setsu)));
 
-        // Without a licence: 3 blocks or 6 teams is refused and not saved.
+        // Without a licence (the program's start sets AuthenticationStatus from the checker): 3 blocks or 6 teams is
+        // refused and not saved.
+        d.Resolve<IAppStatus>().AuthenticationStatus = d.Resolve<ILicenseMethod>().Check();
         vm.BlockSettingPtn1.BlockNum = 3;
         vm.BlockSettingSave.Execute();
         Assert.True(baseInfo.IsBlockSettingError);
+        Assert.Equal(["E010"], vm.BlockSettingPtn1.GetErrors(nameof(IBlockSetting.BlockNum)).Cast<string>());
         vm.BlockSettingPtn1.BlockNum = 2;
         vm.BlockSettingPtn2!.TeamNum = 6;
         vm.BlockSettingSave.Execute();
         Assert.True(baseInfo.IsBlockSettingError);
+        Assert.Equal(["E011"], vm.BlockSettingPtn2.GetErrors(nameof(IBlockSetting.TeamNum)).Cast<string>());
         // Pattern 2 counts only while it is used.
         baseInfo.Ptn2UseFlag = Ptn2UseType.NotUse;
         Assert.False(baseInfo.IsBlockSettingError);
         Assert.Equal([(1, 2, 4), (2, 1, 3)], d.Resolve<IBlockSettingMethod>().GetBlockSettings().Select(x => (x.Ptn, x.BlockNum!.Value, x.TeamNum!.Value)));
+
+        // With a licence: up to 26 blocks and 15 teams.
+        d.Resolve<IAppStatus>().AuthenticationStatus = true;
+        (vm.BlockSettingPtn1.BlockNum, vm.BlockSettingPtn1.TeamNum) = (26, 15);
+        Assert.False(vm.BlockSettingPtn1.HasErrors);
     }
 
-    [Fact]
-    public void ConfirmingTheSettingsWritesTheBlocksAndTheScreenTurnsReadOnlyUntilReopened()
+    [Theory]
+    [InlineData(GameType.Individual, 1)]
+    [InlineData(GameType.Team, 3)]
+    public void ConfirmingTheSettingsWritesTheBlocksAndTheScreenTurnsReadOnlyUntilReopened(GameType gameType, int slotsPerTeam)
     {
         using var d = new TestData();
         var baseInfo = d.Resolve<IBaseInfo>();
         var appStatus = d.Resolve<IAppStatus>();
         var screen = d.Resolve<UcBaseSettingViewModel>();
         var block = d.Resolve<UcBlockSettingViewModel>();
-        baseInfo.Ptn2UseFlag = Ptn2UseType.Use;
+        (baseInfo.GameType, baseInfo.MemberNum, baseInfo.Ptn2UseFlag) = (gameType, 3, Ptn2UseType.Use);
         screen.DataSaveCommand.Execute();
+        var player = d.Resolve<IPlayerInfo>();
+        player.PlayerID = 1;
+        d.Resolve<IPlayerInfoMethod>().SaveValue(player);
         (block.BlockSettingPtn1!.BlockNum, block.BlockSettingPtn1.TeamNum) = (2, 4);
         block.BlockSettingSave.Execute();
         block.SetsuUseChange.Execute("1_1");
@@ -183,6 +202,12 @@ public class BaseSettingTests
         Assert.Equal([(1, 1, 4), (2, 1, 4), (3, 2, 3)], d.Resolve<IBlockInfoMethod>().GetBlockInfo()
             .GroupBy(x => x.BlockID).Select(g => (g.Key, g.First().Ptn, g.Count())));
         Assert.Equal(["A", "B", "C"], d.Resolve<IBlockNameInfoMethod>().GetBlockNames().Select(x => x.BlockNameText));
+        // Teams 1..11 with their member slots (one in an individual game, whatever MemberNum says); no player is left.
+        Assert.Equal(Enumerable.Range(1, 11), d.Resolve<ITeamInfoMethod>().GetTeamInfos().Select(x => x.TeamID));
+        var members = d.Resolve<ITeamMemberInfoMethod>().GetTeamMemberInfos();
+        Assert.Equal(11 * slotsPerTeam, members.Count);
+        Assert.Equal(Enumerable.Range(1, slotsPerTeam), members.Where(x => x.TeamID == 11).Select(x => x.OrderNum));
+        Assert.Equal(0, d.Resolve<IPlayerInfoMethod>().PlayerCount());
         Assert.False(screen.IsEnabled);
 
         // btnReSetting: back to Setting, the screen can be edited again.

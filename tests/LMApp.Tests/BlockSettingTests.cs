@@ -150,8 +150,12 @@ public class BlockSettingTests
         var appStatus = d.Resolve<IAppStatus>();
         var vsList = d.Resolve<IVsListMethod>();
 
+        // Settings not confirmed: refused.
+        appStatus.Settings = SettingType.Setting;
         Assert.False(d.Resolve<IGameStart>().Proc());
-        Assert.Equal(["ブロックへチーム割当が終了していません"], user);
+        appStatus.Settings = SettingType.Done;
+        Assert.False(d.Resolve<IGameStart>().Proc());
+        Assert.Equal(["[ERROR]未設定があります", "ブロックへチーム割当が終了していません"], user);
         Assert.Empty(vsList.GetVsList());
         Assert.Equal(GameStartType.No, appStatus.GameStart);
 
@@ -176,6 +180,9 @@ public class BlockSettingTests
         appStatus.GameStart = GameStartType.No;
         d.Resolve<IAppStatusMethod>().GetValue(appStatus);
         Assert.Equal(GameStartType.Yes, appStatus.GameStart);
+        // Started already: nothing more, no message.
+        int shown = user.Count;
         Assert.False(d.Resolve<IGameStart>().Proc());
+        Assert.Equal(shown, user.Count);
     }
 }

@@ -11,51 +11,6 @@ namespace LMApp.Tests;
 public class ModelsDataTests
 {
     [Fact]
-    public void AppStatusAndBaseInfo_AreSavedAndReadBack()
-    {
-        using var data = new TestData();
-        Assert.Equal($"データベースを新規作成しました。{data.DataFile}", data.CreateMessage);
-
-        // A new file holds the defaults the code relies on.
-        var appStatus = data.Resolve<IAppStatus>();
-        var baseInfo = data.Resolve<IBaseInfo>();
-        Assert.Equal((GameStartType.No, SettingType.Setting), (appStatus.GameStart, appStatus.Settings));
-        Assert.Equal((1, 0, "TNo"), (baseInfo.MemberNum, baseInfo.WinPoint, baseInfo.TablePrefix));
-
-        appStatus.GameStart = GameStartType.Yes;
-        appStatus.Settings = SettingType.Done;
-        data.Resolve<IAppStatusMethod>().SetValue(appStatus);
-        baseInfo.GameName = "春季大会";
-        baseInfo.HoleName = "市民体育館";
-        baseInfo.FromDay = new DateTime(2024, 4, 1);
-        baseInfo.ToDay = new DateTime(2024, 4, 2);
-        baseInfo.GameType = GameType.Team;
-        baseInfo.MemberNum = 3;
-        baseInfo.BlockNameType = BlockNameType.Numeric;
-        baseInfo.Ptn2UseFlag = Ptn2UseType.Use;
-        baseInfo.UseClass = UseClassType.Use;
-        baseInfo.RankingPtn = RankingType.WinRate;
-        baseInfo.Playoff = PlayoffType.Yes;
-        baseInfo.GameMemo = "メモ";
-        baseInfo.WinPoint = 11;
-        baseInfo.TablePrefix = "卓";
-        data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-
-        appStatus.GameStart = GameStartType.No;
-        baseInfo.GameName = "";
-        baseInfo.WinPoint = 0;
-        data.Resolve<IAppStatusMethod>().GetValue(appStatus);
-        data.Resolve<IBaseInfoMethod>().GetBaseInfo(baseInfo);
-
-        Assert.Equal((GameStartType.Yes, SettingType.Done), (appStatus.GameStart, appStatus.Settings));
-        Assert.Equal(("春季大会", "市民体育館", new DateTime(2024, 4, 1), new DateTime(2024, 4, 2)),
-            (baseInfo.GameName, baseInfo.HoleName, baseInfo.FromDay, baseInfo.ToDay));
-        Assert.Equal((GameType.Team, 3, BlockNameType.Numeric, Ptn2UseType.Use, UseClassType.Use, RankingType.WinRate, PlayoffType.Yes),
-            (baseInfo.GameType, baseInfo.MemberNum, baseInfo.BlockNameType, baseInfo.Ptn2UseFlag, baseInfo.UseClass, baseInfo.RankingPtn, baseInfo.Playoff));
-        Assert.Equal(("メモ", 11, "卓"), (baseInfo.GameMemo, baseInfo.WinPoint, baseInfo.TablePrefix));
-    }
-
-    [Fact]
     public void PlayerClassesAndHomes_AreSavedReadAndDeleted()
     {
         using var data = new TestData();
@@ -93,41 +48,6 @@ public class ModelsDataTests
         Assert.Equal(2, homeMethod.GetHomeInfo().Count);
         homeMethod.DeleteValue(saved);
         Assert.Equal(new[] { 0 }, homeMethod.GetHomeInfo().Select(x => x.HomeID));
-    }
-
-    [Theory]
-    [InlineData(GameType.Individual, 1)]
-    [InlineData(GameType.Team, 3)]
-    public void GameInit_BuildsBlocksTeamsAndMembersFromTheSavedSettings(GameType gameType, int slotsPerTeam)
-    {
-        using var data = new TestData();
-        var baseInfo = data.Resolve<IBaseInfo>();
-        baseInfo.GameType = gameType;
-        baseInfo.MemberNum = 3;
-        baseInfo.Ptn2UseFlag = Ptn2UseType.Use;
-        data.Resolve<IBaseInfoMethod>().SaveValue(baseInfo);
-        var blockSettingMethod = data.Resolve<IBlockSettingMethod>();
-        var settings = blockSettingMethod.GetBlockSettings();
-        (settings[0].BlockNum, settings[0].TeamNum) = (2, 3);
-        (settings[1].BlockNum, settings[1].TeamNum) = (1, 4);
-        settings.ForEach(blockSettingMethod.SaveValue);
-        var player = data.Resolve<IPlayerInfo>();
-        player.PlayerID = 1;
-        data.Resolve<IPlayerInfoMethod>().SaveValue(player);
-
-        Assert.True(data.Resolve<IGameInit>().GameInitRtn());
-
-        var blocks = data.Resolve<IBlockInfoMethod>().GetBlockInfo();
-        Assert.Equal(new[] { (1, 1, 1), (1, 2, 1), (1, 3, 1), (2, 1, 1), (2, 2, 1), (2, 3, 1), (3, 1, 2), (3, 2, 2), (3, 3, 2), (3, 4, 2) },
-            blocks.Select(x => (x.BlockID, x.OrderNum, x.Ptn)));
-        Assert.All(blocks, x => Assert.Equal(0, x.TeamID));
-        Assert.Equal(new[] { (1, 1, "A"), (2, 2, "B"), (3, 3, "C") },
-            data.Resolve<IBlockNameInfoMethod>().GetBlockNames().Select(x => (x.BlockID, x.BlockNameNumeric, x.BlockNameText)));
-        Assert.Equal(Enumerable.Range(1, 10), data.Resolve<ITeamInfoMethod>().GetTeamInfos().Select(x => x.TeamID));
-        var members = data.Resolve<ITeamMemberInfoMethod>().GetTeamMemberInfos();
-        Assert.Equal(10 * slotsPerTeam, members.Count);
-        Assert.Equal(Enumerable.Range(1, slotsPerTeam), members.Where(x => x.TeamID == 10).Select(x => x.OrderNum));
-        Assert.Equal(0, data.Resolve<IPlayerInfoMethod>().PlayerCount());
     }
 
     [Fact]
@@ -190,22 +110,19 @@ public class ModelsDataTests
             Assert.Equal(!valid, baseInfo.HasErrors);
         }
 
-        // Without a licence: up to 2 blocks and 5 teams.
+        // Blocks 1 to 26, teams 3 to 15.
         var setting = data.Resolve<IBlockSetting>();
         string Error(string property) => setting.GetErrors(property).Cast<string>().SingleOrDefault() ?? "";
-        foreach (var (blocks, error) in new[] { (2, ""), (3, "E010"), (0, "ブロック名を入力してください。"), (27, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。") })
+        foreach (var (blocks, error) in new[] { (2, ""), (0, "ブロック名を入力してください。"), (27, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。") })
         {
             setting.BlockNum = blocks;
             Assert.Equal(error, Error(nameof(IBlockSetting.BlockNum)));
         }
-        foreach (var (teams, error) in new[] { (5, ""), (6, "E011"), (2, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。"), (16, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。") })
+        foreach (var (teams, error) in new[] { (5, ""), (2, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。"), (16, "チームメンバーの～の項目の入力に誤りがあります。入力値は～までで指定してください。") })
         {
             setting.TeamNum = teams;
             Assert.Equal(error, Error(nameof(IBlockSetting.TeamNum)));
         }
-        data.Resolve<IAppStatus>().AuthenticationStatus = true;
-        (setting.BlockNum, setting.TeamNum) = (26, 15);
-        Assert.False(setting.HasErrors);
 
         var classInfo = (ClassInfo)data.Resolve<IClassInfo>();
         classInfo.LankCheckFunc = (name, id) => name != "一般";
