@@ -2,8 +2,8 @@
  * Manages the member grid of the team currently selected in TeamInfoSync. It loads that team's
  * member rows and attaches each member's player record. A grid edit saves the player; if the
  * player has no ID yet, it receives the next free ID and a new member row in the team.
- * TeamInfoSync status changes drive the screen: SelectChange reloads the members for the current team
- * ID, and Delete deletes the listed members' players and empties the grid. While the game has not
+ * TeamInfoSync status changes drive the screen: SelectChange and Insert (a team added) reload the members
+ * for the current team ID, and Delete deletes the listed members' players and empties the grid. While the game has not
  * started, the screen also publishes an all-delete action on the shared AppStatus that resets
  * player data only.
  */
