@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using LMAppModels.Extentions;
 using LMAppModels.Models;
 using LMAppUcVsCard.ViewModels;
 
@@ -27,23 +28,12 @@ public partial class UcVsCardBatchPrint : UserControl
     private void SelectCellPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         => Vm?.MouseLeftButtonDown.Execute(((FrameworkElement)sender).DataContext as IVsCardBatchPrint);
 
-    /// <summary>
-    /// Saved once the grid has committed the row. The command saves SelectedItem, and a click in another row has
-    /// already selected that one, so the edited row is selected for the save and the selection put back after.
-    /// </summary>
+    /// <summary>The edited row is saved once the grid has committed it.</summary>
     private void RowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
     {
         if (e.EditAction != DataGridEditAction.Commit || e.Row.Item is not IVsCardBatchPrint edited)
             return;
-        Dispatcher.BeginInvoke(() =>
-        {
-            if (Vm is not { } vm)
-                return;
-            IVsCardBatchPrint selected = vm.SelectedItem;
-            vm.SelectedItem = edited;
-            vm.DgRowEditEnding.Execute();
-            vm.SelectedItem = selected;
-        });
+        Dispatcher.BeginInvoke(() => EditedRow.Run(BatchPrintGrid, edited, () => Vm?.DgRowEditEnding.Execute()));
     }
 
     private void RefreeGotFocus(object sender, RoutedEventArgs e) => Vm?.RefreeFocusCommand.Execute();

@@ -4,9 +4,9 @@
  */
 using System.Windows.Controls;
 
-namespace LMAppUcResult.Views
+namespace LMAppModels.Extentions
 {
-    internal static class EditedRow
+    public static class EditedRow
     {
         /// <summary>
         /// Selects the row (the grid's SelectedItem binding hands it to the view model), runs the command and puts
