@@ -8,7 +8,7 @@ using System.Windows;
 namespace LMAppUcResult.Behaviors
 {
     // https://stackoverflow.com/questions/2342843/how-to-bind-to-data-when-the-datacontext-is-not-inherited
-    partial class BindingProxy : Freezable
+    class BindingProxy : Freezable
     {
         /// <summary>
         /// Freezable clones through this factory, so it must return a new BindingProxy rather than

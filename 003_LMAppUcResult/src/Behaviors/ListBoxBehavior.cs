@@ -12,7 +12,7 @@ namespace LMAppUcResult.Behaviors
     /// ListBoxBehavior
     /// ListBoxの選択行を自動でスクロールして表示する機能
     /// </summary>
-    public static partial class ListBoxBehavior
+    public static class ListBoxBehavior
     {
         /// <summary>
         /// 選択された行を自動でスクロールして表示するかどうか Using a DependencyProperty as the backing store for AutoScrollToSelectedItem.  This enables animation, styling, binding, etc...
