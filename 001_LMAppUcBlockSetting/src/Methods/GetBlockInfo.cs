@@ -13,7 +13,7 @@ using Unity;
 
 namespace LMAppUcBlockSetting.Methods
 {
-    public partial class GetBlockInfo : IGetBlockInfo
+    public class GetBlockInfo : IGetBlockInfo
     {
         #region プロパティ
         [Dependency]

@@ -8,7 +8,7 @@ using Unity;
 
 namespace LMAppUcBlockSetting.Methods
 {
-    public partial class GetBlockName : IGetBlockName
+    public class GetBlockName : IGetBlockName
     {
         #region プロパティ
         [Dependency]

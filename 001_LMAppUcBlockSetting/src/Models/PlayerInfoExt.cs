@@ -10,7 +10,7 @@ namespace LMAppUcBlockSetting.Models
     /// <summary>
     /// Player with the block ID, order number and position text attached for block views.
     /// </summary>
-    public partial class PlayerInfoExt : PlayerInfo, IPlayerInfoExt
+    public class PlayerInfoExt : PlayerInfo, IPlayerInfoExt
     {
         #region Prop Defs
         private int? blockId = null;

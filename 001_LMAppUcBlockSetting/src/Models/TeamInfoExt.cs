@@ -10,7 +10,7 @@ namespace LMAppUcBlockSetting.Models
     /// <summary>
     /// Team with the block ID, order number and position text attached; null means not placed.
     /// </summary>
-    internal partial class TeamInfoExt : TeamInfo, ITeamInfoExt
+    internal class TeamInfoExt : TeamInfo, ITeamInfoExt
     {
         #region Prop Defs
         private int? blockId = null;
