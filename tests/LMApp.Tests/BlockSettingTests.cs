@@ -113,6 +113,9 @@ public class BlockSettingTests
         screen.TeamUnSetCommand.Execute();
         Assert.Equal([0, 0, 1, 0], Slots(d));
         Assert.Null(teams.TeamInfoList!.Single(t => t.TeamID == 4).BlockId);
+
+        // A block reader whose caller set no notification action: editing a loaded entry does nothing.
+        d.Resolve<LMAppUcBlockSetting.Methods.IGetBlockInfo>().GetValue(0)[0].TeamID = 2;
     }
 
     [Fact]

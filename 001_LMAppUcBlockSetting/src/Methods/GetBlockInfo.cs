@@ -27,8 +27,7 @@ namespace LMAppUcBlockSetting.Methods
         [Dependency]
         public IHomeInfoMethod? HomeInfoMethod { get; set; }
         /// <summary>
-        /// Must be set before any returned entry changes, since the forwarding handler invokes it
-        /// without a null check.
+        /// Left unset, the forwarding handler does nothing.
         /// </summary>
         public Action? PropertyChangeAction { get; set; }
         #endregion プロパティ
@@ -64,12 +63,11 @@ namespace LMAppUcBlockSetting.Methods
             return retList;
         }
         /// <summary>
-        /// Any property change on a loaded entry calls PropertyChangeAction, which must be set
-        /// before an entry changes.
+        /// Any property change on a loaded entry calls PropertyChangeAction, if one is set.
         /// </summary>
         private void PropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            PropertyChangeAction!.Invoke();
+            PropertyChangeAction?.Invoke();
         }
         #endregion メソッド
     }

@@ -257,13 +257,16 @@ namespace LMAppUcBlockSetting.ViewModels
                     {
                         // ランダムに決めるが、未設定がある
                         List<ITeamInfo> teams = TeamInfoMethod.GetTeamInfos();
-                        // Enables auto-fill when at least one slot's TeamID differs from some
-                        // listed team's TeamID; with an empty team list this is false and the
-                        // action keeps its previous setting.
-                        if (BlockInfoList.Any(x => teams.Any(y => y.TeamID != x.TeamID)))
+                        // Enables auto-fill while some listed team holds no slot; otherwise it is
+                        // disabled.
+                        if (teams.Any(y => BlockInfoList.All(x => x.TeamID != y.TeamID)))
                         {
                             // 自動配置を実行する
                             AppStatus.PlayerAutoPositionAction.ActionProc = AutoPositionProc;
+                        }
+                        else
+                        {
+                            AppStatus.PlayerAutoPositionAction.ActionProc = null;
                         }
                     }
                     else
@@ -277,10 +280,14 @@ namespace LMAppUcBlockSetting.ViewModels
                     // ボタンを押下不可にする
                     AppStatus.PlayerPositionAllClearAction.ActionProc = null;
 
-                    // With no teams at all, the auto-fill ActionProc is left as it was.
+                    // With no teams at all, auto-fill is disabled.
                     if (TeamInfoMethod.GetTeamInfos().Count > 0)
                     {
                         AppStatus.PlayerAutoPositionAction.ActionProc = AutoPositionProc;
+                    }
+                    else
+                    {
+                        AppStatus.PlayerAutoPositionAction.ActionProc = null;
                     }
                 }
             }

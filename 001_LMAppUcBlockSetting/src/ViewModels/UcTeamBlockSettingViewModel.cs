@@ -122,6 +122,7 @@ namespace LMAppUcBlockSetting.ViewModels
             // Resets the shared selection so that a slot or team picked on an earlier screen does
             // not carry over.
             BlockInfoSelectSync!.OrderNum = 0;
+            BlockInfoSelectSync!.TeamID = Consts.TeamNotSet;
             BlockInfoSelectSync!.Status = SyncStatus.Invalid;
             TeamInfoSync!.TeamID = Consts.TeamNotSet;
             TeamInfoSync!.Status = SyncStatus.Invalid;
