@@ -203,7 +203,7 @@ namespace LMAppUcBaseSetting.ViewModels
 
         private DelegateCommand? playerLankNewAdd;
         public DelegateCommand PlayerLankNewAdd =>
-            playerLankNewAdd ?? (playerLankNewAdd = new DelegateCommand(ExecutePlayerLankNewAdd, CanExecutePlayerLankNewAdd).ObservesProperty(() => ClassNameNew).ObservesProperty(() => PointNew));
+            playerLankNewAdd ?? (playerLankNewAdd = new DelegateCommand(ExecutePlayerLankNewAdd, CanExecutePlayerLankNewAdd).ObservesProperty(() => ClassNameNew).ObservesProperty(() => PointNew).ObservesProperty(() => IsEnabled).ObservesProperty(() => IsHandyEnabled));
 
         private void ExecutePlayerLankNewAdd()
         {

@@ -348,7 +348,8 @@ namespace LMAppUcBaseSetting.ViewModels
         public DelegateCommand PlayerLankNewAdd
             => playerLankNewAdd ?? (playerLankNewAdd
                 = new DelegateCommand(ExecutePlayerLankNewAdd, CanExecutePlayerLankNewAdd)
-            .ObservesProperty(() => ClassNameNew).ObservesProperty(() => PointNew));
+            .ObservesProperty(() => ClassNameNew).ObservesProperty(() => PointNew)
+            .ObservesProperty(() => IsEnabled).ObservesProperty(() => IsHandyEnabled));
 
         /// <summary>
         /// クラス新規追加処理を実行する。
@@ -379,7 +380,7 @@ namespace LMAppUcBaseSetting.ViewModels
         /// </returns>
         private bool CanExecutePlayerLankNewAdd()
         {
-            // ClassNameNew and PointNew are the observed properties that re-evaluate this command.
+            // ClassNameNew, PointNew, IsEnabled and IsHandyEnabled are the observed properties that re-evaluate this command.
             // An empty name or a zero point always disables adding.
             if (string.IsNullOrEmpty(ClassNameNew)) return false;
             if (PointNew == 0) return false;
@@ -614,8 +615,9 @@ namespace LMAppUcBaseSetting.ViewModels
         {
             if (disposing)
             {
-                // Detaching stops AppStatus from calling into this instance after it is disposed.
+                // Detaching stops AppStatus and BaseInfo from calling into this instance after it is disposed.
                 AppStatus.PropertyChanged -= AppStatsuPropertyChanged;
+                BaseInfo.PropertyChanged -= BaseInfoChange;
 
                 Log.Info("UcBaseSetting Dispose Called!");
             }
