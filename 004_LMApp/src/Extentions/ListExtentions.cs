@@ -23,9 +23,10 @@ namespace LMApp.Extentions
                 // swap 入れ替え
                 T tmp = list[i];
                 int num;
-                // Each position is swapped with a random index drawn from the whole list, which
-                // may be the same index; an empty list comes back unchanged.
-                num = _random.Next(0, list.Count);
+                // Each position is swapped with a random index at or after it (Fisher-Yates),
+                // which may be the same index, so every order is equally likely; an empty list
+                // comes back unchanged.
+                num = _random.Next(i, list.Count);
                 list[i] = list[num];
                 list[num] = tmp;
             }

@@ -1038,6 +1038,9 @@ namespace LMApp.ViewModels
                 }
                 catch (SQLiteException)
                 {
+                    // Settings go back to Setting, as the file still holds when its write fails, so
+                    // they can be confirmed again.
+                    AppStatus.Settings = SettingType.Setting;
                     DialogService.ShowMessageErr(Properties.Resources.MainWindow_E012, AppStatus.AppName);
                 }
             }
@@ -1352,11 +1355,14 @@ namespace LMApp.ViewModels
                             try
                             {
                                 // A failed alter shows its error and returns before AppStatus and
-                                // BaseInfo are loaded, but DataSource still points at the file.
+                                // BaseInfo are loaded, and the data source is cleared so no view
+                                // reads the un-upgraded file.
                                 var ret = DbConnection.DbAlter(strSql);
                                 if (!ret.Result)
                                 {
                                     Log.Error(ret.ErrMsg);
+                                    AppStatus.DataSource = "";
+                                    DbCommon.DataSource = "";
                                     DialogService.ShowMessageErr(ret.ErrMsg);
                                     return false;
                                 }
@@ -1365,6 +1371,8 @@ namespace LMApp.ViewModels
                             {
                                 // Raised when the file's folder can't be written, for example when
                                 // the alter needs to write next to the file.
+                                AppStatus.DataSource = "";
+                                DbCommon.DataSource = "";
                                 DialogService.ShowMessageErr("アクセス権限の無いフォルダです。別のフォルダを指定してください。");
                                 return false;
                             }
