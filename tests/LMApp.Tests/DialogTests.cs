@@ -113,6 +113,37 @@ public class DialogTests
     }
 
     [Fact]
+    public void NoTypeMode_OffersEveryone_AndTakesAnyNumber()
+    {
+        using var d = Tournament(1, 2, 3, 4);
+        var closed = new List<IDialogResult>();
+        var players = Open<UcPlayerSelectViewModel>(d, PlayerSelectType.NoType, closed);
+        Assert.Equal([1, 2, 3, 4], players.PlayerDatas.Select(p => p.PlayerID));
+        players.AllSelectCommand.Execute("Select");
+        players.OkCommand.Execute();
+        Assert.Equal([1, 2, 3, 4], Assert.Single(closed).Parameters.GetValue<List<int>>("selectPlayers"));
+    }
+
+    [Fact]
+    public void CardDetail_ClosedThroughTheWindow_GivesTheCardItsOwnActionsBack()
+    {
+        using var d = new TestData();
+        var card = d.Resolve<IVsList>();
+        Action print = () => { };
+        card.PrintAction = print;
+        var type = typeof(UcPlayerSelectViewModel).Assembly.GetType("LMAppDialog.ViewModels.UcMatchProgressCardFormatItemDetailViewModel")!;
+        var detail = (IDialogAware)d.Container.Resolve(type);
+        DialogUtilities.InitializeListener(detail, _ => { });
+        detail.OnDialogOpened(new DialogParameters { { "SelectCard", card } });
+        Assert.NotSame(print, card.PrintAction);
+
+        // The window's close control closes the window; the dialog service then calls OnDialogClosed.
+        detail.OnDialogClosed();
+        Assert.Same(print, card.PrintAction);
+        Assert.Null(card.GameStartAction);
+    }
+
+    [Fact]
     public void SelectDialogs_DataErrorWhileOpening_ShowTheErrorAndCloseWithAbort()
     {
         using var d = Tournament(1, 2, 3, 4);

@@ -176,8 +176,8 @@ namespace LMAppDialog.ViewModels
         /// <param name="btnName"></param>
         private void ExecuteCloseCommand(string btnName)
         {
-            // Putting the original delegates back comes first; without it the card would keep
-            // wrappers that call RequestClose on this dialog after it has closed.
+            // Putting the original delegates back comes first, before the dialog closes; a close
+            // through the window's own control gets them back in OnDialogClosed.
             RestoreAction();
 
             // Carries only the speak flag and pattern index: no "SelectAction" key and no
@@ -204,6 +204,9 @@ namespace LMAppDialog.ViewModels
         /// </summary>
         public void OnDialogClosed()
         {
+            // A close through the window's own control runs no wrapper, so the card gets its own
+            // delegates back here; with no card, nothing was swapped.
+            if (SelectCard != null) RestoreAction();
         }
 
         /// <summary>

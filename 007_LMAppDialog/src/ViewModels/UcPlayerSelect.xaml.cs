@@ -98,6 +98,8 @@ namespace LMAppDialog.ViewModels
                 // A new collection replaces the old one on every call, so a repeated Init from the
                 // filter command discards earlier removals.
                 PlayerDatas = new ObservableCollection<IPlayerInfo>(PlayerInfoMethod.GetPlayerInfos());
+                // Any number of the listed players may be taken unless the mode below sets a limit.
+                SelectMax = PlayerDatas.Count;
                 if (SelectMode == PlayerSelectType.One)
                 {
                     FillterVisibility = true;
