@@ -182,14 +182,17 @@ namespace LMAppUcPlayerSetting.ViewModels
                 {
                     //コート上の参加者と異なるチーム情報が存在するか判定
                     List<ITeamInfo> teams = TeamInfoMethod.GetTeamInfos();
-                    // Auto position is enabled only when a free slot exists and the team
-                    // comparison finds a team different from some block's team. When every slot is
-                    // taken it is switched off in the else branch. Otherwise the previously set
-                    // ActionProc is left unchanged.
-                    if (BlockInfos.Any(x => teams.Any(y => y.TeamID != x.TeamID)))
+                    // Auto position is enabled only when a free slot exists and some team is on
+                    // no block; when every team is placed, or every slot is taken (the else
+                    // branch), it is switched off.
+                    if (teams.Any(y => BlockInfos.All(x => x.TeamID != y.TeamID)))
                     {
                         //自動ポジション設定の有効化
                         AppStatus.PlayerAutoPositionAction.ActionProc = AutoPositionProc;
+                    }
+                    else
+                    {
+                        AppStatus.PlayerAutoPositionAction.ActionProc = null;
                     }
                 }
                 else
@@ -203,13 +206,18 @@ namespace LMAppUcPlayerSetting.ViewModels
             else
             {
                 // With no one on the court there is nothing to clear. Auto position is then
-                // offered only when at least one team, meaning a registered player here, exists.
+                // offered only when at least one team, meaning a registered player here, exists,
+                // and switched off otherwise.
                 AppStatus.PlayerPositionAllClearAction.ActionProc = null;
 
                 //参加者が登録されている場合は自動ポジション設定の有効化
                 if (TeamInfoMethod.GetTeamInfos().Count > 0)
                 {
                     AppStatus.PlayerAutoPositionAction.ActionProc = AutoPositionProc;
+                }
+                else
+                {
+                    AppStatus.PlayerAutoPositionAction.ActionProc = null;
                 }
             }
         }
@@ -642,6 +650,11 @@ namespace LMAppUcPlayerSetting.ViewModels
 
             //ブロック情報一覧の取得
             BlockInfos = GetBlockInfos();
+
+            //登録人数と各ボタン押下処理の再設定
+            RegisteredNumber = PlayerInfos.Count;
+            CanExecutePlayerAllDeleteCommand();
+            SetAction();
         }
 
         /// <summary>
@@ -758,6 +771,13 @@ namespace LMAppUcPlayerSetting.ViewModels
             // トレース ログ出力
             Log.MethodStartLog();
 
+            // Drop places only onto a court block, so any other target (the player list, empty
+            // space) refuses the drop.
+            if (!(dropInfo.TargetItem is IBlockInfo))
+            {
+                return;
+            }
+
             //ドラッグされているアイテムを判定
             bool dataCheckPlayerInfo = dropInfo.Data is IPlayerInfo;
             bool dataCheckBlockInfo = dropInfo.Data is IBlockInfo;
@@ -787,7 +807,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                     }
                 }
             }
-            // Reached for every other combination, including targets that are not blocks.
+            // Reached for every other combination onto a block.
             dropInfo.Effects = System.Windows.DragDropEffects.Move;
             dropInfo.DropTargetAdorner = DropTargetAdorners.Highlight;
         }

@@ -266,13 +266,13 @@ namespace LMAppUcPlayerSetting.ViewModels
 
                         TeamInfoMethod!.SaveValue(teamInfo);
 
-                        // One member position is saved for each OrderNum from 1 to MemberNum, all
-                        // without a player. This runs in edit mode too. A MemberNum of 0 saves
-                        // none.
+                        // A new team gets one member position for each OrderNum from 1 to
+                        // MemberNum, all without a player; an edited team keeps its members. A
+                        // MemberNum of 0 saves none.
                         teamMemberInfo = Container!.Resolve<ITeamMemberInfo>();
                         teamMemberInfo.TeamID = teamInfo.TeamID;
                         teamMemberInfo.PlayerID = Consts.PlayerNotSet;
-                        for (var i = 1; i <= BaseInfo!.MemberNum; ++i)
+                        for (var i = 1; modeType == DisplayModeType.NewMode && i <= BaseInfo!.MemberNum; ++i)
                         {
                             teamMemberInfo.OrderNum = i;
                             TeamMemberInfoMethod!.SaveValue(teamMemberInfo);
@@ -423,11 +423,16 @@ namespace LMAppUcPlayerSetting.ViewModels
         }
 
         /// <summary>
-        /// Dropping a block onto a member, or a member onto a block, leaves Effects unset, so the
-        /// drop is rejected. Drops of the same kind are shown as a move.
+        /// Dropping a block onto a member, or a member onto a block, or anything off the rows (no
+        /// target item), leaves Effects unset, so the drop is rejected. Drops of the same kind are
+        /// shown as a move.
         /// </summary>
         public void DragOver(IDropInfo dropInfo)
         {
+            if (dropInfo.TargetItem == null)
+            {
+                return;
+            }
             if ((dropInfo.Data is IBlockInfo) && (dropInfo.TargetItem is ITeamMemberInfo))
             {
                 return;
