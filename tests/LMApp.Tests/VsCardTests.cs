@@ -132,6 +132,31 @@ public class VsCardTests
         Assert.Equal(("3", "田中 太郎", "福岡"), (saved.TableNo, saved.RefreePlayerName, saved.RefreeTeamName));
     }
 
+    /// <summary>Notes each card a print is started for.</summary>
+    sealed class PrintedCards : List<IVsList>, ICardPrint
+    {
+        public void CardPrintStart() { }
+        public void CardPrintStart(IVsList vsList) => Add(vsList);
+        public void CardPrintStart(List<IVsList> vsLists) => AddRange(vsLists);
+    }
+
+    [Fact]
+    public void BatchPrint_ARowsPrintButton_PrintsThatRow_SelectedOrNot()
+    {
+        var (d, _) = StartedGame();
+        using var _d = d;
+        var printed = new PrintedCards();
+        d.Container.RegisterInstance<ICardPrint>(printed);
+        var vm = d.Resolve<UcVsCardBatchPrintViewModel>();
+        var (first, second) = ((VsCardBatchPrint)vm.VsCardBatchPrints[0], (VsCardBatchPrint)vm.VsCardBatchPrints[1]);
+
+        first.PrintBtnCommand.Execute();   // no row selected
+        vm.SelectedItem = first;
+        second.PrintBtnCommand.Execute();
+        Assert.Equal([first.GameNo, second.GameNo], printed.Select(x => x.GameNo));
+        Assert.DoesNotContain(printed, x => x == first || x == second);   // copies
+    }
+
     [Fact]
     public void Cards_ReadTheMatchHandedToVsListSync_OrPrintBlank()
     {
@@ -156,7 +181,7 @@ public class VsCardTests
         var last = batch.VsCardBatchPrints[^1];
         Assert.Equal(("鈴木", "田中 太郎"), (last.LeftResult.TeamInfo!.TeamName, last.RightResult.PlayerInfo!.NameJ));
 
-        // A row's print button: a copy of the selected row (CardPrintStart(IVsList)); numeric block names.
+        // A row's print button: a copy of its row, here the selected one (CardPrintStart(IVsList)); numeric block names.
         batch.SelectedItem = last;
         sync.VsList = batch.SelectedItem.CopyData(d.Resolve<IContainerProvider>());
         baseInfo.BlockNameType = BlockNameType.Numeric;

@@ -95,9 +95,9 @@ public class UcVsCardBatchPrintViewModel : BindableBase, IDisposable, INavigatio
 
     private void GetVsList()
     {
-        // Each row gets ExecutePrintBtnCommand as its print action. That method prints
-        // SelectedItem, not the row it was handed.
-        List<IVsCardBatchPrint> vsCardBatchPrints = VsListMethod.GetVsListSchedule<IVsCardBatchPrint>(ExecutePrintBtnCommand);
+        // Each row's print action runs ExecutePrintBtnCommand for that row, selected or not.
+        List<IVsCardBatchPrint> vsCardBatchPrints = VsListMethod.GetVsListSchedule<IVsCardBatchPrint>();
+        vsCardBatchPrints.ForEach(x => x.PrintAction = () => ExecutePrintBtnCommand(x));
 
         if (!BlockSelectSync.AllBlockDispFlag)
         {
@@ -189,12 +189,12 @@ public class UcVsCardBatchPrintViewModel : BindableBase, IDisposable, INavigatio
     #endregion
 
     #region 印刷ボタンクリック時の処理
-    private void ExecutePrintBtnCommand()
+    private void ExecutePrintBtnCommand(IVsCardBatchPrint vsCard)
     {
         try
         {
             // Prints a copy of the row. Exceptions not listed below propagate to the caller.
-            CardPrint.CardPrintStart(SelectedItem.CopyData(Container));
+            CardPrint.CardPrintStart(vsCard.CopyData(Container));
         }
         catch (Exception ex) when (ex is ArgumentException
                                       or NotSupportedException

@@ -22,7 +22,7 @@ public partial class UcVsCardBatchPrint : UserControl
 
     private UcVsCardBatchPrintViewModel? Vm => DataContext as UcVsCardBatchPrintViewModel;
 
-    /// <summary>The row handlers act on the selected row, so a click in a row (its buttons too) selects it first.</summary>
+    /// <summary>The row edit handlers act on the selected row, so a click in a row (its buttons too) selects it first.</summary>
     private void RowPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e) => ((DataGridRow)sender).IsSelected = true;
 
     private void SelectCellPreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
