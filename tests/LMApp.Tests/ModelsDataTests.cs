@@ -4,6 +4,7 @@ using LMApp.Models;
 using LMAppModels;
 using LMAppModels.Methods;
 using LMAppModels.Models;
+using LMAppModels.Models.Database;
 using Xunit;
 
 namespace LMApp.Tests;
@@ -127,9 +128,76 @@ public class ModelsDataTests
         var classInfo = (ClassInfo)data.Resolve<IClassInfo>();
         classInfo.LankCheckFunc = (name, id) => name != "一般";
         classInfo.ClassName = "一般";
+        // Point's rules run when it is entered: a duplicate, then zero.
+        classInfo.PointCheckFunc = (point, id) => point != 2;
+        classInfo.Point = 2;
+        Assert.Equal(new[] { "ポイントが重複しています。" }, classInfo.GetErrors(nameof(ClassInfo.Point)).Cast<string>());
         classInfo.Point = 0;
+        Assert.Equal(new[] { "1以上の値を入力してください。" }, classInfo.GetErrors(nameof(ClassInfo.Point)).Cast<string>());
         classInfo.ValidateProperties();
         Assert.Equal(new[] { "クラスが重複しています。" }, classInfo.GetErrors(nameof(ClassInfo.ClassName)).Cast<string>());
         Assert.Equal(new[] { "1以上の値を入力してください。" }, classInfo.GetErrors(nameof(ClassInfo.Point)).Cast<string>());
+    }
+
+    [Fact]
+    public void GameEnd_IsRefusedAsSoonAsAScoreIsOutOfRange()
+    {
+        using var data = new TestData();
+        data.Resolve<IBaseInfo>().WinPoint = 11;
+        var game = (VsList)data.Resolve<IVsList>();
+        // A button asks CanExecute again each time the command reports a change.
+        var canEnd = new List<bool>();
+        game.GameEndBtnCommand.CanExecuteChanged += (_, _) => canEnd.Add(game.GameEndBtnCommand.CanExecute());
+        game.LeftResult.Point = 5;
+        game.RightResult.Point = 12;
+        game.RightResult.Point = -1;
+        game.RightResult.Point = 11;
+        Assert.Equal(new[] { false, false, false, true }, canEnd);
+    }
+
+    [Fact]
+    public void LeagueTable_RowAfterATieAndAnUnplayedRow_SkipsTheTiedPlace()
+    {
+        using var data = new TestData();
+        data.Confirm(1, 4, 3);
+        data.EnterFourPlayers(1, 2, 3, 4);
+        var vsListMethod = data.MakeMatches();
+        // 佐藤 and 鈴木 each beat 田中 11 to 5; 高橋 has played no game.
+        foreach (var game in vsListMethod.GetVsList(1).Where(g => (g.LeftTeamID, g.RightTeamID) is (4, 1 or 2) or (1 or 2, 4)))
+        {
+            game.Status = StatusType.GameEnd;
+            vsListMethod.SaveValue(game);
+            (game.LeftResult.Point, game.RightResult.Point) = game.LeftTeamID == 4 ? (5, 11) : (11, 5);
+            data.Resolve<IVsResultMethod>().SaveValue(game.LeftResult);
+            data.Resolve<IVsResultMethod>().SaveValue(game.RightResult);
+        }
+
+        var table = data.Resolve<IGetLeagueTable>().GetDetail(1, 1);
+        Assert.Equal(new[] { ("佐藤 太郎", 1), ("鈴木 太郎", 1), ("高橋 太郎", int.MaxValue), ("田中 太郎", 3) }, table.Select(x => (x.PlayerName, x.Rank)));
+    }
+
+    [Fact]
+    public void Close_ReleasesTheDataFile_AfterTheClassesAreRead()
+    {
+        using var data = new TestData();
+        data.Resolve<IPlayerLankMethod>().GetPlayerLank();
+        data.Resolve<IDbConnection>().Close();
+        // Linux lists the files the process holds open under /proc/self/fd.
+        Assert.DoesNotContain(data.DataFile, Directory.GetFiles("/proc/self/fd").Select(fd => new FileInfo(fd).LinkTarget));
+    }
+
+    [Fact]
+    public void SaveAppSettings_BeforeTheDataFolderExists_ReturnsFalse()
+    {
+        var saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), $"lmapp-settings-{Guid.NewGuid():N}"));
+        try
+        {
+            Assert.False(Consts.SaveAppSettings(null, new AppSettings()));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
+        }
     }
 }

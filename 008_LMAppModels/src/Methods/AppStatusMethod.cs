@@ -40,7 +40,8 @@ public class AppStatusMethod : MethodBase, IAppStatusMethod
     public void GetValue(IAppStatus appStatus)
     {
         // Every row is read and the last one wins, but the result is only assigned to the local
-        // parameter, so the caller's object is not updated by this assignment.
+        // parameter, so the caller's object is not updated by this assignment. It is filled all the
+        // same: the converter resolves the one IAppStatus the container holds, which callers pass.
         using var reader = SelectAllData();
         while (reader.Read())
         {

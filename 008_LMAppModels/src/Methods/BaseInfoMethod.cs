@@ -34,7 +34,8 @@ public class BaseInfoMethod : MethodBase, IBaseInfoMethod
         while (reader.Read())
         {
             // The last row read is only assigned to the local parameter; the caller's object is
-            // not changed by this assignment.
+            // not changed by this assignment. It is filled all the same: the converter resolves the
+            // one IBaseInfo the container holds, which callers pass.
             baseInfo = reader.DataReaderConverter<IBaseInfo>(this.container);
         }
     }

@@ -437,11 +437,10 @@ public class GetLeagueTable : MethodBase, IGetLeagueTable
         foreach (var leagueTable in orderedLeaguTables)
         {
             // Rows with no counted wins or losses go last with Rank int.MaxValue. They do not move
-            // the rank counter.
+            // the rank counter or the count of tied rows.
             if (leagueTable.WinCount == 0 && leagueTable.LoseCount == 0)
             {
                 leagueTable.Rank = int.MaxValue;
-                unclear = 0;
             }
             else if (leagueTable.GetPointHashCode(IsWinRate(totalRankFlg), totalRankFlg) == punti) // 同点なら何もしない
             {

@@ -108,9 +108,8 @@ namespace LMAppModels.Methods
         {
             try
             {
-                // This reader is never put in a using block, so it is not disposed here when the
-                // method returns.
-                SQLiteDataReader sqlReader = SelectAllData();
+                // The reader is disposed when the method returns or throws.
+                using SQLiteDataReader sqlReader = SelectAllData();
 
                 List<IPlayerLank> playerLanks = new List<IPlayerLank>();
                 while (sqlReader.Read())

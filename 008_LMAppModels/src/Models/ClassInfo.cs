@@ -39,8 +39,7 @@ namespace LMAppModels.Models
         }
 
         /// <summary>
-        /// Point has no ValidateProperty call in its setter, so its rules are not run when it is
-        /// assigned.
+        /// Point's rules run whenever it is assigned, as ClassName's do.
         /// </summary>
         private int point = 1;
 
@@ -52,7 +51,7 @@ namespace LMAppModels.Models
         public int Point
         {
             get { return point; }
-            set { SetProperty(ref point, value); }
+            set { SetProperty(ref point, value); ValidateProperty(value); }
         }
 
         /// <summary>

@@ -187,7 +187,7 @@ namespace LMAppModels.Models
             try
             {
                 // The folder is not created here; if it is missing the writer throws an
-                // IOException, which this catch does not take.
+                // IOException, and the save returns false.
                 using (StreamWriter sw = new StreamWriter(Path.Combine(LocalAppDirPath(), "LM-APP-Settings.xml")))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
@@ -196,7 +196,7 @@ namespace LMAppModels.Models
                 log?.Info("LM-APP-Settings.xml Save OK.");
                 return true;
             }
-            catch (InvalidOperationException e)
+            catch (Exception e) when (e is IOException or InvalidOperationException)
             {
                 log?.Error("LM-APP-Settings.xml Save Abend.");
                 log?.Error(e);

@@ -44,10 +44,11 @@ namespace LMAppModels.Models
             get => point; 
             set 
             { 
-                SetProperty(ref point, value);
-                // Validates after the value is stored, so an out-of-range score stays in Point and
-                // only raises an error; the End command checks HasErrors.
+                // Validates before the value is stored and raised, so the End command, which
+                // re-checks HasErrors on the change, already sees an out-of-range score's error;
+                // the score still stays in Point.
                 ValidateProperty(value);
+                SetProperty(ref point, value);
             }
         }
         private ResultType result;

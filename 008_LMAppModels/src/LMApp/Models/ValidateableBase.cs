@@ -110,9 +110,9 @@ namespace LMApp.Models
       {
         var context = new ValidationContext(this);
         var results = new List<ValidationResult>();
-        // TryValidateObject without validateAllProperties checks only Required attributes, not
-        // CustomValidation or ranges.
-        if (System.ComponentModel.DataAnnotations.Validator.TryValidateObject(this, context, results))
+        // validateAllProperties makes TryValidateObject check every attribute, CustomValidation and
+        // ranges as well as Required.
+        if (System.ComponentModel.DataAnnotations.Validator.TryValidateObject(this, context, results, true))
         {
           // データバインド、正常Validation
           return true;

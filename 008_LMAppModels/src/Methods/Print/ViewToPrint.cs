@@ -201,10 +201,10 @@ namespace LMAppModels.Methods.Print
             // The page is measured and arranged at the view's own Width and Height, so the view
             // must set both explicitly.
             Size size = new(printView.Width, printView.Height);
+            fixedPage.Children.Add(printView);
             fixedPage.Measure(size);
             fixedPage.Arrange(new Rect(new Point(), size));
             fixedPage.UpdateLayout();
-            fixedPage.Children.Add(printView);
             ((IAddChild)pageContent).AddChild(fixedPage);
             fixedDoc.Pages.Add(pageContent);
         }

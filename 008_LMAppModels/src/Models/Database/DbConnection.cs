@@ -94,7 +94,7 @@ namespace LMAppModels.Models.Database
 
             string password = dbCommon.Passwd;
 
-            SQLiteCommand command = conn.CreateCommand();
+            using SQLiteCommand command = conn.CreateCommand();
             command.CommandText = "SELECT quote($password);";
 
             command.Parameters.AddWithValue("$password", password);
@@ -114,13 +114,13 @@ namespace LMAppModels.Models.Database
         static private void SetPassword(IDbCommon dbCommon)
         {
             // 接続を開く
-            SQLiteConnection conn = new SQLiteConnection("Data Source=" + dbCommon.DataSource);
+            using SQLiteConnection conn = new SQLiteConnection("Data Source=" + dbCommon.DataSource);
             conn.Open();
 
             string password = dbCommon.Passwd;
 
             // パスワードを変更するSQL文を実行
-            SQLiteCommand command = conn.CreateCommand();
+            using SQLiteCommand command = conn.CreateCommand();
             command.CommandText = "SELECT quote($password);";
 
             command.Parameters.AddWithValue("$password", password);
@@ -193,8 +193,10 @@ namespace LMAppModels.Models.Database
                 }
                 Log.OutputSQL(sql);
 
-                // Each call replaces the shared command field. Only the most recent command is
-                // disposed by Close or Dispose.
+                // Each call disposes the previous command and replaces the shared command field;
+                // Close or Dispose disposes the most recent one. A reader still open on the previous
+                // command stays readable until it is disposed.
+                command?.Dispose();
                 command = connection.CreateCommand();
                 command.CommandText = sql;
                 return command.ExecuteNonQuery();
@@ -222,6 +224,7 @@ namespace LMAppModels.Models.Database
                     Open();
                 }
 
+                command?.Dispose();
                 command = connection.CreateCommand();
                 command.CommandText = sql;
                 command.Parameters.Clear();
@@ -251,6 +254,7 @@ namespace LMAppModels.Models.Database
                 {
                     Open();
                 }
+                command?.Dispose();
                 command = connection.CreateCommand();
                 command.CommandText = sql;
                 // The returned reader stays bound to this connection. Calling Close while it is
@@ -280,6 +284,7 @@ namespace LMAppModels.Models.Database
                 {
                     Open();
                 }
+                command?.Dispose();
                 command = connection.CreateCommand();
                 command.CommandText = sql;
 
