@@ -1,6 +1,7 @@
 // Match progress (003 LMAppUcResult) over a temporary data file with a started game: a match started from the
 // schedule and stopped again, points entered and the game ended, the referee picked in the player select dialog,
-// a result corrected and one cancelled, and the spoken calls reaching the stand-in speech server.
+// a result corrected and one cancelled, a stop and a cancel whose result can't be saved, and the spoken calls
+// reaching the stand-in speech server.
 // UcResultListViewModel holds WPF types (its win/lose brushes, a collection view), which Unity's property scan
 // and its load can't touch here: it is built with the dependencies Unity gives it, without its Initialize.
 using Grpc.Core;
@@ -169,6 +170,16 @@ public class ResultTests
         Assert.Null(d.Resolve<IAppStatus>().PlayerSelectAction.ActionProc);
     }
 
+    /// <summary>The result list with the dependencies Unity gives it, without its Initialize (see the top).</summary>
+    static UcResultListViewModel ResultList(TestData d) => new()
+    {
+        Log = d.Resolve<ILog>(), Container = d.Resolve<IContainerProvider>(), DbConnection = d.Resolve<IDbConnection>(),
+        DialogService = d.Dialogs, BaseInfo = d.Resolve<IBaseInfo>(), AppSettings = d.Resolve<AppSettings>(),
+        VsListMethod = d.Resolve<IVsListMethod>(), VsResultMethod = d.Resolve<IVsResultMethod>(),
+        BlockNameInfoMethod = d.Resolve<IBlockNameInfoMethod>(), PlayerInfoMethod = d.Resolve<IPlayerInfoMethod>(),
+        AppStatus = d.Resolve<IAppStatus>(), BlockSelectSync = d.Resolve<IBlockSelectSync>(),
+    };
+
     [Fact]
     public async Task ResultCorrectedInItsCard_SearchedByNumber_CancelledOnlyOnOK()
     {
@@ -179,14 +190,7 @@ public class ResultTests
         var during = DuringList(d);
         EndGame(during, first.GameNo, 11, 4);
         EndGame(during, second.GameNo, 11, 7);
-        var results = new UcResultListViewModel
-        {
-            Log = d.Resolve<ILog>(), Container = d.Resolve<IContainerProvider>(), DbConnection = d.Resolve<IDbConnection>(),
-            DialogService = ui, BaseInfo = d.Resolve<IBaseInfo>(), AppSettings = d.Resolve<AppSettings>(),
-            VsListMethod = d.Resolve<IVsListMethod>(), VsResultMethod = d.Resolve<IVsResultMethod>(),
-            BlockNameInfoMethod = d.Resolve<IBlockNameInfoMethod>(), PlayerInfoMethod = d.Resolve<IPlayerInfoMethod>(),
-            AppStatus = d.Resolve<IAppStatus>(), BlockSelectSync = d.Resolve<IBlockSelectSync>(),
-        };
+        var results = ResultList(d);
 
         // Corrected in the card detail dialog: the right side wins 11 - 9.
         ui.Open<UcResultCardFormatItemDetailViewModel>("UcResultCardFormatItemDetail", d, card =>
@@ -223,6 +227,36 @@ public class ResultTests
         var back = d.Resolve<IVsListMethod>().GetVsListSchedule<IVsList>().Single(x => x.GameNo == second.GameNo);
         Assert.Equal((StatusType.NotStart, null, null, ResultType.Invalid, null, ResultType.Invalid),
             (back.Status, back.TableNo, back.LeftResult.Point, back.LeftResult.Result, back.RightResult.Point, back.RightResult.Result));
+    }
+
+    [Fact]
+    public void GameStopAndResultCancel_FailingToSaveAResult_KeepTheMatchAsItWas_AndSaySo()
+    {
+        using var d = StartedGame();
+        var ui = d.Dialogs;
+        var first = StartFromSchedule(d, 0, "1");
+        var second = StartFromSchedule(d, 0, "2");
+        var during = DuringList(d);
+        EndGame(during, second.GameNo, 11, 7);
+        // From here on the data file takes no change to a result row (as when the disk is full).
+        d.Resolve<IDbConnection>().ExecQuery("CREATE TRIGGER KeepResults BEFORE UPDATE ON VsResult BEGIN SELECT RAISE(ABORT, 'disk full'); END");
+
+        // Game stop: the match stays in play, in the file and in the list.
+        var playing = Assert.Single(during.VsLists);
+        during.SelectedItem = playing;
+        ((VsList)playing).GameStopBtnCommand.Execute();
+        Assert.StartsWith("登録に失敗しました。", ui.Last());
+        Assert.Equal(first.GameNo, Assert.Single(d.Resolve<IVsListMethod>().GetVsListDuring(1)).GameNo);
+        Assert.Same(playing, Assert.Single(during.VsLists));
+
+        // The result's cancel in its card, answered OK: the match stays ended with its points, in the file and in the list.
+        var results = ResultList(d);
+        results.SelectedItem = Assert.Single(d.Resolve<IVsListMethod>().GetVsListResult(1));
+        ui.Open<UcResultCardFormatItemDetailViewModel>("UcResultCardFormatItemDetail", d, card => card.TorikeshiCommand.Execute());
+        results.CardClickCommand.Execute(results.SelectedItem);
+        Assert.StartsWith("登録に失敗しました。", ui.Last());
+        foreach (var kept in new[] { Assert.Single(d.Resolve<IVsListMethod>().GetVsListResult(1)), Assert.Single(results.VsLists) })
+            Assert.Equal((second.GameNo, StatusType.GameEnd, "2", 11, 7), (kept.GameNo, kept.Status, kept.TableNo, kept.LeftResult.Point, kept.RightResult.Point));
     }
 
     [Fact]

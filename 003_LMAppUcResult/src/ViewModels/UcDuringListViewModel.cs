@@ -485,7 +485,8 @@ namespace LMAppUcResult.ViewModels
 		/// <summary>
 		/// Marks the selected match as finished, decides both results, saves them and, if enabled,
 		/// assigns a referee to the next match. All of this commits in one transaction. The row
-		/// leaves the list only after the commit succeeds, so it stays visible if the save fails.
+		/// leaves the list only after the commit succeeds, so it stays visible, back in play, if the
+		/// save fails.
 		/// </summary>
 		void ExecuteGameEndBtnCommand()
 		{
@@ -544,6 +545,9 @@ namespace LMAppUcResult.ViewModels
 			{
 				Log.Error(ex);
 				DbConnection.RollBack();
+				// Nothing was stored: the row goes back to in play, as the list loaded it.
+				SelectedItem.Status = StatusType.GameStart;
+				SelectedItem.LeftResult.Result = SelectedItem.RightResult.Result = ResultType.Invalid;
 				DialogService.ShowMessageErr(SaveError);
 			}
 			return;
@@ -574,7 +578,8 @@ namespace LMAppUcResult.ViewModels
 
 		/// <summary>
 		/// Puts the match back to waiting by clearing its start time, points and results on both
-		/// sides. It saves the row and both results, then removes the row from this list.
+		/// sides. It saves the row and both results in one transaction, then removes the row from
+		/// this list; if the save fails, nothing is stored and the row stays.
 		/// </summary>
 		void ExecuteGameStopBtnCommand()
 		{
@@ -586,10 +591,21 @@ namespace LMAppUcResult.ViewModels
 			SelectedItem.RightResult.Point = null;
 			SelectedItem.RightResult.Result = ResultType.Invalid;
 
-			VsListMethod.SaveValue(SelectedItem);
-			VsResultMethod.SaveValue(SelectedItem.LeftResult);
-			VsResultMethod.SaveValue(SelectedItem.RightResult);
-			VsLists.Remove(SelectedItem);
+			try
+			{
+				DbConnection.BeginTransaction();
+				VsListMethod.SaveValue(SelectedItem);
+				VsResultMethod.SaveValue(SelectedItem.LeftResult);
+				VsResultMethod.SaveValue(SelectedItem.RightResult);
+				DbConnection.Commit();
+				VsLists.Remove(SelectedItem);
+			}
+			catch (SQLite.SQLiteException ex)
+			{
+				Log.Error(ex);
+				DbConnection.RollBack();
+				DialogService.ShowMessageErr(SaveError);
+			}
 		}
 
 		void ExecutePrintBtnCommand()
@@ -743,10 +759,10 @@ namespace LMAppUcResult.ViewModels
 				param.FirstName.Add(firstName ?? "");
 			}
 
+			// rpc向け処理 初期化
+			var channel = new Channel("localhost", 55001, ChannelCredentials.Insecure);
 			try
 			{
-				// rpc向け処理 初期化
-				var channel = new Channel("localhost", 55001, ChannelCredentials.Insecure);
 				SpeakCtrlRpcClient speakCtrlRpcClient = new(channel);
 
 				AddSpeakRtn ret = speakCtrlRpcClient.AddSpeak(param);
@@ -756,6 +772,10 @@ namespace LMAppUcResult.ViewModels
 			{
 				Log.Error(ex);
 				DialogService.ShowMessageErr(AutoSpeakError.Format(ex.Status.Detail));
+			}
+			finally
+			{
+				channel.ShutdownAsync().Wait();
 			}
 
 		}

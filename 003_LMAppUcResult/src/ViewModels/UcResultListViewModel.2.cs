@@ -359,25 +359,40 @@ public partial class UcResultListViewModel : BindableBase, IDisposable
         SelectedItem.RefreePlayerName = null;
         SelectedItem.RefreeTeamName = null;
 
-        // Saves the match.
-        VsListMethod.SaveValue(SelectedItem);
-
-        List<IVsResult> vsResults =
-        [
-            SelectedItem.LeftResult, 
-            SelectedItem.RightResult, 
-        ];
-
-        foreach (var vsResult in vsResults)
+        try
         {
-            // 対戦結果から得点を初期化（DBはNullにならないため）
-            vsResult.Point = null;
+            // The match and both results are saved in one transaction, so a database error leaves
+            // none of them saved; the reload below then shows the stored result again.
+            DbConnection.BeginTransaction();
 
-            // 勝者情報を初期化
-            vsResult.Result = ResultType.Invalid;
+            // Saves the match.
+            VsListMethod.SaveValue(SelectedItem);
 
-            // 試合結果データを保存
-            VsResultMethod.SaveValue(vsResult);
+            List<IVsResult> vsResults =
+            [
+                SelectedItem.LeftResult, 
+                SelectedItem.RightResult, 
+            ];
+
+            foreach (var vsResult in vsResults)
+            {
+                // 対戦結果から得点を初期化（DBはNullにならないため）
+                vsResult.Point = null;
+
+                // 勝者情報を初期化
+                vsResult.Result = ResultType.Invalid;
+
+                // 試合結果データを保存
+                VsResultMethod.SaveValue(vsResult);
+            }
+
+            DbConnection.Commit();
+        }
+        catch (SQLiteException ex)
+        {
+            Log.Error(ex);
+            DbConnection.RollBack();
+            DialogService.ShowMessageErr(Resources.SaveError);
         }
 
         // 試合結果リスト更新
@@ -449,8 +464,8 @@ public partial class UcResultListViewModel : BindableBase, IDisposable
     {
         Log.MethodStartLog(nameof(ExecuteCardClickCommand));
 
-        // Repeated clicks are ignored while a dialog is open. The flag is cleared only inside the
-        // dialog callback.
+        // Repeated clicks are ignored while a dialog is open. The flag is cleared inside the
+        // dialog callback, or in the catch when the dialog fails to open.
         if (isDialogOpen) return;
         if (gameResult is null) return;
 
@@ -496,6 +511,8 @@ public partial class UcResultListViewModel : BindableBase, IDisposable
         catch (Exception ex)
         {
             Log.Error("試合結果詳細ダイアログの起動に失敗しました。", ex);
+            // The callback never runs, so the flag is cleared here or no card opens again.
+            isDialogOpen = false;
         }
     }
 

@@ -362,10 +362,10 @@ namespace LMAppUcResult.ViewModels
                 speakitem.FirstName.Add(firstName ?? "");
             }
 
+            // gPRCにて送信。
+            var channel = new Grpc.Core.Channel("localhost", 55001, Grpc.Core.ChannelCredentials.Insecure);
             try
             {
-                // gPRCにて送信。
-                var channel = new Grpc.Core.Channel("localhost", 55001, Grpc.Core.ChannelCredentials.Insecure);
                 var client = new SpeakCtrlRpc.SpeakCtrlRpcClient(channel);
                 AddSpeakRtn res = client.AddSpeak(speakitem);
                 Log.Info($"SpeakCtrlRpcService AddSpeak Call rtn : {res.ReturnCode}");
@@ -374,6 +374,10 @@ namespace LMAppUcResult.ViewModels
             {
                 Log.Error(ex);
                 DialogService.ShowMessageErr(Properties.Resources.AutoSpeakError.Format(ex.Status.Detail));
+            }
+            finally
+            {
+                channel.ShutdownAsync().Wait();
             }
         }
 
