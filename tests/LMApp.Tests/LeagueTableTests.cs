@@ -191,6 +191,19 @@ public class LeagueTableTests
     }
 
     [Fact]
+    public void TotalRanking_Closed_NoLongerFollowsTheSync()
+    {
+        using var data = League(GameType.Team);
+        var sync = data.Resolve<ITotalRankListSync>();
+        sync.TotalRankDispType = TotalRankDispType.Individual;
+        var vm = data.Resolve<UcTotalRankViewModel>();
+        var shown = vm.DetailList;
+        vm.WindowClose.Execute();   // the view's Unloaded
+        sync.TotalRankDispType = TotalRankDispType.Team;
+        Assert.Same(shown, vm.DetailList);
+    }
+
+    [Fact]
     public void TotalRanking_Excel_ShowsAnEntrantWithNoGamesUnranked()
     {
         using var data = League(GameType.Individual);

@@ -59,7 +59,7 @@ namespace LMAppUcLeagueTable.Models {
             // edited, so the template itself stays unchanged.
             File.Copy(templateFilePath, outputPath, true);
             Log.Info($"File Copy from:{templateFilePath}  to:{outputPath}");
-            var wb = new XLWorkbook(outputPath);
+            using var wb = new XLWorkbook(outputPath);
             Log.Info($"WorkBook Open.");
 
             int idx = 0;

@@ -390,11 +390,11 @@ namespace LMAppUcLeagueTable.ViewModels
 				DayText += "～" + BaseInfo.ToDay.ToString("yyyy/MM/dd", CultureInfo.CurrentCulture);
 			}
 
-			// The block name must be built before GetData, because GetData can reset OrderInTeam
+			GetData();
+
+			// The block name must be built after GetData, because GetData can reset OrderInTeam
 			// to 1 for individual games and the team label depends on OrderInTeam being 0.
 			GetBlockName();
-
-			GetData();
 
 			// Sizing depends on the row count, so it must come after GetData.
 			SetSize(DetailList.Count);

@@ -210,6 +210,8 @@ public class UcTotalRankViewModel: BindableBase
         if (disposing)
         {
             Log.Info($"Ucxxx Dispose Called!");
+            // The sync outlives this screen: detached, it no longer reloads a closed screen.
+            TotalRankListSync.PropertyChanged -= TotalRankListSyncPropertyChanged;
         }
     }
 }
