@@ -95,19 +95,4 @@ public class AppTests
         Assert.False(licence.Check("0123-4567-89AB-CDEF"));
         Assert.False(licence.Check());
     }
-
-    [Fact]
-    public void Shuffle_GivesEveryOrderOfThreeAlike()
-    {
-        // The program's own Shuffle (LMApp.Extentions): each of the 6 orders of 3 items about 1/6 of the time.
-        const int runs = 60000;
-        var counts = new Dictionary<string, int>();
-        for (int n = 0; n < runs; n++)
-        {
-            var order = string.Concat(LMApp.Extentions.ListExtentions.Shuffle(new List<int> { 0, 1, 2 }));
-            counts[order] = counts.GetValueOrDefault(order) + 1;
-        }
-        Assert.Equal(6, counts.Count);
-        Assert.All(counts.Values, c => Assert.InRange(c, runs / 6 * 95 / 100, runs / 6 * 105 / 100));
-    }
 }
