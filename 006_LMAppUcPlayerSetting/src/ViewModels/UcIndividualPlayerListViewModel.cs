@@ -771,20 +771,13 @@ namespace LMAppUcPlayerSetting.ViewModels
             // トレース ログ出力
             Log.MethodStartLog();
 
-            // Drop places only onto a court block, so any other target (the player list, empty
-            // space) refuses the drop.
-            if (!(dropInfo.TargetItem is IBlockInfo))
-            {
-                return;
-            }
-
             //ドラッグされているアイテムを判定
             bool dataCheckPlayerInfo = dropInfo.Data is IPlayerInfo;
             bool dataCheckBlockInfo = dropInfo.Data is IBlockInfo;
             if (dataCheckPlayerInfo || dataCheckBlockInfo)
             {
-                // Rejection is checked only for drops onto a court block. Erroneous players, or
-                // empty blocks dragged onto a block, get no Move effect.
+                // Erroneous players, or empty blocks, dragged onto a block get no Move effect, nor
+                // does any target that is not a block.
                 if (dropInfo.TargetItem is IBlockInfo) //ドロップ先のベースがブロック情報の場合
                 {
                     if (dataCheckPlayerInfo)
@@ -806,8 +799,15 @@ namespace LMAppUcPlayerSetting.ViewModels
                         }
                     }
                 }
+                else
+                {
+                    // Drop places only onto a court block, so any other target (the player list,
+                    // empty space) refuses the drop.
+                    return;
+                }
             }
-            // Reached for every other combination onto a block.
+            // Reached for a player or block that passes the checks above onto a block, and for
+            // data that is neither.
             dropInfo.Effects = System.Windows.DragDropEffects.Move;
             dropInfo.DropTargetAdorner = DropTargetAdorners.Highlight;
         }
