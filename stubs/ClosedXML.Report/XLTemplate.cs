@@ -1,5 +1,5 @@
 // Stand-in for ClosedXML.Report's XLTemplate, which no registry here serves. Written from its one caller
-// (010 LmExcelTotalPrintMethod: new XLTemplate(workbook), AddVariable(object), Generate(), Dispose()), over ClosedXML.
+// (LMAppUcLeagueTable LmExcelTotalPrintMethod: new XLTemplate(workbook), AddVariable(object), Generate(), Dispose()), over ClosedXML.
 // AddVariable makes each public property of the object a variable of the same name. Generate fills the workbook:
 // where a defined name equals a variable holding a list, the rows of the name's range are repeated once per item,
 // with {{item.X}} filled from that item; then every {{Name}} or {{Name.X}} in the used cells is filled from the

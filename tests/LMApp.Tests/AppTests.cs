@@ -1,4 +1,4 @@
-// The program's own jobs (004 LMApp) that run without WPF. MainWindowViewModel can't be built without WPF (it
+// The program's own jobs (LMApp) that run without WPF. MainWindowViewModel can't be built without WPF (it
 // holds WPF types), so its file jobs are followed through the methods it calls, in its order, with the
 // program's embedded resources and registrations (AppContainer.RegisterTypes).
 using LMApp.Methods.IF;

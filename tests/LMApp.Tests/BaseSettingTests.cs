@@ -1,4 +1,4 @@
-// Base settings screen (009): base info saved and shown again on reopen, player classes, default classes,
+// Base settings screen (LMAppUcBaseSetting): base info saved and shown again on reopen, player classes, default classes,
 // block settings and setsu with the licence limits, and the confirm that GameInit follows.
 using LMApp.Methods.IF;
 using LMApp.Models;

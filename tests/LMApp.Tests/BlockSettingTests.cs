@@ -1,4 +1,4 @@
-// Block placement (001) and the game start (004 GameStart) over a temporary data file with the settings confirmed
+// Block placement (LMAppUcBlockSetting) and the game start (LMApp GameStart) over a temporary data file with the settings confirmed
 // and the players entered: the screen's view models as the module wires them, the ribbon's auto position and
 // clear all, and GameStart.Proc.
 using LMApp.Methods.IF;
@@ -17,7 +17,7 @@ public class BlockSettingTests
     /// <summary>
     /// One block of 4, setsu 1-3 used, settings confirmed (GameInit, Settings Done) and entries 1..4 entered as the
     /// player screens enter them: an individual game's player n is team n; a team game's team n has players
-    /// 2n-1, 2n. No slot is placed yet. The user of the dialogs: in a select dialog (007's own view model, opened in
+    /// 2n-1, 2n. No slot is placed yet. The user of the dialogs: in a select dialog (LMAppDialog's own view model, opened in
     /// the mode the caller asks for) ticks as many of the offered rows as it allows and presses OK; answers every
     /// message box with OK and notes its text.
     /// </summary>

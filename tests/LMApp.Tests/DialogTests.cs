@@ -1,4 +1,4 @@
-// Dialogs (007): the select dialogs' modes over a temporary data file, their refusal past SelectMax and their
+// Dialogs (LMAppDialog): the select dialogs' modes over a temporary data file, their refusal past SelectMax and their
 // playoff filter, their close on a database error while opening, and the running dialog's result.
 using LMAppDialog.ViewModels;
 using LMAppModels.Methods;
@@ -56,7 +56,7 @@ public class DialogTests
         var messages = d.Dialogs;
         StartFirstMatch(d);
 
-        // The referee pickers of 003 and 005.
+        // The referee pickers of LMAppUcResult and LMAppUcVsCard.
         var closed = new List<IDialogResult>();
         var players = Open<UcPlayerSelectViewModel>(d, PlayerSelectType.One, closed);
         Assert.Equal([3, 4], players.PlayerDatas.Select(p => p.PlayerID));
@@ -96,7 +96,7 @@ public class DialogTests
     {
         using var d = Tournament(1);
 
-        // The auto-position of 001 and 006.
+        // The auto-position of LMAppUcBlockSetting and LMAppUcPlayerSetting.
         var players = Open<UcPlayerSelectViewModel>(d, PlayerSelectType.AutoSet, []);
         var teams = Open<UcTeamSelectViewModel>(d, PlayerSelectType.AutoSet, []);
         Assert.Equal([2, 3, 4], players.PlayerDatas.Select(p => p.PlayerID));

@@ -1,4 +1,4 @@
-// League tables and total ranking (010): the league table of a block and its switch of block and display group,
+// League tables and total ranking (LMAppUcLeagueTable): the league table of a block and its switch of block and display group,
 // the Excel files of a block and of the total ranking (read back with ClosedXML), the total ranking of
 // individual and team games, over a temporary data file whose games are all finished.
 // The league table control's view model holds WPF brushes, so its path is followed through the sync it

@@ -1,4 +1,4 @@
-// Data jobs of LMAppModels (008) on a data file made from the schema script.
+// Data jobs of LMAppModels on a data file made from the schema script.
 using System.Collections.ObjectModel;
 using LMApp.Models;
 using LMAppModels;

@@ -1,4 +1,4 @@
-// Player setting (006): players, teams and members entered through the entry screens' view models as the
+// Player setting (LMAppUcPlayerSetting): players, teams and members entered through the entry screens' view models as the
 // module wires them, the refusal to delete a placed player after the start, CSV export and the reload after an
 // import, and delete all. PlayerInfoMethod.CsvInput itself can't run here: it calls Consts.CursorsWait, which
 // needs WPF's Application (PresentationFramework).

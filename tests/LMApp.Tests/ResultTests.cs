@@ -1,4 +1,4 @@
-// Match progress (003 LMAppUcResult) over a temporary data file with a started game: a match started from the
+// Match progress (LMAppUcResult) over a temporary data file with a started game: a match started from the
 // schedule and stopped again, points entered and the game ended, the referee picked in the player select dialog,
 // a result corrected and one cancelled, a stop and a cancel whose result can't be saved, and the spoken calls
 // reaching the stand-in speech server.

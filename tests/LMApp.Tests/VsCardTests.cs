@@ -1,4 +1,4 @@
-// Vs cards (005) over a temporary data file with a started game: the batch print list of the unplayed matches,
+// Vs cards (LMAppUcVsCard) over a temporary data file with a started game: the batch print list of the unplayed matches,
 // its select one/all/none and the count the print button reads, the table and referee edit of a row, and the
 // card view models reading the match handed to VsListSync.
 // The printed page itself is WPF (CardPrint -> ViewToPrint builds UcVsCard[UseClass] by type name and sets

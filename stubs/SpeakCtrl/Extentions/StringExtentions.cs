@@ -1,4 +1,4 @@
-// Stand-in for SpeakCtrl.Extentions: the string Format extension 003 calls as `resourceText.Format(args)`.
+// Stand-in for SpeakCtrl.Extentions: the string Format extension LMAppUcResult calls as `resourceText.Format(args)`.
 namespace SpeakCtrl.Extentions
 {
     public static class StringExtentions

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 
 namespace SpeakCtrl.Models
 {
-    /// <summary>What is announced (003 UcScheduleListViewModel).</summary>
+    /// <summary>What is announced (LMAppUcResult UcScheduleListViewModel).</summary>
     public enum SpeakType { StandbyCall, GameStart }
 
     /// <summary>Which wording of a pattern is used: a match on a table, a standby call, a game start.</summary>

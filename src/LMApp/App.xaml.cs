@@ -40,7 +40,7 @@ namespace LMApp
                         => Container.Resolve<Views.MainWindow>();
 
         /// <summary>
-        /// Registers the program's types (AppContainer, which needs no WPF), printing and 004's views.
+        /// Registers the program's types (AppContainer, which needs no WPF), printing and LMApp's views.
         /// </summary>
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
