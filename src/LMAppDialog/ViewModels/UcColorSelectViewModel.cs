@@ -52,7 +52,6 @@ namespace LMAppDialog.ViewModels
                                             .OrderBy(x => x.Name.ColorConverterFromString().Color2HSV().Hue)
                                             .ThenBy(x => x.Name.ColorConverterFromString().Color2HSV().Value)
                                             .Select(x=>x.Name)
-                                            .ToList()
                                             .ToList();
             // Assigning a new collection raises PropertyChanged for ColorNames, so the bound list
             // shows the sorted names.
@@ -136,7 +135,7 @@ namespace LMAppDialog.ViewModels
         }
         DelegateCommand windowClose;
 
-        #region IDIsposable Support
+        #region IDisposable Support
 
         public void Dispose()
         {

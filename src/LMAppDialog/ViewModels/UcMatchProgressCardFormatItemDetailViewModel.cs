@@ -397,14 +397,12 @@ namespace LMAppDialog.ViewModels
             // A new instance on each call, so the "SelectAction" key added by each wrapper never
             // clashes with an earlier close; holds the three settings the user may have changed
             // here.
-            var parameters = new DialogParameters
+            return new DialogParameters
             {
                 { "SpeakOnFlag", SpeakOnFlag },
                 { "AutoSetReferee", AutoSetReferee },
                 { "SpeakPatternNamesIndex", SpeakPatternNamesIndex },
             };
-
-            return parameters;
         }
 
         #endregion 既存のアクション変更
