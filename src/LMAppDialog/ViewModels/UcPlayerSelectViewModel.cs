@@ -193,8 +193,8 @@ namespace LMAppDialog.ViewModels
         private int selectCounts;
         public ObservableCollection<IPlayerInfo> PlayerDatas { get => playerData; private set => SetProperty(ref playerData, value); }
         private ObservableCollection<IPlayerInfo> playerData;
-        public IPlayerInfo SelectPlayerData { get => selectPalyerData; set => SetProperty(ref selectPalyerData, value); }
-        private IPlayerInfo selectPalyerData;
+        public IPlayerInfo SelectPlayerData { get => selectPlayerData; set => SetProperty(ref selectPlayerData, value); }
+        private IPlayerInfo selectPlayerData;
         public int SelectIdx { get => selectidx; set => SetProperty(ref selectidx, value); }
         private int selectidx;
         public bool IsAllSelectVisible { get => isAllSelectVisible; set => SetProperty(ref isAllSelectVisible, value); }

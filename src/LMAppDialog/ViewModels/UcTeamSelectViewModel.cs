@@ -305,19 +305,19 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
     {
         // Example: with SelectMax 2, three checked rows stop at the second message and the dialog
         // stays open; zero checked rows stop at the first.
-        var selectData = TeamDatas.Count(x => x.TeamSelect);
-        if (selectData == 0)
+        var selCounts = TeamDatas.Count(x => x.TeamSelect);
+        if (selCounts == 0)
         {
             DialogService.ShowMessage("選択されていません。", AppStatus.AppName, MsgIconType.Exclamation, MsgButtonType.OK);
             return;
         }
-        else if (selectData > SelectMax)
+        else if (selCounts > SelectMax)
         {
             DialogService.ShowMessage("選択可能人数を超えています。", AppStatus.AppName, MsgIconType.Exclamation, MsgButtonType.OK);
             return;
         }
 
-        var parameters = new DialogResult(ButtonResult.OK);
+        var dialogResult = new DialogResult(ButtonResult.OK);
         // IDs are added in list order, which is the order in which TeamDatas was loaded and
         // filtered.
         List<int> SelectTeamids = new();
@@ -328,8 +328,8 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
                 SelectTeamids.Add(teamData.TeamID);
             }
         }
-        parameters.Parameters.Add("selectTeams", SelectTeamids);
-        RequestClose.Invoke(parameters);
+        dialogResult.Parameters.Add("selectTeams", SelectTeamids);
+        RequestClose.Invoke(dialogResult);
     }
 
     private bool CanExecuteOkCommand()
@@ -343,11 +343,11 @@ public class UcTeamSelectViewModel : BindableBase, IDialogAware
 
     void ExecuteAllSelectCommand(string param)
     {
-        foreach (var playerData in TeamDatas)
+        foreach (var teamData in TeamDatas)
         {
             // The parameter "Select" checks every row and any other string clears them all; the
             // count is refreshed afterwards.
-            playerData.TeamSelect = param == "Select";
+            teamData.TeamSelect = param == "Select";
         }
         ExecuteTeamSelectChangeCommand();
     }
