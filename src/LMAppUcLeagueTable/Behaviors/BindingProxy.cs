@@ -11,7 +11,7 @@ namespace LMAppUcLeagueTable.Behaviors {
         }
 
         public object Data {
-            get { return (object)GetValue(DataProperty); }
+            get { return GetValue(DataProperty); }
             set { SetValue(DataProperty, value); }
         }
 

@@ -119,8 +119,7 @@ namespace LMAppUcLeagueTable.Models {
         private void EditCell(IXLWorksheet sheet, IXLCell cell, int block, bool initDisp) {
             // A comment may hold several {…} items, and each is applied to the same cell in order.
             // A SetArea item matches no case and has no effect.
-            var cp = GetCommentParam(cell.GetComment().Text);
-            foreach (string param in cp) {
+            foreach (string param in GetCommentParam(cell.GetComment().Text)) {
                 var prop = UnityContainer.Resolve<ILmExcelProperty>();
                 prop.SetProperty(param);
                 switch (prop.PropertyType) {
