@@ -100,7 +100,7 @@ public class UcTotalRankViewModel: BindableBase
     private void GetData()
     {
         // Player rankings show the team column; team rankings show team points instead.
-        TeamNameVisibility = TotalRankListSync.TotalRankDispType == TotalRankDispType.Individual ? true : false;
+        TeamNameVisibility = TotalRankListSync.TotalRankDispType == TotalRankDispType.Individual;
         TeamPointVisibility = !TeamNameVisibility;
         PlayerNameHeader = TeamPointVisibility ? "チーム名" : "選手名";
         TeamNameHeader = BaseInfo.GameType == GameType.Individual ? "所属" : "チーム名";
@@ -170,20 +170,20 @@ public class UcTotalRankViewModel: BindableBase
         {
             // 印刷・プレビュー
             // 印刷用のページ数計算
-            var cntPerBlock = 0;
+            var rowCnt = 0;
             if (TotalRankListSync.TotalRankDispType == TotalRankDispType.Individual)
             {
                 // 個人
-                cntPerBlock = BlockInfoMethod.GetBlockInfo(false, false).Count * (BaseInfo.GameType == GameType.Individual ? 1 : BaseInfo.MemberNum);
+                rowCnt = BlockInfoMethod.GetBlockInfo(false, false).Count * (BaseInfo.GameType == GameType.Individual ? 1 : BaseInfo.MemberNum);
             }
             else
             {
                 // 団体
-                cntPerBlock = BlockInfoMethod.GetBlockInfo(false, false).Count;
+                rowCnt = BlockInfoMethod.GetBlockInfo(false, false).Count;
             }
             // ページ数計算
             // 25 rows make one page, 26 make two.
-            TotalRankListSync.TotalPageCnt = ((cntPerBlock - 1) / TotalRankListSync.MaxLine) + 1;
+            TotalRankListSync.TotalPageCnt = ((rowCnt - 1) / TotalRankListSync.MaxLine) + 1;
 
             var method = Container.Resolve<IViewToPrint>();
             method.PageMediaSizeName = PageMediaSizeName.ISOA4;
