@@ -9,6 +9,6 @@ namespace LMAppUcLeagueTable.Models {
         /// Takes one {…} item, such as "GameName", and sets PropertyType from its first comma
         /// field.
         /// </summary>
-        void SetProperty(string propterty);
+        void SetProperty(string property);
     }
 }

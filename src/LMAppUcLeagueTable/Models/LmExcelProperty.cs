@@ -26,8 +26,8 @@ namespace LMAppUcLeagueTable.Models {
             return $"{FromAddress ?? fromAddress}:{ToAddress}";
         }
 
-        public void SetProperty(string propterty) {
-            string[] prop = propterty.Split(",");
+        public void SetProperty(string property) {
+            string[] prop = property.Split(",");
             PropertyType = dicPropertyType[prop[0]];     // プロパティタイプ
         }
     }

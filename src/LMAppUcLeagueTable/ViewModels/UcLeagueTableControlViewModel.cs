@@ -464,12 +464,12 @@ namespace LMAppUcLeagueTable.ViewModels
 
 			using Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("LMAppUcLeagueTable.Resources.TableSettings.json");
 
-			IConfiguration builder = new ConfigurationBuilder()
+			IConfiguration configuration = new ConfigurationBuilder()
 				.AddJsonStream(stream)
 				.Build();
 
 			//nums = 3スタートのため表示データ数を3引き補正して該当のセクションを取得する。
-			IConfigurationSection section = builder.GetSection($"TableSettings:{num - 3}:{disKbn}");
+			IConfigurationSection section = configuration.GetSection($"TableSettings:{num - 3}:{disKbn}");
 
 			DetailTopColumnBorderStyleSize = new TableSize(section["DetailTopColumnBorderStyleSize:Width"].ToInt(), section["DetailTopColumnBorderStyleSize:Height"].ToInt());
 			LeftTopColumnBorderStyleSize = new TableSize(section["LeftTopColumnBorderStyleSize:Width"].ToInt(), section["LeftTopColumnBorderStyleSize:Height"].ToInt());

@@ -173,12 +173,12 @@ public class UcLeagueTableViewModel : BindableBase, INavigationAware, IRegionAwa
     /// <summary>
     /// リーグ表・印刷コマンド
     /// </summary>
-    public DelegateCommand<string> LeagueTablePrint => leagueTablePrint ??= new DelegateCommand<string>(ExecuteTmPrint);
+    public DelegateCommand<string> LeagueTablePrint => leagueTablePrint ??= new DelegateCommand<string>(ExecuteLeagueTablePrint);
     /// <summary>
     /// An empty param means the current block only; any non-empty param means every block in
     /// BlockList.
     /// </summary>
-    private void ExecuteTmPrint(string param)
+    private void ExecuteLeagueTablePrint(string param)
     {
         if (ExcelPrintFlg)
         {
