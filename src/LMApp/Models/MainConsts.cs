@@ -19,10 +19,10 @@ namespace LMApp.Models
         public static void CursorsWait(bool flg)
         {
             // uiスレッド以外から呼び出すために使用
-            System.Windows.Application.Current.Dispatcher.Invoke((System.Action)(() =>
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 Mouse.OverrideCursor = flg ? Cursors.Wait : null;
-            }));
+            });
         }
 
         /// <summary>
