@@ -117,8 +117,7 @@ namespace LMApp.Methods
             Log.Debug("VsList Init.");
 
             // IVsListHasTeamInfo型クラス生成
-            List<IVsList> lst = VsListMethod.GetVsList(null, null, null, null, null, null, null);
-            VsResultMethod.Init(lst);
+            VsResultMethod.Init(VsListMethod.GetVsList(null, null, null, null, null, null, null));
             Log.Debug("VsResult Init.");
 
             // 状態を開始済みに更新する

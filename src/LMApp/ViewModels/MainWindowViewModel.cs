@@ -980,8 +980,7 @@ namespace LMApp.ViewModels
             //　使用セット情報の使用フラグが１つも”１”が無い場合(パターン１)
             if (SetsuInfoMethod.GetSetsuInfo().Any(x => x.Ptn == 1 && x.UseFlag == SetsuUseFlagType.Use) == false)
             {
-                var msg = Properties.Resources.NotSetsuSelect.StrFormat("パターン１");
-                DialogService.ShowMessageExclamation(msg, AppStatus.AppName);
+                DialogService.ShowMessageExclamation(Properties.Resources.NotSetsuSelect.StrFormat("パターン１"), AppStatus.AppName);
                 return;
             }
 
@@ -989,8 +988,7 @@ namespace LMApp.ViewModels
             if (BaseInfo.Ptn2UseFlag == Ptn2UseType.Use)
                 if (SetsuInfoMethod.GetSetsuInfo().Any(x => x.Ptn == 2 && x.UseFlag == SetsuUseFlagType.Use) == false)
                 {
-                    var msg = Properties.Resources.NotSetsuSelect.StrFormat("パターン２");
-                    DialogService.ShowMessageExclamation(msg, AppStatus.AppName);
+                    DialogService.ShowMessageExclamation(Properties.Resources.NotSetsuSelect.StrFormat("パターン２"), AppStatus.AppName);
                     return;
                 }
 
@@ -1000,8 +998,7 @@ namespace LMApp.ViewModels
             {
                 // Every block setting row is checked, so one row with errors blocks the whole
                 // confirmation.
-                var msg = Properties.Resources.BlockSettingError;
-                DialogService.ShowMessageExclamation(msg, AppStatus.AppName);
+                DialogService.ShowMessageExclamation(Properties.Resources.BlockSettingError, AppStatus.AppName);
                 return;
             }
 
@@ -1062,8 +1059,7 @@ namespace LMApp.ViewModels
         private void SetBaseInfo()
         {
             // Resolved per run so each confirmation gets a fresh game setup helper.
-            IGameInit gameInit = Container.Resolve<IGameInit>();
-            SetBaseSettingsReturn = gameInit.GameInitRtn();
+            SetBaseSettingsReturn = Container.Resolve<IGameInit>().GameInitRtn();
         }
 
         /// <summary>
@@ -1082,8 +1078,7 @@ namespace LMApp.ViewModels
         /// </summary>
         private void ExecuteBtnPlaceOkCommand()
         {
-            var gameStart = Container.Resolve<IGameStart>();
-            if (gameStart.Proc())
+            if (Container.Resolve<IGameStart>().Proc())
             {
                 SetMainFrame("gameSchedule");
             }
@@ -1275,9 +1270,7 @@ namespace LMApp.ViewModels
                     return;
                 }
 
-                var file = cofd.FileName;
-
-                DataFileOpenRtn(file);
+                DataFileOpenRtn(cofd.FileName);
             }
         }
 

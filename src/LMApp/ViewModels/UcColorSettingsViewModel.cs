@@ -439,8 +439,7 @@ namespace LMApp.ViewModels
             // DefaultLeaguTableLoseString; the value is assigned as it is, with no unset flag
             // involved.
             var beh = typeof(LMAppModels.Models.Consts).GetField("DefaultLeaguTable" + param);
-            var d = beh.GetValue(typeof(LMAppModels.Models.Consts));
-            aty.SetValue(this, d);
+            aty.SetValue(this, beh.GetValue(typeof(LMAppModels.Models.Consts)));
         }
 
         /// <summary>
