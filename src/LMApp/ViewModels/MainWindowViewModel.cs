@@ -755,10 +755,10 @@ namespace LMApp.ViewModels
         /// The command is always enabled; observing DataSource only makes it re-query that answer
         /// when a file opens or closes.
         /// </summary>
-        public DelegateCommand SpeakSettingCommand => speakSettingCommand ?? (speakSettingCommand = new DelegateCommand(ExecuteCommandName, CanExecuteCommandName)
+        public DelegateCommand SpeakSettingCommand => speakSettingCommand ?? (speakSettingCommand = new DelegateCommand(ExecuteSpeakSettingCommand, CanExecuteSpeakSettingCommand)
                                                         .ObservesProperty(() => AppStatus.DataSource));
 
-        private void ExecuteCommandName()
+        private void ExecuteSpeakSettingCommand()
         {
             ISpeakCtrlInfo speakCtrlInfo = Container.Resolve<ISpeakCtrlInfo>();
             // Speech settings are kept under the local application folder, not in the tournament
@@ -767,7 +767,7 @@ namespace LMApp.ViewModels
             DialogService.ShowSpeakInfo(speakCtrlInfo);
         }
 
-        private bool CanExecuteCommandName()
+        private bool CanExecuteSpeakSettingCommand()
         {
             return true;
         }

@@ -389,13 +389,13 @@ namespace LMApp.ViewModels
         /// </summary>
         private DelegateCommand<string>? colorDefaultCommand;
         public DelegateCommand<string> ColorDefaultCommand =>
-            colorDefaultCommand ?? (colorDefaultCommand = new DelegateCommand<string>(ExecuteCommandName, CanExecuteCommandName));
+            colorDefaultCommand ?? (colorDefaultCommand = new DelegateCommand<string>(ExecuteColorDefaultCommand, CanExecuteColorDefaultCommand));
 
         /// <summary>
         /// 項目ごとの初期化ボタン押下Command実行
         /// </summary>
         /// <param name="param">項目名</param>
-        private void ExecuteCommandName(string param)
+        private void ExecuteColorDefaultCommand(string param)
         {
             var aty = this.GetType().GetProperty(param)!;
             // The default comes from a static Consts field named "Default" + param +
@@ -415,7 +415,7 @@ namespace LMApp.ViewModels
         /// </summary>
         /// <param name="param"></param>
         /// <returns></returns>
-        private bool CanExecuteCommandName(string param)
+        private bool CanExecuteColorDefaultCommand(string param)
         {
             return true;
         }
