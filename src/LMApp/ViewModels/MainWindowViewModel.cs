@@ -226,9 +226,9 @@ namespace LMApp.ViewModels
         /// navigation in SetMainFrame rather than by these sources.
         /// </summary>
         private string mainFrameSource = "/Views/UcBlank.xaml";
-        private bool mainFrameVisivility = true;
+        private bool mainFrameVisibility = true;
         private string mainFrameSource2 = "/Views/UcBlank.xaml";
-        private bool mainFrame2Visivility;
+        private bool mainFrame2Visibility;
         private string title;
         private ScrollBarVisibility vsbVisibility;
         private ScrollBarVisibility hsbVisibility;
@@ -287,8 +287,8 @@ namespace LMApp.ViewModels
         /// </summary>
         public bool MainFrameVisibility
         {
-            get { return this.mainFrameVisivility; }
-            set { SetProperty(ref this.mainFrameVisivility, value); }
+            get { return this.mainFrameVisibility; }
+            set { SetProperty(ref this.mainFrameVisibility, value); }
         }
 
         /// <summary>
@@ -305,8 +305,8 @@ namespace LMApp.ViewModels
         /// </summary>
         public bool MainFrame2Visibility
         {
-            get { return this.mainFrame2Visivility; }
-            set { SetProperty(ref this.mainFrame2Visivility, value); }
+            get { return this.mainFrame2Visibility; }
+            set { SetProperty(ref this.mainFrame2Visibility, value); }
         }
 
         public ScrollBarVisibility VsbVisibility
