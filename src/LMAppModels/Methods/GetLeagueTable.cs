@@ -412,17 +412,17 @@ public class GetLeagueTable : MethodBase, IGetLeagueTable
     {
         // ソート順を最初に決めてしまう
 
-        IOrderedEnumerable<ILeagueTable> orderedLeaguTables;
+        IOrderedEnumerable<ILeagueTable> orderedLeagueTables;
         if (IsWinRate(totalRankFlg))
         {
-            orderedLeaguTables = leagueTables
+            orderedLeagueTables = leagueTables
                 .OrderByDescending(x => x.WinRate)
                 .ThenByDescending(x => x.WinPoint)
                 .ThenBy(x => x.LosePoint);
         }
         else
         {
-            orderedLeaguTables = leagueTables
+            orderedLeagueTables = leagueTables
             .OrderByDescending(x => x.SumWinCount)
             .ThenByDescending(x => x.WinCount)
             .ThenBy(x => x.SumLoseCount)
@@ -434,7 +434,7 @@ public class GetLeagueTable : MethodBase, IGetLeagueTable
         int rank = 0;
         int punti = 0;
         int unclear = 0; // 不明瞭ポインタ
-        foreach (var leagueTable in orderedLeaguTables)
+        foreach (var leagueTable in orderedLeagueTables)
         {
             // Rows with no counted wins or losses go last with Rank int.MaxValue. They do not move
             // the rank counter or the count of tied rows.

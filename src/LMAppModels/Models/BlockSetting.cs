@@ -37,15 +37,15 @@ namespace LMAppModels.Models
         /// <summary>
         /// Starts at 1 so a new setting passes the block count check with no input.
         /// </summary>
-        private int? brockNum = 1;
+        private int? blockNum = 1;
         /// <summary>
         /// ブロック数
         /// </summary>
         [CustomValidation(typeof(BlockSetting), "BlockNumValidation")]
         public int? BlockNum
         {
-            get { return brockNum; }
-            set { SetProperty(ref brockNum, value); ValidateProperty(value); }
+            get { return blockNum; }
+            set { SetProperty(ref blockNum, value); ValidateProperty(value); }
         }
 
         private int? teamNum = Consts.TeamNumMin;

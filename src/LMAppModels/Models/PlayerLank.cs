@@ -24,7 +24,7 @@ namespace LMAppModels.Models
         /// <summary>
         /// Class name checked for presence and for duplicates through LankCheckFunc.
         /// </summary>
-        private string _calssName;
+        private string _className;
 
         /// <summary>
         /// 選手クラス名
@@ -33,8 +33,8 @@ namespace LMAppModels.Models
         [CustomValidation(typeof(PlayerLank), "LankValidation")]
         public string ClassName
         {
-            get { return _calssName; }
-            set { SetProperty(ref _calssName, value); ValidateProperty(value); }
+            get { return _className; }
+            set { SetProperty(ref _className, value); ValidateProperty(value); }
         }
 
         private int? point = 1;

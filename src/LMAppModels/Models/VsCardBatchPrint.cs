@@ -73,8 +73,8 @@ namespace LMAppModels.Models
         /// Every Execute method calls its Action directly, so each Action must be assigned before
         /// the button is used or a NullReferenceException follows.
         /// </summary>
-        public DelegateCommand PrintBtnCommand => printBtnCommand ??= new DelegateCommand(ExcecutePrintBtnCommand, CanPrintBtnCommand);
-        private void ExcecutePrintBtnCommand()
+        public DelegateCommand PrintBtnCommand => printBtnCommand ??= new DelegateCommand(ExecutePrintBtnCommand, CanPrintBtnCommand);
+        private void ExecutePrintBtnCommand()
         {
             PrintAction();
         }

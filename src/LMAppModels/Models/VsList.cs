@@ -103,8 +103,8 @@ namespace LMAppModels.Models
         public System.Action AutoSpeakAction { get; set; }
         public System.Action RefreeSelectAction { get; set; }
         private DelegateCommand printBtnCommand;
-        public DelegateCommand PrintBtnCommand => printBtnCommand ??= new DelegateCommand(ExcecutePrintBtnCommand, CanPrintBtnCommand);
-        private void ExcecutePrintBtnCommand()
+        public DelegateCommand PrintBtnCommand => printBtnCommand ??= new DelegateCommand(ExecutePrintBtnCommand, CanPrintBtnCommand);
+        private void ExecutePrintBtnCommand()
         {
             PrintAction();
         }
