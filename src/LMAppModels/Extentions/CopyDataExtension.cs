@@ -14,15 +14,15 @@ namespace LMAppModels.Extentions
             // Writable properties are copied by reference through reflection, so reference-type
             // members are shared between copies.
             T to = container.Resolve<T>();
-            var fromProperties = to!.GetType().GetProperties();
-            foreach (var prop in fromProperties)
+            var toProperties = to!.GetType().GetProperties();
+            foreach (var prop in toProperties)
             {
                 if (prop.CanWrite)
                 {
                     // The source is looked up by the target's property name, so both types must
                     // have the same names.
-                    var value = from!.GetType().GetProperty(prop.Name);
-                    prop.SetValue(to, value.GetValue(from));
+                    var fromProperty = from!.GetType().GetProperty(prop.Name);
+                    prop.SetValue(to, fromProperty.GetValue(from));
                 }
             }
             return to;

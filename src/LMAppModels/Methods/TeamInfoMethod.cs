@@ -232,14 +232,13 @@ namespace LMAppModels.Methods
                         )
             ";
 
-            // Despite the variable's name, this is the total team count from the block settings.
-            int blockNum = BlockSettingMethod.TotalTeamCount();
+            int teamCount = BlockSettingMethod.TotalTeamCount();
 
             int playoffTarget = 0;
 
             // This seeds TeamID 1 to N with null names and Playoff 0. A total of 0 leaves the
             // table empty.
-            for (int index = 1; index <= blockNum; index++)
+            for (int index = 1; index <= teamCount; index++)
             {
                 var para = new[]
                 {

@@ -230,7 +230,7 @@ namespace LMAppModels.Methods
                          )";
 
             // Result starts at 0 and Point starts as null for every inserted row.
-            int pointNull = 0;
+            int initialResult = 0;
 
             // One parameter array is reused for both rows of each game, and only the changing
             // values are overwritten.
@@ -240,7 +240,7 @@ namespace LMAppModels.Methods
                 new SQLiteParameter("@TeamID" ,null) ,
                 new SQLiteParameter("@PlayerID" ,null) ,
                 new SQLiteParameter("@Point" ,null) ,
-                new SQLiteParameter("@Result" ,pointNull)
+                new SQLiteParameter("@Result" ,initialResult)
             };
 
             var teamMembers = TeamMemberInfoMethod.GetTeamMemberInfos();

@@ -120,11 +120,11 @@ namespace LMAppModels.Methods.Print
                 //プリントチケット設定
                 PrintCommon();
                 //印刷ドキュメント作成
-                foreach (var kumiList in kumiLists)
+                foreach (var kumi in kumiLists)
                 {
                     // The view reads BlockSelectSync during construction, so the block is selected
                     // before each page is made.
-                    BlockSelectSync.BlockID = kumiList;
+                    BlockSelectSync.BlockID = kumi;
                     MakePrintDocument();
                 }
                 if (AppStatus.PrintPreview)
