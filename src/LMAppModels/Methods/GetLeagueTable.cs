@@ -199,7 +199,7 @@ public class GetLeagueTable : MethodBase, IGetLeagueTable
             {
                 // GameType 0 has one player per entry, so only order 1 exists. Otherwise there is
                 // one table row per member order.
-                int maxOrderInTeam = ((int)BaseInfo.GameType == 0) ? 1 : BaseInfo.MemberNum;
+                int maxOrderInTeam = (BaseInfo.GameType == GameType.Individual) ? 1 : BaseInfo.MemberNum;
                 for (int orderInTeam = 1; orderInTeam <= maxOrderInTeam; orderInTeam++)
                 {
                     List<ILeagueTable> detailListBlock = MakeList(blockInfos, orderInTeam);
@@ -244,7 +244,7 @@ public class GetLeagueTable : MethodBase, IGetLeagueTable
             else
             {
                 string playerName = blockInfo.TeamInfo.TeamMemberInfos[orderInTeam - 1].PlayerInfo.NameJ;
-                string teamName = ((int)BaseInfo.GameType == 0) ?
+                string teamName = (BaseInfo.GameType == GameType.Individual) ?
                     blockInfo.TeamInfo.TeamMemberInfos[orderInTeam - 1].PlayerInfo.HomeName : blockInfo.TeamInfo.TeamName;
                 pointList.PlayerName = playerName ?? "";
                 pointList.TeamName = teamName ?? "";

@@ -156,7 +156,7 @@ namespace LMAppModels.Methods
                          )
             ";
 
-            int useFlag = 0;
+            int useFlag = (int)SetsuUseFlagType.NotUse;
 
             // This seeds 2 Ptn values times 13 Setsu values, giving 26 rows, all with UseFlag 0.
             for (int ptn = 1; ptn <= 2; ptn++)
@@ -190,7 +190,7 @@ namespace LMAppModels.Methods
                          )
             ";
 
-            int useFlag = 0;
+            int useFlag = (int)SetsuUseFlagType.NotUse;
 
             // This adds no delete of its own. Calling it for a Ptn that already has rows would
             // create duplicates, or fail if the table has a unique key, so Clear runs the delete

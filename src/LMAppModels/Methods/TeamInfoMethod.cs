@@ -234,7 +234,7 @@ namespace LMAppModels.Methods
 
             int teamCount = BlockSettingMethod.TotalTeamCount();
 
-            int playoffTarget = 0;
+            int playoffTarget = (int)PlayoffTarget.NotTarget;
 
             // This seeds TeamID 1 to N with null names and Playoff 0. A total of 0 leaves the
             // table empty.

@@ -178,7 +178,7 @@ namespace LMAppModels.Methods
             int teamCount = BlockSettingMethod.TotalTeamCount();
             // Game type 0 gives each team a single slot; any other type uses MemberNum. For
             // example, 8 teams with MemberNum 3 produce 24 rows.
-            int membernum = (int)BaseInfo.GameType == 0 ? 1 : BaseInfo.MemberNum;
+            int membernum = BaseInfo.GameType == GameType.Individual ? 1 : BaseInfo.MemberNum;
             for (int i = 1; i <= teamCount; i++)
             {
                 for (int j = 1; j <= membernum; j++)
@@ -199,7 +199,7 @@ namespace LMAppModels.Methods
         /// </summary>
         public int RegistPlayerCount()
         {
-            return GetTeamMemberInfos().Where(info => info.PlayerID != 0).Count();
+            return GetTeamMemberInfos().Where(info => info.PlayerID != Models.Consts.PlayerNotSet).Count();
         }
     }
 }

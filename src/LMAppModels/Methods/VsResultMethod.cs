@@ -230,7 +230,7 @@ namespace LMAppModels.Methods
                          )";
 
             // Result starts at 0 and Point starts as null for every inserted row.
-            int initialResult = 0;
+            int initialResult = (int)ResultType.Invalid;
 
             // One parameter array is reused for both rows of each game, and only the changing
             // values are overwritten.

@@ -126,7 +126,7 @@ namespace LMAppModels.Models
         private bool CanGameStartBtnCommand()
         {
             // プレイヤー選択チェック
-            if (LeftResult.PlayerID == 0 || RightResult.PlayerID == 0) return false;
+            if (LeftResult.PlayerID == Consts.PlayerNotSet || RightResult.PlayerID == Consts.PlayerNotSet) return false;
             return true;
         }
 
