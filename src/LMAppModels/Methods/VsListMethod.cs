@@ -354,32 +354,32 @@ namespace LMAppModels.Methods
             T item = reader.DataReaderConverter<T>(container);
 
             // 左のプレイヤーと右のプレイヤーの結果取得
-            ((IVsList)(object)item).LeftResult = VsResultMethod.GetVsResult(((IVsList)(object)item).GameNo, ((IVsList)(object)item).LeftTeamID);
-            ((IVsList)(object)item).RightResult = VsResultMethod.GetVsResult(((IVsList)(object)item).GameNo, ((IVsList)(object)item).RightTeamID);
+            ((IVsList)item).LeftResult = VsResultMethod.GetVsResult(((IVsList)item).GameNo, ((IVsList)item).LeftTeamID);
+            ((IVsList)item).RightResult = VsResultMethod.GetVsResult(((IVsList)item).GameNo, ((IVsList)item).RightTeamID);
 
             // ブロック名情報の取得
-            ((IVsList)(object)item).BlockNameInfo = blockNames.FirstOrDefault(x => x.BlockID == ((IVsList)(object)item).BlockID);
+            ((IVsList)item).BlockNameInfo = blockNames.FirstOrDefault(x => x.BlockID == ((IVsList)item).BlockID);
 
             // 表印刷アクションの設定
-            ((IVsList)(object)item).PrintAction = PrintCommand;
+            ((IVsList)item).PrintAction = PrintCommand;
 
             // 試合開始アクションの設定
-            ((IVsList)(object)item).GameStartAction = GameStartCommand;
+            ((IVsList)item).GameStartAction = GameStartCommand;
 
             // 試合終了アクションの設定
-            ((IVsList)(object)item).GameEndAction = GameEndCommand;
+            ((IVsList)item).GameEndAction = GameEndCommand;
 
             // 一時中止アクションの設定
-            ((IVsList)(object)item).GameStopAction = GameStopCommand;
+            ((IVsList)item).GameStopAction = GameStopCommand;
 
             // 試合取消アクションの設定
-            ((IVsList)(object)item).GameTorikeshiAction = GameTorikeshiCommand;
+            ((IVsList)item).GameTorikeshiAction = GameTorikeshiCommand;
 
             // 自動アナウンスアクションの設定
-            ((IVsList)(object)item).AutoSpeakAction = AutoSpeakCommand;
+            ((IVsList)item).AutoSpeakAction = AutoSpeakCommand;
 
             // 審判選択アクションの設定
-            ((IVsList)(object)item).RefreeSelectAction = RefreeSelectCommand;
+            ((IVsList)item).RefreeSelectAction = RefreeSelectCommand;
 
             return item;
         }
