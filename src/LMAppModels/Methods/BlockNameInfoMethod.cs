@@ -39,8 +39,7 @@ public class BlockNameInfoMethod : MethodBase, IBlockNameInfoMethod
         using var reader = SelectAll();
         while (reader.Read())
         {
-            var bn = reader.DataReaderConverter<IBlockNameInfo>(this.container);
-            res.Add(bn);
+            res.Add(reader.DataReaderConverter<IBlockNameInfo>(this.container));
         }
         return res;
     }

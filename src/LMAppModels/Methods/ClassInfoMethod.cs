@@ -40,8 +40,7 @@ public class ClassInfoMethod : MethodBase, IClassInfoMethod
         using var reader = SelectAll();
         while (reader.Read())
         {
-            var cl = reader.DataReaderConverter<IClassInfo>(this.container);
-            res.Add(cl);
+            res.Add(reader.DataReaderConverter<IClassInfo>(this.container));
         }
 
         return res;

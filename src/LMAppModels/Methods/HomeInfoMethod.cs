@@ -40,8 +40,7 @@ public class HomeInfoMethod : MethodBase, IHomeInfoMethod
         using var reader = SelectAll();
         while (reader.Read())
         {
-            var hi = reader.DataReaderConverter<IHomeInfo>(this.container);
-            res.Add(hi);
+            res.Add(reader.DataReaderConverter<IHomeInfo>(this.container));
         }
         return res;
     }

@@ -103,8 +103,7 @@ namespace LMAppModels.Methods
             {
                 while (reader.Read())
                 {
-                    var info = reader.DataReaderConverter<T>(container);
-                    playerInfos.Add(info);
+                    playerInfos.Add(reader.DataReaderConverter<T>(container));
                 }
                 return playerInfos;
             }
@@ -165,8 +164,7 @@ namespace LMAppModels.Methods
             {
                 while (reader.Read())
                 {
-                    var playerInfo = reader.DataReaderConverter<IPlayerInfo>(container);
-                    rstList.Add(playerInfo);
+                    rstList.Add(reader.DataReaderConverter<IPlayerInfo>(container));
                 }
                 return rstList;
             }

@@ -93,8 +93,7 @@ namespace LMAppModels.Methods
             {
                 while (sqlReader.Read())
                 {
-                    var data = sqlReader.DataReaderConverter<IPlayerLank>(container);
-                    rstList.Add(data);
+                    rstList.Add(sqlReader.DataReaderConverter<IPlayerLank>(container));
                 }
                 return rstList;
             }

@@ -72,8 +72,7 @@ namespace LMAppModels.Methods
             {
                 while (reader.Read())
                 {
-                    var data = reader.DataReaderConverter<ISetsuInfoDisp>(container);
-                    rstList.Add(data);
+                    rstList.Add(reader.DataReaderConverter<ISetsuInfoDisp>(container));
                 }
                 return rstList;
             }

@@ -95,8 +95,7 @@ namespace LMAppModels.Methods
             {
                 while (reader.Read())
                 {
-                    var info = reader.DataReaderConverter<T>(container);
-                    teamInfos.Add(info);
+                    teamInfos.Add(reader.DataReaderConverter<T>(container));
                 }
                 return teamInfos;
             }

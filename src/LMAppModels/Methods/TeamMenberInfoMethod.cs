@@ -54,8 +54,7 @@ namespace LMAppModels.Methods
             {
                 while (reader.Read())
                 {
-                    ITeamMemberInfo info = reader.DataReaderConverter<ITeamMemberInfo>(container);
-                    ret.Add(info);
+                    ret.Add(reader.DataReaderConverter<ITeamMemberInfo>(container));
                 }
             }
 

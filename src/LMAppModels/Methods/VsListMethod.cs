@@ -161,10 +161,9 @@ namespace LMAppModels.Methods
                 order by
                   GameNo
             ";
-            int status = (int)StatusType.Standby;
             SQLiteParameter[] parameters =
             [
-                new SQLiteParameter("@Status", status),
+                new SQLiteParameter("@Status", (int)StatusType.Standby),
             ];
 
             List<T> vsList = [];
@@ -201,11 +200,10 @@ namespace LMAppModels.Methods
                 order by
                   GameNo
             ";
-            int status = (int)StatusType.GameStart;
             SQLiteParameter[] parameters =
             [
                 new SQLiteParameter("@BlockID", blockID),
-                new SQLiteParameter("@Status", status),
+                new SQLiteParameter("@Status", (int)StatusType.GameStart),
             ];
 
             List<IVsList> vsList = [];
@@ -239,10 +237,9 @@ namespace LMAppModels.Methods
                 order by
                   GameNo
             ";
-            int status = (int)StatusType.GameStart;
             SQLiteParameter[] parameters =
             [
-                new SQLiteParameter("@Status", status),
+                new SQLiteParameter("@Status", (int)StatusType.GameStart),
             ];
 
             List<IVsList> vsList = [];
@@ -279,11 +276,10 @@ namespace LMAppModels.Methods
                 order by
                   GameNo desc
             ";
-            int status = (int)StatusType.GameEnd;
             SQLiteParameter[] parameters =
             [
                 new SQLiteParameter("@BlockID", blockID),
-                new SQLiteParameter("@Status", status),
+                new SQLiteParameter("@Status", (int)StatusType.GameEnd),
             ];
 
             List<IVsList> vsList = [];
@@ -318,10 +314,9 @@ namespace LMAppModels.Methods
                 order by
                   GameNo desc
             ";
-            int status = (int)StatusType.GameEnd;
             SQLiteParameter[] parameters =
             [
-                new SQLiteParameter("@Status", status),
+                new SQLiteParameter("@Status", (int)StatusType.GameEnd),
             ];
 
             List<IVsList> vsList = [];

@@ -45,8 +45,7 @@ namespace LMAppModels.Methods
             {
                 while (reader.Read())
                 {
-                    IVsResult vsResult = ItemEdit(reader);
-                    cls.Add(vsResult);
+                    cls.Add(ItemEdit(reader));
                 }
                 return cls;
             }
@@ -71,8 +70,7 @@ namespace LMAppModels.Methods
             {
                 while (reader.Read())
                 {
-                    IVsResult vsResult = ItemEdit(reader);
-                    cls.Add(vsResult);
+                    cls.Add(ItemEdit(reader));
                 }
                 return cls;
             }

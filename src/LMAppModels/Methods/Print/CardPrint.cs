@@ -34,8 +34,7 @@ namespace LMAppModels.Methods.Print
                 // Clearing the shared VsList tells the card view to draw without a chosen match.
                 VsListSync.VsList = null;
 
-                var printViewToPrint = GetSettings();
-                printViewToPrint.PrintVsCard();
+                GetSettings().PrintVsCard();
                 Log.Info(Properties.Resources.CardPrintEndText);
             }
             catch (Exception ex)
@@ -58,8 +57,7 @@ namespace LMAppModels.Methods.Print
                 // is built.
                 VsListSync.VsList = vsList;
 
-                var printViewToPrint = GetSettings();
-                printViewToPrint.PrintVsCard();
+                GetSettings().PrintVsCard();
                 Log.Info(Properties.Resources.CardPrintEndText);
             }
             catch (Exception ex)
@@ -76,8 +74,7 @@ namespace LMAppModels.Methods.Print
             {
                 Log.Info(Properties.Resources.CardPrintStartText);
 
-                var printViewToPrint = GetSettings();
-                printViewToPrint.PrintVsCard(vsLists);
+                GetSettings().PrintVsCard(vsLists);
                 Log.Info(Properties.Resources.CardPrintEndText);
             }
             catch (Exception ex)
