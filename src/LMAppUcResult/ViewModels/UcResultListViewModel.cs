@@ -7,7 +7,7 @@
  * transaction. While the referee field has focus it installs a player-pick action, and each row's
  * cancel button, after the user confirms, puts its match back in the schedule with its result cleared.
  * The rest of the class (its properties, the load, the save, the card detail dialog and the match
- * number search) is in UcResultListViewModel.2.cs.
+ * number search) is in UcResultListViewModel.PropertiesAndCommands.cs.
  */
 #region
 using System;
