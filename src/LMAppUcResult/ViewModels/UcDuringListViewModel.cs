@@ -293,8 +293,7 @@ namespace LMAppUcResult.ViewModels
 		void ExecutePointLostFocusCommand(string param)
 		{
 			if (SelectedItem == null) return;
-			List<IVsResult> resultList = [SelectedItem.LeftResult, SelectedItem.RightResult];
-			VsResultMethod.PointCheck(resultList, param);
+			VsResultMethod.PointCheck([SelectedItem.LeftResult, SelectedItem.RightResult], param);
 		}
 
 

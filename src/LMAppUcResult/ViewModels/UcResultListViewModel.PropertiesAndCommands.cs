@@ -115,9 +115,7 @@ public partial class UcResultListViewModel : BindableBase, IDisposable
 
     private async void GetVsList()
     {
-        var gameResultList = await GetVsListResult();
-
-        VsLists = new(gameResultList);
+        VsLists = new(await GetVsListResult());
         EndGameCount = VsLists.Count;
         // The total counts every match of the block, while EndGameCount counts only the result list.
         // Both are taken on every load, so the rate follows corrections, cancellations and block changes.

@@ -83,8 +83,7 @@ public partial class UcResultListViewModel : BindableBase, IDisposable {
 	/// </summary>
 	private void ExecutePointLostFocusCommand(string param) {
 		if (SelectedItem is null) return;
-		var wk = new List<IVsResult> { SelectedItem.LeftResult, SelectedItem.RightResult };
-		VsResultMethod!.PointCheck(wk, param);
+		VsResultMethod!.PointCheck([SelectedItem.LeftResult, SelectedItem.RightResult], param);
 	}
 
 	private DelegateCommand? rowEditEndingCommand;

@@ -278,8 +278,7 @@ namespace LMAppUcResult.ViewModels
             Log.MethodStartLog(nameof(ExecutePrintBtnCommand));
             try
             {
-                IVsList vsList = SelectedItem.CopyData(Container);
-                CardPrint.CardPrintStart(vsList);
+                CardPrint.CardPrintStart(SelectedItem.CopyData(Container));
             }
             catch (Exception ex) when (ex is ArgumentException
                                         || ex is NotSupportedException || ex is TypeLoadException)
@@ -416,8 +415,7 @@ namespace LMAppUcResult.ViewModels
         private async void GetVsList()
         {
             Log.MethodStartLog();
-            var vsListSchedule = await GetVsListSchedule();
-            VsLists = new ObservableCollection<IVsList>(vsListSchedule);
+            VsLists = new ObservableCollection<IVsList>(await GetVsListSchedule());
             YoteiGameCount = VsLists.Count;
             Log.MethodEndLog();
         }
