@@ -122,7 +122,7 @@ public partial class UcResultListViewModel : BindableBase, IDisposable
         GameTotalCount = VsListMethod.GetVsList(BlockSelectSync.BlockID).Count;
         // Example: 12 finished of 40 gives 0.3. With no matches the rate is 0 rather than NaN from
         // 0/0.
-        CompRate = (GameTotalCount > 0) ? ((double)EndGameCount / (double)GameTotalCount) : 0;
+        CompRate = (GameTotalCount > 0) ? ((double)EndGameCount / GameTotalCount) : 0;
     }
 
     /// <summary>
