@@ -60,8 +60,8 @@ namespace LMAppUcBaseSetting.ViewModels
             {
                 // Removing the handler before adding it leaves only one subscription if this runs
                 // twice.
-                AppStatus.PropertyChanged -= AppStatsuPropertyChanged;
-                AppStatus.PropertyChanged += AppStatsuPropertyChanged;
+                AppStatus.PropertyChanged -= AppStatusPropertyChanged;
+                AppStatus.PropertyChanged += AppStatusPropertyChanged;
             }
             BaseInfo.PropertyChanged -= BaseInfoChange;
             BaseInfo.PropertyChanged += BaseInfoChange;
@@ -79,7 +79,7 @@ namespace LMAppUcBaseSetting.ViewModels
             // Starts at 1 because a point of 0 keeps the Add command disabled.
             PointNew = 1;
         }
-        private void AppStatsuPropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
+        private void AppStatusPropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             // Recomputed in the same order as in Initialize, because IsHandyEnabled depends on
             // IsEnabled.
@@ -417,7 +417,7 @@ namespace LMAppUcBaseSetting.ViewModels
             if (disposing)
             {
                 // Detaching the handlers stops AppStatus and BaseInfo from keeping this instance alive.
-                AppStatus!.PropertyChanged -= AppStatsuPropertyChanged;
+                AppStatus!.PropertyChanged -= AppStatusPropertyChanged;
                 BaseInfo!.PropertyChanged -= BaseInfoChange;
                 Log!.Info("UcBaseSetting Dispose Called!");
             }

@@ -122,8 +122,8 @@ namespace LMAppUcBaseSetting.ViewModels
             {
                 // Detaching before attaching keeps one subscription even if Initialize runs more
                 // than once, so the handler never fires twice per change.
-                AppStatus.PropertyChanged -= AppStatsuPropertyChanged;
-                AppStatus.PropertyChanged += AppStatsuPropertyChanged;
+                AppStatus.PropertyChanged -= AppStatusPropertyChanged;
+                AppStatus.PropertyChanged += AppStatusPropertyChanged;
             }
 
             // ハンデの可否
@@ -164,7 +164,7 @@ namespace LMAppUcBaseSetting.ViewModels
         /// </summary>
         /// <param name="sender">オブジェクト。</param>
         /// <param name="e">引数情報。</param>
-        private void AppStatsuPropertyChanged(object sender,
+        private void AppStatusPropertyChanged(object sender,
             System.ComponentModel.PropertyChangedEventArgs e)
         {
             // 編集状態の変更。
@@ -616,7 +616,7 @@ namespace LMAppUcBaseSetting.ViewModels
             if (disposing)
             {
                 // Detaching stops AppStatus and BaseInfo from calling into this instance after it is disposed.
-                AppStatus.PropertyChanged -= AppStatsuPropertyChanged;
+                AppStatus.PropertyChanged -= AppStatusPropertyChanged;
                 BaseInfo.PropertyChanged -= BaseInfoChange;
 
                 Log.Info("UcBaseSetting Dispose Called!");
