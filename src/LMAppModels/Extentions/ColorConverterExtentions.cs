@@ -42,7 +42,7 @@ namespace LMAppModels.Extentions
         /// <returns></returns>
         public static bool IsNotSetColor(this string val)
         {
-            return val == Consts.NotSetColorValue ? true : false;
+            return val == Consts.NotSetColorValue;
         }
     }
 }

@@ -169,7 +169,7 @@ public class GetLeagueTable : MethodBase, IGetLeagueTable
     public List<ILeagueTable> GetDetailTotal(bool totalRankTeam)
     {
         // 取得データ
-        List<IBlockInfo> blockInfos = new(); ;    // ブロック
+        List<IBlockInfo> blockInfos = new();    // ブロック
         List<IVsList> vsLists = new();            // VS表
 
         // ブロック数、IsPtn2Use取得
@@ -257,7 +257,7 @@ public class GetLeagueTable : MethodBase, IGetLeagueTable
                 point.LoseString = AppSettings.ColorSettings.LeaguTableLoseString;
                 // This marks the diagonal cell, where a row meets its own column, as not playable.
                 // For index 2 that is column 3.
-                point.DisableFlg = i == index + 1 ? true : false;
+                point.DisableFlg = i == index + 1;
                 pointList.PointList.Add(point);
             }
             detailList.Add(pointList);
