@@ -123,7 +123,7 @@ namespace LMAppModels.Methods
             return rslt;
         }
         #endregion
-        #region public updtae method 各テーブルに記載
+        #region public update method 各テーブルに記載
         /// <summary>
         /// vs情報変更メソッド
         /// </summary>
