@@ -247,8 +247,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 
                 // The grid receives a copy, so later typing in the input form does not change the
                 // row that was just added.
-                var addValue = NewPlayerInfo.CopyData(Container);
-                PlayerInfos.Add(addValue);
+                PlayerInfos.Add(NewPlayerInfo.CopyData(Container));
 
                 // This count is read back from the database, not from the list.
                 RegisteredNumber = PlayerInfoMethod.GetPlayerInfos().Count;
@@ -413,8 +412,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                 {
                     // After the game starts, a player whose ID appears as a TeamID in block info
                     // cannot be deleted. Before the start, this check is skipped.
-                    var exist = BlockInfoMethod.GetBlockInfo().Any(x => x.TeamID == SelectedItem.PlayerID);
-                    if (exist)
+                    if (BlockInfoMethod.GetBlockInfo().Any(x => x.TeamID == SelectedItem.PlayerID))
                     {
                         DialogService.ShowMessageExclamation(Properties.Resources.E005);
                         return;

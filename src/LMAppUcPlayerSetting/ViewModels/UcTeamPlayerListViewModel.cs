@@ -180,8 +180,7 @@ namespace LMAppUcPlayerSetting.ViewModels
             TeamInfoMethod!.TruncateTable();
             TeamMemberInfoMethod!.TruncateTable();
 
-            var blockListTeamArry = BlockSettingMethod!.GetBlockSettings();
-            BlockInfoMethod!.Init(blockListTeamArry);
+            BlockInfoMethod!.Init(BlockSettingMethod!.GetBlockSettings());
 
             BlockInfoList = GetBlockInfoList();
         }
@@ -491,8 +490,7 @@ namespace LMAppUcPlayerSetting.ViewModels
         public void StartDrag(IDragInfo dragInfo)
         {
             // The default handler builds the drag data from the dragged item.
-            var handler = new DefaultDragHandler();
-            handler.StartDrag(dragInfo);
+            new DefaultDragHandler().StartDrag(dragInfo);
         }
 
         /// <summary>

@@ -105,8 +105,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                 var teamMemberInfo = TeamMemberInfoMethod.GetTeamMemberInfos(teamID);
                 foreach (var member in teamMemberInfo)
                 {
-                    var playerInfo = PlayerInfoMethod.GetPlayerInfo(member.PlayerID);
-                    member.PlayerInfo = playerInfo;
+                    member.PlayerInfo = PlayerInfoMethod.GetPlayerInfo(member.PlayerID);
                 }
                 return new ObservableCollection<ITeamMemberInfo>(teamMemberInfo);
             }

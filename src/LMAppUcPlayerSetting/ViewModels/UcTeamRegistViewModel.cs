@@ -170,8 +170,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 
 				// TeamInfos receives the object CopyData returns, built through Container, rather
 				// than NewTeamInfo itself.
-				ITeamInfo newitem = CopyDataExtension.CopyData<ITeamInfo>(NewTeamInfo, Container);
-				TeamInfos.Add(newitem);
+				TeamInfos.Add(CopyDataExtension.CopyData<ITeamInfo>(NewTeamInfo, Container));
 
 				TeamInfoSync.TeamID = teamId;
 				TeamInfoSync.Status = SyncStatus.Insert;
