@@ -518,7 +518,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                         if (modeType == DisplayModeType.NewMode)
                         {
                             //追加モードの場合は、プレイヤーIDに自動で採番する
-                            int plyaerId = 1;
+                            int playerId = 1;
                             // New IDs are the current maximum plus one and start at 1 for an empty
                             // list. For example, with IDs 1, 2 and 5 the new player gets 6, and
                             // gaps are not reused. The maximum comes from the displayed list, not
@@ -526,11 +526,11 @@ namespace LMAppUcPlayerSetting.ViewModels
                             if (PlayerInfos.Count > 0)
                             {
                                 //プレイヤー情報の最大ID値 + 1
-                                plyaerId = PlayerInfos.Max(x => x.PlayerID) + 1;
+                                playerId = PlayerInfos.Max(x => x.PlayerID) + 1;
                             }
 
                             //選手情報に選手ID値を反映
-                            playerData.PlayerID = plyaerId;
+                            playerData.PlayerID = playerId;
                         }
 
                         //選手情報をテーブルに保存（登録・変更の判定はクラス内で処理）
@@ -564,7 +564,7 @@ namespace LMAppUcPlayerSetting.ViewModels
                     else
                     {
                         //選択値の変更情報を記録
-                        int plyaerId = SelectPlayerData.PlayerID;
+                        int playerId = SelectPlayerData.PlayerID;
 
                         //選手情報の削除
                         PlayerInfoMethod.DeleteValue(SelectPlayerData);
@@ -573,20 +573,20 @@ namespace LMAppUcPlayerSetting.ViewModels
                         ITeamInfo ti = Container.Resolve<ITeamInfo>();
                         // Only the ID is set on these resolved objects. The delete calls are keyed
                         // by TeamID.
-                        ti.TeamID = plyaerId;
+                        ti.TeamID = playerId;
                         // チーム情報を削除
                         TeamInfoMethod.DeleteValue(ti);
 
 
                         //チームメンバー情報の初期化
                         ITeamMemberInfo tmi = Container.Resolve<ITeamMemberInfo>();
-                        tmi.TeamID = plyaerId;
+                        tmi.TeamID = playerId;
 
                         //チームメンバー情報を削除
                         TeamMemberInfoMethod.DeleteValue(tmi);
 
                         // ブロック情報テーブルからチームから外れて（選手が選択されず → 未選択を選択）された状態にする
-                        IBlockInfo? bi = BlockInfoMethod.GetBlockInfo(false, false).FirstOrDefault(x => x.TeamID == plyaerId);
+                        IBlockInfo? bi = BlockInfoMethod.GetBlockInfo(false, false).FirstOrDefault(x => x.TeamID == playerId);
 
                         // If the deleted player was on the court, the slot is kept but marked
                         // TeamNotSet, so court positions stay intact.
