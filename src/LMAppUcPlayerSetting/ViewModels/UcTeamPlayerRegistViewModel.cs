@@ -102,12 +102,12 @@ namespace LMAppUcPlayerSetting.ViewModels
             {
                 // Each member row gets its PlayerInfo looked up by PlayerID. If SQLite fails, an
                 // empty collection is returned so the grid still binds.
-                var teamMemberInfo = TeamMemberInfoMethod.GetTeamMemberInfos(teamID);
-                foreach (var member in teamMemberInfo)
+                var teamMemberInfos = TeamMemberInfoMethod.GetTeamMemberInfos(teamID);
+                foreach (var member in teamMemberInfos)
                 {
                     member.PlayerInfo = PlayerInfoMethod.GetPlayerInfo(member.PlayerID);
                 }
-                return new ObservableCollection<ITeamMemberInfo>(teamMemberInfo);
+                return new ObservableCollection<ITeamMemberInfo>(teamMemberInfos);
             }
             catch (System.Data.SQLite.SQLiteException err)
             {
