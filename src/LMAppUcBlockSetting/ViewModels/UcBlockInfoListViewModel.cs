@@ -298,8 +298,7 @@ namespace LMAppUcBlockSetting.ViewModels
         /// </summary>
         private void AllClearProc()
         {
-            List<IBlockSetting> blocks = BlockSettingMethod.GetBlockSettings();
-            BlockInfoMethod.Init(blocks);
+            BlockInfoMethod.Init(BlockSettingMethod.GetBlockSettings());
 
             BlockInfoList = getBlockInfo.GetValue(BlockSelectSync.BlockID);
 

@@ -342,8 +342,7 @@ namespace LMAppUcBlockSetting.ViewModels
         public void StartDrag(IDragInfo dragInfo)
         {
             // Uses the library's default start so the dragged row becomes the drop data.
-            var dragHandler = new DefaultDragHandler();
-            dragHandler.StartDrag(dragInfo);
+            new DefaultDragHandler().StartDrag(dragInfo);
         }
 
         /// <summary>
