@@ -89,7 +89,7 @@ namespace LMAppUcPlayerSetting.ViewModels
 
         private ITeamMemberInfo? selectTeamMemberInfo;
         #endregion
-        #region Contructor
+        #region Constructor
 
         public UcTeamPlayerListViewModel()
         {
