@@ -197,7 +197,7 @@ public class GetLeagueTable : MethodBase, IGetLeagueTable
             }
             else
             {
-                // GameType 0 has one player per entry, so only order 1 exists. Otherwise there is
+                // An individual game has one player per entry, so only order 1 exists. Otherwise there is
                 // one table row per member order.
                 int maxOrderInTeam = (BaseInfo.GameType == GameType.Individual) ? 1 : BaseInfo.MemberNum;
                 for (int orderInTeam = 1; orderInTeam <= maxOrderInTeam; orderInTeam++)

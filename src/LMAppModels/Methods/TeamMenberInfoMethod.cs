@@ -175,7 +175,7 @@ namespace LMAppModels.Methods
             ";
 
             int teamCount = BlockSettingMethod.TotalTeamCount();
-            // Game type 0 gives each team a single slot; any other type uses MemberNum. For
+            // An individual game gives each team a single slot; any other type uses MemberNum. For
             // example, 8 teams with MemberNum 3 produce 24 rows.
             int membernum = BaseInfo.GameType == GameType.Individual ? 1 : BaseInfo.MemberNum;
             for (int i = 1; i <= teamCount; i++)
